@@ -1,0 +1,19 @@
+using devDept.Geometry;
+using System.Collections.Generic;
+using static telaioequivalentemurature.MainWindow;
+
+namespace Telaio_equivalente.Objects
+{
+    public class Node
+    {
+        public string NomeNodo { get; set; }
+        public System.Windows.Media.Media3D.Point3D Nodo { get; set; }
+        public double Fz { get; set; }
+        public bool Constraint { get; set; }
+        /// <summary>
+        /// Field initialised empty, so a new instance never holds null here until reassigned.
+        /// </summary>
+        public List<string> NameFL = new List<string>();
+        public bool Restreint { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using devDept.Geometry;
+using System.Windows;
+using static telaioequivalentemurature.MainWindow;
+
+namespace Telaio_equivalente.Objects
+{
+    public class Node_temp
+    {
+        public System.Windows.Media.Media3D.Point3D Nodo { get; set; }
+        public double Fz { get; set; }
+        /// <summary>
+        /// Struct value: an unset offset reads as (0,0,0), not null.
+        /// </summary>
+        public System.Windows.Media.Media3D.Point3D offset { get; set; }
+    }
+}
