@@ -26,6 +26,8 @@ namespace Telaio_equivalente
             int ll_DParts = min_spl_time - ( int)lo_StopWatch.ElapsedMilliseconds; 
             if ( ll_DParts > 0) System.Threading.Thread.Sleep( ll_DParts); 
             lo_Splash.Close(); 
+            this.MainWindow = main;
+            main.Show();
         }
     }
 }

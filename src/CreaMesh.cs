@@ -6,13 +6,12 @@ using System.Windows;
 using System.Windows.Controls;
 using systemcolors = System.Windows.Media;
 using System.Windows.Media.Media3D;
-using Prova;
 using System.Windows.Documents;
 using System.Xml.Schema;
 using Telaio_equivalente;
-using Nodes = Telaio_equivalente.Objects.Nodes;
-using Piers = Telaio_equivalente.Objects.Piers;
-using Spandrels = Telaio_equivalente.Objects.Spandrels;
+using Nodes = Telaio_equivalente.Nodes;
+using Piers = Telaio_equivalente.Piers;
+using Spandrels = Telaio_equivalente.Spandrels;
 
 namespace Telaio_equivalente
 {

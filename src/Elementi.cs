@@ -1,4 +1,3 @@
-using devDept.Geometry;
 using System.Collections.Generic;
 using System.Windows.Media.Media3D;
 using System.Windows;

@@ -5,10 +5,7 @@ using System.Linq;
 
 using Telaio_equivalente.Objects;
 using Telaio_equivalente.Utility;
-using Telaio_equivalente.VettorialLibrary;
-using Telaio_equivalente.Forms;
 
-using Eyeshot_Test2;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
@@ -20,7 +17,6 @@ using Point = System.Windows.Point;
 using Point3D = System.Windows.Media.Media3D.Point3D;
 using Polyline = System.Windows.Shapes.Polyline;
 using devDept.Serialization;
-using Telaio_equivalente.Client;
 using System.Windows.Media.Media3D;
 
 namespace Telaio_equivalente

@@ -12,8 +12,6 @@ using devDept.Eyeshot;
 using devDept.Graphics;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
-using View = devDept.Eyeshot.View;
-using ListViewDragDropManager;
 using System.Windows.Forms;
 
 namespace Telaio_equivalente

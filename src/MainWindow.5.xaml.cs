@@ -26,7 +26,7 @@ namespace Telaio_equivalente
     /// </summary>
     public partial class MainWindow : Window
     {
-        private void Refresh_eye()
+        internal void Refresh_eye()
         {
             // The scene is rebuilt from the lists on every call, and nothing drawn earlier
             // survives.

@@ -48,7 +48,6 @@ using devDept.Graphics;
 
 using devDept.Eyeshot.Translators;
 
-using devDept.Eyeshot.Labels;
 
 
 

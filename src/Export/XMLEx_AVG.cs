@@ -171,13 +171,13 @@ namespace Telaio_equivalente.Export
             ///////////////////////////////// Materials
             w.WriteStartElement("Materials");
             //Prima aggiiungiamo gli acciai
-            int n = 0;
+            int num1 = 0;
             // Steel is written first, so listacc[0] is the steel named in every wall and spandrel
-            // section. n keeps running through the concrete and masonry loops, so material indices
+            // section. num1 keeps running through the concrete and masonry loops, so material indices
             // stay contiguous.
             foreach (Telaio_equivalente.Objects.Mat_acc s in Definizione_Parametri.listacc)
             {
-                w.WriteStartElement("material_" + System.Convert.ToString(n));
+                w.WriteStartElement("material_" + System.Convert.ToString(num1));
                 w.WriteElementString("Name", s.Name);
                 w.WriteElementString("Type", "stl_mp");
 
@@ -201,13 +201,13 @@ namespace Telaio_equivalente.Export
                 w.WriteElementString("MeanStrength", System.Convert.ToString(s.Fy / s.FC));
                 w.WriteElementString("LBStrength", System.Convert.ToString(s.Fy / s.FC));
                 w.WriteEndElement();
-                n = n + 1;
+                num1 = num1 + 1;
             }
 
             //Poi il cls
             foreach (Telaio_equivalente.Objects.Mat_cls s in Definizione_Parametri.listcls)
             {
-                w.WriteStartElement("material_" + System.Convert.ToString(n));
+                w.WriteStartElement("material_" + System.Convert.ToString(num1));
                 w.WriteElementString("Name", s.Name);
                 w.WriteElementString("Type", "con_ma");
 
@@ -224,13 +224,13 @@ namespace Telaio_equivalente.Export
                 w.WriteElementString("MeanStrength", System.Convert.ToString(s.Fm / s.FC));
                 w.WriteElementString("LBStrength", System.Convert.ToString(s.Fm / s.FC));
                 w.WriteEndElement();
-                n = n + 1;
+                num1 = num1 + 1;
             }
 
             //Poi il cal
             foreach (Telaio_equivalente.Objects.Mat_mur s in Definizione_Parametri.listmur)
             {
-                w.WriteStartElement("material_" + System.Convert.ToString(n));
+                w.WriteStartElement("material_" + System.Convert.ToString(num1));
                 w.WriteElementString("Name", s.Name);
                 w.WriteElementString("Type", "mas_par");
 
@@ -289,7 +289,7 @@ namespace Telaio_equivalente.Export
                 w.WriteElementString("HeadJointCohesion", "333.33");
                 w.WriteElementString("DiagonalCrackingTangent", "1.00");
                 w.WriteEndElement();
-                n = n + 1;
+                num1 = num1 + 1;
             }
 
             w.WriteEndElement();

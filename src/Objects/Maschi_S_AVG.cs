@@ -1,4 +1,4 @@
-using static telaioequivalentemurature.MainWindow;
+using static Telaio_equivalente.MainWindow;
 
 namespace Telaio_equivalente.Objects
 {

@@ -1,6 +1,6 @@
 using devDept.Geometry;
 using System.Collections.Generic;
-using static telaioequivalentemurature.MainWindow;
+using static Telaio_equivalente.MainWindow;
 
 namespace Telaio_equivalente.Objects
 {

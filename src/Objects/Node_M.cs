@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using static telaioequivalentemurature.MainWindow;
+using static Telaio_equivalente.MainWindow;
 
 namespace Telaio_equivalente.Objects
 {

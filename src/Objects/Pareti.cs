@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
-using static telaioequivalentemurature.MainWindow;
+using static Telaio_equivalente.MainWindow;
 
 namespace Telaio_equivalente.Objects
 {
