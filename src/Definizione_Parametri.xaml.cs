@@ -1095,12 +1095,12 @@ namespace Telaio_equivalente
             TempVar.Mat_cordoliListTemp.Clear();
             for (int i = 0; i < Variables.Mat_cordoliList.Count; i++)
             {
+                Objects.Cordoli parete = new Objects.Cordoli(Variables.Mat_cordoliList[i]);
+                TempVar.Mat_cordoliListTemp.Add(parete);
+                string n = Variables.Mat_cordoliList[i].Name;
+                Lista_Cord.Items.Add(n);
                 if (Variables.Mat_cordoliList[i].Name == SelectedName)
                 {
-                    Objects.Cordoli parete = new Objects.Cordoli(Variables.Mat_cordoliList[i]);
-                    TempVar.Mat_cordoliListTemp.Add(parete);
-                    string n = Variables.Mat_cordoliList[i].Name;
-                    Lista_Cord.Items.Add(n);
                     n_Cord.Text = SelectedName;
                     H_Cord.Text = Convert.ToString(Variables.Mat_cordoliList[i].Altezza);
                     B_Cord.Text = Convert.ToString(Variables.Mat_cordoliList[i].Base);

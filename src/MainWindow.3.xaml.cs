@@ -24,8 +24,10 @@ namespace Telaio_equivalente
             // Each refresh rebuilds the whole scene for the currently selected wall.
             model1.Clear();
 
-            // A Pareti must be selected, since p is dereferenced directly.
+            // With no wall selected (e.g. the shown one was deleted) the view stays empty.
             Pareti p = Lista_Pareti.SelectedItem as Pareti;
+            if (p == null)
+                return;
 
             // Plan length of the wall; Z is ignored. Example: nodes at (0,0) and (3,4) give 5.
             double Larghezza = Math.Sqrt(Math.Pow(p.Nodo1.X - p.Nodo2.X, 2) + Math.Pow(p.Nodo1.Y - p.Nodo2.Y, 2));

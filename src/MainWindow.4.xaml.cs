@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Diagnostics;
 using System.Security.Principal;
 using System.Windows.Controls;
@@ -141,24 +142,23 @@ namespace Telaio_equivalente
 
         public void Openprj()
         {
-
-            //svuoto le liste
-            Definizione_Parametri.listacc.Clear();
-            Definizione_Parametri.listcls.Clear();
-            Definizione_Parametri.listmur.Clear();
-            Definizione_Parametri.listcord.Clear();
-            Definizione_Parametri.listliv.Clear();
-            listapareti.Clear();
-            listafloor.Clear();
-            Variables.Mat_clsList.Clear();
-            Variables.Mat_accList.Clear();
-            Variables.Mat_murList.Clear();
-            Variables.Mat_cordoliList.Clear();
-
             Microsoft.Win32.OpenFileDialog ofd = new Microsoft.Win32.OpenFileDialog();
             ofd.Filter = "MEF project (*.efp)|*.efp";
             if (ofd.ShowDialog() == true)
             {
+                //svuoto le liste
+                Definizione_Parametri.listacc.Clear();
+                Definizione_Parametri.listcls.Clear();
+                Definizione_Parametri.listmur.Clear();
+                Definizione_Parametri.listcord.Clear();
+                Definizione_Parametri.listliv.Clear();
+                listapareti.Clear();
+                listafloor.Clear();
+                Variables.Mat_clsList.Clear();
+                Variables.Mat_accList.Clear();
+                Variables.Mat_murList.Clear();
+                Variables.Mat_cordoliList.Clear();
+
                 XmlDocument doc = new XmlDocument();
                 // With no resolver, external DTDs and entities referenced by the file are not
                 // fetched while loading.
@@ -509,6 +509,12 @@ namespace Telaio_equivalente
                     listafloor.Add(Flo);
 
                 }
+                // Walls, openings and loads drawn after Open go on from the highest loaded wall ID,
+                // opening id and load number, so no name or id repeats a loaded one.
+                countpareti = listapareti.Select(par => par.ID).DefaultIfEmpty(countpareti - 1).Max() + 1;
+                countfinestre = listapareti.SelectMany(par => Enumerable.Range(0, par.n_finestre).Select(k => (int)par.finestre[k, 8])).DefaultIfEmpty(countfinestre - 1).Max() + 1;
+                countcarichi = listafloor.Select(fl => int.TryParse(fl.Name.Substring(fl.Name.LastIndexOf('_') + 1), out int n) ? n : 0).DefaultIfEmpty(countcarichi - 1).Max() + 1;
+                Var.projectName = ofd.FileName;
                 //----------------------AGGIORNO COMBOBOX---------------------------
                 (System.Windows.Application.Current.MainWindow as MainWindow).refresh_all_combobox();
                 (System.Windows.Application.Current.MainWindow as MainWindow).enable_all();

@@ -321,7 +321,7 @@ namespace Telaio_equivalente
             //Livelli
             stack_Liv = Add(toolbar, new StackPanel { Orientation = Orientation.Horizontal, IsEnabled = false });
             sel_lev = Add(stack_Liv, new TextBlock { Text = "Level" });
-            Lista_Livelli = Add(stack_Liv, new ComboBox());
+            Lista_Livelli = Add(stack_Liv, new ComboBox { DisplayMemberPath = "Name" });
             Lista_Livelli.SelectionChanged += Lista_Livelli_SelectionChanged;
 
             //Comandi
@@ -375,11 +375,11 @@ namespace Telaio_equivalente
             Add(def_par, new TextBlock { Text = "Thickness [m]" });
             s_Parete = Add(def_par, new TextBox());
             s_Parete.TextChanged += s_Par_OnTextChanged;
-            Lista_Mat_mur = Add(def_par, new ComboBox());
+            Lista_Mat_mur = Add(def_par, new ComboBox { DisplayMemberPath = "Name" });
             Lista_Mat_mur.SelectionChanged += Lista_MatPat_SelectionChanged;
             checkCord = Add(def_par, new CheckBox { Content = "Ring beam" });
             checkCord.Click += CheckBox_Click;
-            Lista_Sez_Cord = Add(def_par, new ComboBox());
+            Lista_Sez_Cord = Add(def_par, new ComboBox { DisplayMemberPath = "Name" });
             Lista_Sez_Cord.SelectionChanged += Lista_MatCord_SelectionChanged;
 
             //Aperture
@@ -448,11 +448,11 @@ namespace Telaio_equivalente
             Add(modify_par, new TextBlock { Text = "Thickness [m]" });
             s_Parete_m = Add(modify_par, new TextBox());
             s_Parete_m.TextChanged += s_Par_OnTextChanged;
-            Lista_Mat_mur_m = Add(modify_par, new ComboBox());
+            Lista_Mat_mur_m = Add(modify_par, new ComboBox { DisplayMemberPath = "Name" });
             Lista_Mat_mur_m.SelectionChanged += Lista_MatPat_SelectionChanged;
             checkCord_m = Add(modify_par, new CheckBox { Content = "Ring beam" });
             checkCord_m.Click += CheckBox_Click;
-            Lista_Sez_Cord_m = Add(modify_par, new ComboBox());
+            Lista_Sez_Cord_m = Add(modify_par, new ComboBox { DisplayMemberPath = "Name" });
             Lista_Sez_Cord_m.SelectionChanged += Lista_MatCord_SelectionChanged;
             Add(modify_par, new Button { Content = "Update" }).Click += Aggiorna_modif_Click;
 
@@ -527,8 +527,8 @@ namespace Telaio_equivalente
             checkAp = Add(gridcopyfloor, new CheckBox { Content = "Openings" });
             checkCar = Add(gridcopyfloor, new CheckBox { Content = "Loads" });
             checkDXF = Add(gridcopyfloor, new CheckBox { Content = "Drawing" });
-            Lista_Livelli_origine = Add(gridcopyfloor, new ComboBox());
-            Lista_Livelli_destinazione = Add(gridcopyfloor, new ComboBox());
+            Lista_Livelli_origine = Add(gridcopyfloor, new ComboBox { DisplayMemberPath = "Name" });
+            Lista_Livelli_destinazione = Add(gridcopyfloor, new ComboBox { DisplayMemberPath = "Name" });
             Cancel = Add(gridcopyfloor, new Button { Content = "Cancel" });
             Copy = Add(gridcopyfloor, new Button { Content = "Copy" });
             Copy.Click += copia_Click;
@@ -574,7 +574,7 @@ namespace Telaio_equivalente
             snapPanel = Add(grid2D, new StackPanel());
             Seismostruct = Add(snapPanel, new RadioButton { Content = "SeismoStruct", IsChecked = true });
             Midas = Add(snapPanel, new RadioButton { Content = "Midas" });
-            Lista_Pareti = Add(grid2D, new ComboBox());
+            Lista_Pareti = Add(grid2D, new ComboBox { DisplayMemberPath = "Name" });
             Lista_Pareti.SelectionChanged += ComboBox_SelectionChanged;
             tel_eq = Add(grid2D, new CheckBox { Content = "Equivalent frame" });
 

@@ -542,9 +542,11 @@ namespace Telaio_equivalente
 
         private void Delete_button_click(object sender, RoutedEventArgs e)
         {
-            // Refresh_eye runs after the deletion so the view matches the remaining elements.
+            // Refresh_eye runs after the deletion so the view matches the remaining elements;
+            // elim_sel then limits selection of the new entities to the ticked kinds again.
             model1.delete();
             Refresh_eye();
+            elim_sel();
         }
 
         private void viewportLayout1_InitializeScene(object sender, EventArgs e)
@@ -720,6 +722,7 @@ namespace Telaio_equivalente
             // Unchecking collapses the panels without touching grid2D.
             if (crea2D.IsChecked == true)
             {
+                refresh_afterAdd();
                 grid2D.Visibility = Visibility.Visible;
                 gridcopyfloor.Visibility = Visibility.Collapsed;
                 par_text.Visibility = Visibility.Collapsed;

@@ -13,7 +13,7 @@ namespace Telaio_equivalente
     /// <summary>
     /// The drawing viewport. While a drawing mode is on, its clicks on the plan make walls,
     /// openings and floor loads of the current level in the lists of MainWindow, and the main
-    /// window redraws them from there. While select is on, clicks only select.
+    /// window redraws them from there.
     /// </summary>
     public class MyModel : Model
     {
@@ -75,7 +75,7 @@ namespace Telaio_equivalente
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
         {
             base.OnMouseLeftButtonDown(e);
-            if (select || !(drawingLine || drawingFin || drawingPolyLine))
+            if (!(drawingLine || drawingFin || drawingPolyLine))
                 return;
 
             Point position = e.GetPosition(this);
