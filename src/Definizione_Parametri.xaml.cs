@@ -116,12 +116,19 @@ namespace Telaio_equivalente
             if (match)
             {
                 // Walls that refer to the old name are switched to the new one, so they keep
-                // pointing at this material.
+                // pointing at this material, and the in-use list follows them.
                 foreach (Objects.Pareti i in MainWindow.listapareti)
                 {
                     if (i.MatPar == OldSelected)
                     {
                         i.MatPar = n_mur.Text;
+                    }
+                }
+                foreach (Objects.Elementi_usati item in MainWindow.listelem_usati)
+                {
+                    if (item.Name_mat == OldSelected)
+                    {
+                        item.Name_mat = n_mur.Text;
                     }
                 }
                 parete.Name = n_mur.Text;
@@ -680,11 +687,11 @@ namespace Telaio_equivalente
 
         /// <summary>
         /// GotFocus bubbles up from child controls, so this redraws whenever anything in the tab
-        /// takes focus. A ring beam must be selected in Lista_Cord.
+        /// takes focus. With no ring beam selected in Lista_Cord nothing is drawn.
         /// </summary>
         private void def_cord_GotFocus(object sender, RoutedEventArgs e)
         {
-            string SelectedName = Lista_Cord.SelectedItem.ToString();
+            string SelectedName = Lista_Cord.SelectedItem?.ToString();
             DrawKerb(SelectedName);
         }
 
@@ -716,14 +723,15 @@ namespace Telaio_equivalente
                     for (int p = 0; p < TempVar.Mat_cordoliListTemp[i].Nfinf; p++)
                     {
                         // For bar p of Nfinf bottom bars the centre is x = cover + d/2 + p·(Base −
-                        // 2·cover − d)/(Nfinf − 1) and y = cover + d/2, where d = Fiinf/1000. The
-                        // first and last centres therefore sit d/2 inside the cover on each side,
-                        // and the others are evenly spaced between them. Example with the default
+                        // 2·cover − d)/max(Nfinf − 1, 1) and y = cover + d/2, where d =
+                        // Fiinf/1000. The first and last centres therefore sit d/2 inside the
+                        // cover on each side, and the others are evenly spaced between them; a
+                        // single bar sits at the first position. Example with the default
                         // section (Base 0.25, cover 0.025, Fiinf 12, two bars): d = 0.012, the
                         // first x is 0.031, the spacing is 0.188, the second x is 0.219 and y is
                         // 0.031. The third argument passed to CreateCircle is Fiinf/1000.
                         devDept.Eyeshot.Entities.Region rebar = devDept.Eyeshot.Entities.Region.CreateCircle
-                            (TempVar.Mat_cordoliListTemp[i].Copriferro + TempVar.Mat_cordoliListTemp[i].Fiinf / 2000 + p * (TempVar.Mat_cordoliListTemp[i].Base - 2 * TempVar.Mat_cordoliListTemp[i].Copriferro - TempVar.Mat_cordoliListTemp[i].Fiinf / 1000) / (TempVar.Mat_cordoliListTemp[i].Nfinf - 1), TempVar.Mat_cordoliListTemp[i].Copriferro + TempVar.Mat_cordoliListTemp[i].Fiinf / 2000, TempVar.Mat_cordoliListTemp[i].Fiinf / 1000);
+                            (TempVar.Mat_cordoliListTemp[i].Copriferro + TempVar.Mat_cordoliListTemp[i].Fiinf / 2000 + p * (TempVar.Mat_cordoliListTemp[i].Base - 2 * TempVar.Mat_cordoliListTemp[i].Copriferro - TempVar.Mat_cordoliListTemp[i].Fiinf / 1000) / Math.Max(TempVar.Mat_cordoliListTemp[i].Nfinf - 1, 1), TempVar.Mat_cordoliListTemp[i].Copriferro + TempVar.Mat_cordoliListTemp[i].Fiinf / 2000, TempVar.Mat_cordoliListTemp[i].Fiinf / 1000);
 
                         model2.Entities.Add(rebar, System.Drawing.Color.Red);
                     }
@@ -733,7 +741,7 @@ namespace Telaio_equivalente
                         // from the top face as Altezza − cover − Fisup/2000. For the default
                         // section that gives y = 0.25 − 0.025 − 0.006 = 0.219.
                         devDept.Eyeshot.Entities.Region rebar = devDept.Eyeshot.Entities.Region.CreateCircle
-                            (TempVar.Mat_cordoliListTemp[i].Copriferro + TempVar.Mat_cordoliListTemp[i].Fisup / 2000 + p * (TempVar.Mat_cordoliListTemp[i].Base - 2 * TempVar.Mat_cordoliListTemp[i].Copriferro - TempVar.Mat_cordoliListTemp[i].Fisup / 1000) / (TempVar.Mat_cordoliListTemp[i].Nfsup - 1), TempVar.Mat_cordoliListTemp[i].Altezza - TempVar.Mat_cordoliListTemp[i].Copriferro - TempVar.Mat_cordoliListTemp[i].Fisup / 2000, TempVar.Mat_cordoliListTemp[i].Fisup / 1000);
+                            (TempVar.Mat_cordoliListTemp[i].Copriferro + TempVar.Mat_cordoliListTemp[i].Fisup / 2000 + p * (TempVar.Mat_cordoliListTemp[i].Base - 2 * TempVar.Mat_cordoliListTemp[i].Copriferro - TempVar.Mat_cordoliListTemp[i].Fisup / 1000) / Math.Max(TempVar.Mat_cordoliListTemp[i].Nfsup - 1, 1), TempVar.Mat_cordoliListTemp[i].Altezza - TempVar.Mat_cordoliListTemp[i].Copriferro - TempVar.Mat_cordoliListTemp[i].Fisup / 2000, TempVar.Mat_cordoliListTemp[i].Fisup / 1000);
 
                         model2.Entities.Add(rebar, System.Drawing.Color.Red);
                     }
@@ -1137,9 +1145,10 @@ namespace Telaio_equivalente
 
 
             MainWindow.isfirsttime = false;
-            // Rebuilds the in-use names that the Delete handlers check: each wall's MatPar plus
-            // the concrete and steel of each committed ring beam. Names already present are
-            // skipped. All material kinds share this one list, so a name counts as in use
+            // Rebuilds the in-use names that the Delete handlers check: each wall's MatPar, the
+            // SezCord of each wall with a ring beam, and the concrete and steel of each
+            // committed ring beam. Names already present are skipped. All material kinds and
+            // the ring-beam sections share this one list, so a name counts as in use
             // whichever group it is looked up from. Ring beams added in this session are not in it
             // until the dialog is opened again.
             MainWindow.listelem_usati.Clear();
@@ -1168,6 +1177,13 @@ namespace Telaio_equivalente
                         item.Name_mat = i.MatPar;
                         MainWindow.listelem_usati.Add(item);
                     }
+                }
+            }
+            foreach (Objects.Pareti i in MainWindow.listapareti)
+            {
+                if (i.Cord && !MainWindow.listelem_usati.Any(item => item.Name_mat == i.SezCord))
+                {
+                    MainWindow.listelem_usati.Add(new Objects.Elementi_usati { Name_mat = i.SezCord });
                 }
             }
             foreach (Objects.Cordoli i in listcord)

@@ -327,6 +327,11 @@ namespace Telaio_equivalente
                         listapareti[j].finestre[k, p] = listapareti[j].finestre[k + 1, p];
                     }
                 }
+                // The last row, now copied one slot up, is emptied.
+                for (int p = 0; p < 9; p++)
+                {
+                    listapareti[j].finestre[19, p] = 0;
+                }
                 //aggiorna l'ultimo elemento della lista pareti 
                 yourObject = listapareti.LastOrDefault();
                 // refresh di eyeshot
@@ -407,6 +412,8 @@ namespace Telaio_equivalente
             // aggiorno la variabile dell'intersezione
             foreach (FloorLoad p in listafloor)
             {
+                    // Only loads on the selected level are tested.
+                    if (selectedLivello.Name != p.Livello) continue;
                     // riadatto la lista per farmi dare l'elemento precedente
                     int n_elem = p.List_node.Count - 1;
                     // sottraggo vettorialmente ogni punto al mouse (se sono tutti nel poligono avrò un angolo di 2 rad)
@@ -439,6 +446,8 @@ namespace Telaio_equivalente
             // aggiorno ogni parete selezionata
             foreach (Pareti p in listapareti)
             {
+                // Only openings of walls on the selected level are tested.
+                if (selectedLivello.Name != p.Livello) continue;
                 // aggiorno ogni parete selezionata
                 for (int i = 0; i <20; i++)
                 {

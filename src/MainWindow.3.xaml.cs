@@ -48,16 +48,20 @@ namespace Telaio_equivalente
             // at least 10 characters long, otherwise stop is negative and Remove throws.
             int stop = (path.Length) - 10;
             string resourcePath1 = (path.Remove(stop, 10)) + "\\Bricks.jpg";
-            Material Texture = new Material(MaterialName, new System.Drawing.Bitmap(resourcePath1));
+            System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(resourcePath1);
+            Material Texture = new Material(MaterialName, bitmap);
             
             // An alpha of 200 out of 255 leaves the brick diffuse slightly transparent.
             int alpha = 200;
             Texture.Diffuse = System.Drawing.Color.FromArgb(alpha, System.Drawing.Color.White);
 
             // The material is added only while the model has none, so later calls keep the first
-            // registered material. ApplyMaterial looks it up by MaterialName.
+            // registered material and release their own bitmap. ApplyMaterial looks it up by
+            // MaterialName.
             if (model1.Materials.Count == 0)
                 model1.Materials.Add(Texture);
+            else
+                bitmap.Dispose();
 
             devDept.Eyeshot.Entities.Mesh muro = regionmuro.ConvertToMesh();
             // The same factor is used in both directions, so the bricks keep their proportions.

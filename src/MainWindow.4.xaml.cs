@@ -609,9 +609,9 @@ namespace Telaio_equivalente
             Lista_Sez_Cord_m.Items.Refresh();
             Lista_Sez_Cord_m.ItemsSource = Definizione_Parametri.listcord;
 
-            // This needs at least one level in listliv; with none, indexing [0] throws
-            // ArgumentOutOfRangeException.
-            h_Parete.Text = Convert.ToString(Definizione_Parametri.listliv[0].Altezza);
+            // The wall height box takes the first level's height; with no level it is left as it
+            // is.
+            if (Definizione_Parametri.listliv.Count > 0) h_Parete.Text = Convert.ToString(Definizione_Parametri.listliv[0].Altezza);
 
 
         }

@@ -219,8 +219,9 @@ namespace Telaio_equivalente
         {
             Telaio_equivalente.Objects.Livelli wpf = Lista_Livelli_origine.SelectedItem as Telaio_equivalente.Objects.Livelli;
             Telaio_equivalente.Objects.Livelli wpf2 = Lista_Livelli_destinazione.SelectedItem as Telaio_equivalente.Objects.Livelli;
-            // Nothing is copied unless both a source and a destination level are selected.
-            if (wpf == null || wpf2 == null) return;
+            // Nothing is copied unless two different levels are selected as source and
+            // destination; copying a level onto itself would delete what it copies.
+            if (wpf == null || wpf2 == null || wpf == wpf2) return;
             if (checkDXF.IsChecked == true)
             {
                 // Removing inside this foreach is valid only because of the break right after it;
@@ -331,13 +332,13 @@ namespace Telaio_equivalente
                     listapareti.Add(npar);
                 }
 
-                // Unlike walls, loads already on the destination level are not removed here, so
-                // each copy appends a further set of loads.
+                // Like walls, loads already on the destination level are replaced by the copies.
                 List<Telaio_equivalente.Objects.FloorLoad> listacariv = new List<Telaio_equivalente.Objects.FloorLoad>();
 
                 ///copia carichi
                 if (checkCar.IsChecked == true)
                 {
+                    listafloor.RemoveAll(ncar => ncar.Livello == wpf2.Name);
                     foreach (Telaio_equivalente.Objects.FloorLoad ncar in listafloor)
                     {
                         if (ncar.Livello == wpf.Name)

@@ -384,8 +384,8 @@ namespace Telaio_equivalente
 
                             var readDWG = new ReadAutodesk(openFileDialog.FileName);
 
-                            // The scaling below runs only when the reader reports success.
-                            model1.StartWork(readDWG);
+                            // The file is read once, synchronously; the scaling below runs only
+                            // when the reader reports success.
                             model1.DoWork(readDWG);
 
                             if (readDWG.Result)
@@ -411,20 +411,17 @@ namespace Telaio_equivalente
                                     entity.Scale(new Point3D(0, 0, 0), scale);
                             }
                         }
-                        catch
+                        catch (Exception ex)
                         {
                             string caption = "exception";
                             System.Windows.Forms.MessageBoxButtons buttons = System.Windows.Forms.MessageBoxButtons.OK;
                             System.Windows.Forms.DialogResult result;
 
-                            // Displays the MessageBox.
+                            // Displays the MessageBox with the error that stopped the import; the
+                            // program stays open.
 
-                            string messageBoxText = "The process cannot access the file because it is being used by another process. Please close it and try again.";
+                            string messageBoxText = ex.Message;
                             result = System.Windows.Forms.MessageBox.Show(messageBoxText, caption, buttons);
-                            if (result == System.Windows.Forms.DialogResult.OK)
-                            {
-                                Close();
-                            }
                         }
 
                     }

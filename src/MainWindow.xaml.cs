@@ -283,6 +283,7 @@ namespace Telaio_equivalente
                 // field as it is. This lets values that differ across the selection survive an
                 // update of the other fields.
                 if (checkCord_m.IsChecked.HasValue) { par.Cord = checkCord_m.IsChecked.Value; }
+                if (h_Parete_m.Text != "") { par.H = Convert.ToDouble(h_Parete_m.Text); }
                 if (Lista_Mat_mur_m.SelectedItem != null) { par.MatPar = Lista_Mat_mur_m.Text; }
                 if (s_Parete_m.Text != "") { par.S = Convert.ToDouble(s_Parete_m.Text); }
                 if ((Lista_Sez_Cord_m.SelectedItem) != null) { par.SezCord = Lista_Sez_Cord_m.Text; }
@@ -313,7 +314,7 @@ namespace Telaio_equivalente
                         // the selection handler reads them into F_inf and F_sup.
                         if (fascia_inf_m.Text != "") { par.finestre[fin.pos, 3] = Convert.ToDouble(fascia_inf_m.Text); }
                         if (fascia_sup_m.Text != "") { par.finestre[fin.pos, 2] = Convert.ToDouble(fascia_sup_m.Text); }
-                        if (dx1_m.Text != "") {
+                        if (dx1_m.Text != "" && dx2_m.Text != "") {
                             x1 = Convert.ToDouble(par.finestre[fin.pos, 4]);
                             y1 = Convert.ToDouble(par.finestre[fin.pos, 5]);
                             x2 = Convert.ToDouble(par.finestre[fin.pos, 6]);

@@ -303,6 +303,8 @@ namespace Telaio_equivalente
                         for (int k = row; k < 19; k++)
                             for (int j = 0; j < 9; j++)
                                 par.finestre[k, j] = par.finestre[k + 1, j];
+                        for (int j = 0; j < 9; j++)
+                            par.finestre[19, j] = 0;
                         par.n_finestre--;
                         break;
                     }

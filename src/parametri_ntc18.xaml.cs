@@ -69,11 +69,11 @@ namespace Telaio_equivalente
             }
             if (LC_l == "LC2" && type == "m_c_s")
             {
-                tab_value.fm = 2; tab_value.t = 0.043; tab_value.E = 1230; tab_value.w = 20;
+                tab_value.fm = 2.5; tab_value.t = 0.043; tab_value.E = 1230; tab_value.w = 20;
             }
             if (LC_l == "LC3" && type == "m_c_s")
             {
-                tab_value.fm = 2; tab_value.t = 0.043; tab_value.E = 1230; tab_value.w = 20;
+                tab_value.fm = 2.5; tab_value.t = 0.043; tab_value.E = 1230; tab_value.w = 20;
             }
 
             if (LC_l == "LC1" && type == "m_p_s")

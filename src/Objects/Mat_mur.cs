@@ -31,6 +31,7 @@ namespace Telaio_equivalente.Objects
             Dens = prevMat.Dens;
             Tau = prevMat.Tau;
             FormTagl = prevMat.FormTagl;
+            ID = prevMat.ID;
             FC = prevMat.FC;
         }
 

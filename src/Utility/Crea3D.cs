@@ -187,13 +187,14 @@ namespace Telaio_equivalente.Utility
                     
                     // The Bitmap constructor throws if Bricks.jpg is not found under
                     // MainWindow.path.
-                    Material Mtxt = new Material(nametxt, new Bitmap(texturefile));
+                    Bitmap bitmap = new Bitmap(texturefile);
+                    Material Mtxt = new Material(nametxt, bitmap);
                     int val = Convert.ToInt32(255 * (100 - trasp_par) / 100);
                     Mtxt.Diffuse = Color.FromArgb(val,Color.White);
-                    // A new Material is built for every wall, but only the first one is stored.
-                    // All walls share one trasp_par, so the stored one has the same alpha as the
-                    // others.
-                    if (model.Materials.Count == 0) { model.Materials.Add(Mtxt); }
+                    // A new Material is built for every wall, but only the first one is stored and
+                    // the others' bitmaps are released. All walls share one trasp_par, so the
+                    // stored one has the same alpha as the others.
+                    if (model.Materials.Count == 0) { model.Materials.Add(Mtxt); } else { bitmap.Dispose(); }
 
                     Mesh mesh = baseDiff[0].ConvertToMesh(true);
                     // The texture scale is 6 divided by the wall length in plan, so a wall 3 long
@@ -230,13 +231,14 @@ namespace Telaio_equivalente.Utility
 
                         // The Bitmap constructor throws if old-cement-wall-texture.jpg is not
                         // found under MainWindow.path.
-                        Material Mtxt2 = new Material(nametxt2, new Bitmap(texturefile2));
+                        Bitmap bitmap2 = new Bitmap(texturefile2);
+                        Material Mtxt2 = new Material(nametxt2, bitmap2);
                         // The ring beam reuses the wall alpha (trasp_par), not trasp_sol.
                         Mtxt2.Diffuse = Color.FromArgb(val,Color.White);
                         // The concrete material is added only when the brick material is the sole
                         // entry. This relies on the Clear at the top and on a wall having been
                         // processed first.
-                        if (model.Materials.Count == 1) { model.Materials.Add(Mtxt2); }
+                        if (model.Materials.Count == 1) { model.Materials.Add(Mtxt2); } else { bitmap2.Dispose(); }
 
                         Mesh mesh2 = cord.ConvertToMesh(true);
                         mesh2.ApplyMaterial(nametxt2, textureMappingType.Planar, scale, scale);
@@ -920,11 +922,13 @@ namespace Telaio_equivalente.Utility
                     string nametxt = "Wall bricks";
                     string texturefile = MainWindow.path + "\\Bricks.jpg";
 
-                    Material Mtxt = new Material(nametxt, new Bitmap(texturefile));
+                    Bitmap bitmap = new Bitmap(texturefile);
+                    Material Mtxt = new Material(nametxt, bitmap);
                     int val = Convert.ToInt32(255 * (100 - trasp_par) / 100);
                     Mtxt.Diffuse = Color.FromArgb(val, Color.White);
-                    // Relies on the Clear at the top; only the first wall's material is stored.
-                    if (model.Materials.Count == 0) { model.Materials.Add(Mtxt); }
+                    // Relies on the Clear at the top; only the first wall's material is stored, and
+                    // the others' bitmaps are released.
+                    if (model.Materials.Count == 0) { model.Materials.Add(Mtxt); } else { bitmap.Dispose(); }
 
                     Mesh mesh = baseDiff[0].ConvertToMesh(true);
                     // Texture scale is 6 over the wall length in plan; it is reused for the ring
@@ -952,10 +956,11 @@ namespace Telaio_equivalente.Utility
                         string nametxt2 = "cls";
                         string texturefile2 = MainWindow.path + "\\old-cement-wall-texture.jpg";
 
-                        Material Mtxt2 = new Material(nametxt2, new Bitmap(texturefile2));
+                        Bitmap bitmap2 = new Bitmap(texturefile2);
+                        Material Mtxt2 = new Material(nametxt2, bitmap2);
                         Mtxt2.Diffuse = Color.FromArgb(val, Color.White);
                         // Added only right after the brick material, so that it lands at index 1.
-                        if (model.Materials.Count == 1) { model.Materials.Add(Mtxt2); }
+                        if (model.Materials.Count == 1) { model.Materials.Add(Mtxt2); } else { bitmap2.Dispose(); }
 
                         Mesh mesh2 = cord.ConvertToMesh(true);
                         mesh2.ApplyMaterial(nametxt2, textureMappingType.Planar, scale, scale);
