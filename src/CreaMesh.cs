@@ -178,11 +178,10 @@ namespace Telaio_equivalente
                                 double L_input_y = y2_input - y1_input;
                                 double L_input_Beam = Math.Sqrt(L_input_x * L_input_x + L_input_y * L_input_y);
 
-                                // Math.Round has no digit count here, so each component becomes
-                                // -1, 0 or 1. SenDir holds the x component and CosDir the y
-                                // component.
-                                double SenDir = Math.Round(L_input_x / L_input_Beam);
-                                double CosDir = Math.Round(L_input_y / L_input_Beam);
+                                // The components are rounded to 6 digits, as for the openings.
+                                // SenDir holds the x component and CosDir the y component.
+                                double SenDir = Math.Round(L_input_x / L_input_Beam, 6);
+                                double CosDir = Math.Round(L_input_y / L_input_Beam, 6);
 
                                 // y1_Rot is the wall line's offset across its direction. A wall
                                 // along x at y = 3 gives 3. A wall along y at x = 2 gives -2.
@@ -200,8 +199,8 @@ namespace Telaio_equivalente
                                 L_input_y = y2_input - y1_input;
                                 L_input_Beam = Math.Sqrt(L_input_x * L_input_x + L_input_y * L_input_y);
 
-                                double SenDir_new = Math.Round(L_input_x / L_input_Beam);
-                                double CosDir_new = Math.Round(L_input_y / L_input_Beam);
+                                double SenDir_new = Math.Round(L_input_x / L_input_Beam, 6);
+                                double CosDir_new = Math.Round(L_input_y / L_input_Beam, 6);
 
                                 double x1_Rot_new = (x1_input* SenDir_new + y1_input * CosDir_new);
                                   double y1_Rot_new = (-x1_input * CosDir_new + y1_input * SenDir_new);
@@ -421,7 +420,7 @@ namespace Telaio_equivalente
                         double x = curNodeJ.X - curNodeI.X;
                         double y = curNodeJ.Y - curNodeI.Y;
                         double lplin = Math.Sqrt (Math.Pow(x, 2)+Math.Pow(y, 2));
-                        // Here the directions are rounded to 6 digits, unlike the facade grouping.
+                        // Here too the directions are rounded to 6 digits.
                         double SenDir = Math.Round(x / lplin, 6);
                         double CosDir = Math.Round(y / lplin, 6);
                         Point curNodeI_r= new Point( (curNodeI.X * SenDir + curNodeI.Y * CosDir), (-curNodeI.X * CosDir + curNodeI.Y * SenDir));
@@ -433,7 +432,8 @@ namespace Telaio_equivalente
                         {
                             Spandrels nextSapndrel = curFacade.Spandrel[j_sp];
                             int nextLevel = nextSapndrel.Level;
-                            if (curLevel == nextLevel)
+                            // A spandrel already merged with an earlier one is not merged again.
+                            if (curLevel == nextLevel && nextSapndrel.merged == false)
                             {
                                 double x_new = 0;
                                 int id_new_lvl=0;
@@ -472,9 +472,11 @@ namespace Telaio_equivalente
                                     beta = x2 - x3;
                                 }
                                 else { beta = x1 - x4; }
-                                // A merge happens when the gap is at most half the candidate's
-                                // length. With a 1.5 candidate, a gap of up to 0.75 still merges.
-                                if(beta <= lplin/2)
+                                // A merge happens when one spandrel lies below the slab at x_new
+                                // and the other above it, and the gap is at most half the
+                                // candidate's length. With a 1.5 candidate, a gap of up to 0.75
+                                // still merges.
+                                if(beta <= lplin/2 && (curSpandrel.Centroid.Z - x_new) * (nextSapndrel.Centroid.Z - x_new) < 0)
                                 {
                                     // NodeI is averaged with NodeI and NodeJ with NodeJ, in the
                                     // rotated frame.
@@ -530,6 +532,8 @@ namespace Telaio_equivalente
                 }
             }
 
+
+            Gv.ListSpandrels = TotSpandrel;
 
             #endregion
 
@@ -1047,6 +1051,32 @@ namespace Telaio_equivalente
                 }
 
 
+                // A pier that touches no other pier, such as one between two openings, gets its own
+                // node at its centre at the level's upper elevation, and on Level_1 a base node at
+                // z = 0 too, as the merge step gives the others.
+                if (PierNodes.Count == 0)
+                {
+                    Nodes ownNode = new Nodes();
+                    ownNode.Name = "N" + System.Convert.ToString(Gv.ListNodes.Count + 1);
+                    ownNode.Coord = new Point3D(curPier.Centroid.X, curPier.Centroid.Y, curPier.Ztop);
+                    ownNode.LvlName = curPier.lvlname;
+                    ownNode.Piers = new List<string>() { curPier.Name };
+                    ownNode.facade = new List<int>() { curPier.IDfacade };
+                    Gv.ListNodes.Add(ownNode);
+                    PierNodes.Add(ownNode);
+                    if (ownNode.LvlName == "Level_1")
+                    {
+                        Nodes baseNode = new Nodes();
+                        baseNode.Name = "N" + System.Convert.ToString(Gv.ListNodes.Count + 1);
+                        baseNode.Coord = new Point3D(curPier.Centroid.X, curPier.Centroid.Y, 0);
+                        baseNode.LvlName = "Level_0";
+                        baseNode.Piers = new List<string>() { curPier.Name };
+                        baseNode.facade = new List<int>() { curPier.IDfacade };
+                        Gv.ListNodes.Add(baseNode);
+                        PierNodes.Add(baseNode);
+                    }
+                }
+
                 int nPierNodes = PierNodes.Count;
 
                 // Level_1 piers already have their z = 0 nodes from the merge step. Other piers
@@ -1154,8 +1184,7 @@ namespace Telaio_equivalente
 
                
 
-                // With no candidate above or below, that end falls back to PierNodes[0]. An empty
-                // PierNodes throws here.
+                // With no candidate above or below, that end falls back to PierNodes[0].
                 Nodes Node1 = PierNodes[bestMatch1];
                 Nodes Node2 = PierNodes[bestMatch2];
 

@@ -16,23 +16,6 @@ namespace Telaio_equivalente.Export
 
         public void openprj()
         {
-            // Materials and ring-beam sections live in two lists each, here and in Variables. Both
-            // are cleared and then filled together below, so they hold the same entries at the
-            // same indices.
-            Definizione_Parametri.listacc.Clear();
-            Definizione_Parametri.listcls.Clear();
-            Definizione_Parametri.listmur.Clear();
-            Definizione_Parametri.listcord.Clear();
-            Definizione_Parametri.listliv.Clear();
-
-            MainWindow.listapareti.Clear();
-            MainWindow.listafloor.Clear();
-
-            Variables.Mat_clsList.Clear();
-            Variables.Mat_murList.Clear();
-            Variables.Mat_accList.Clear();
-            Variables.Mat_cordoliList.Clear();
-
             OpenFileDialog myopenFileDialog = new OpenFileDialog();
             myopenFileDialog.Filter = "MEF project (*.efp)|*.efp";
             bool? result = myopenFileDialog.ShowDialog();
@@ -46,8 +29,25 @@ namespace Telaio_equivalente.Export
                 // fetched while loading.
                 xmlDoc.XmlResolver = null;
                 // A file that is not well-formed XML makes Load throw, and nothing in this method
-                // catches it.
+                // catches it; the current model is then left as it was.
                 xmlDoc.Load(myopenFileDialog.FileName);
+
+                // Materials and ring-beam sections live in two lists each, here and in Variables.
+                // Both are cleared only once the file is read, and then filled together below, so
+                // they hold the same entries at the same indices.
+                Definizione_Parametri.listacc.Clear();
+                Definizione_Parametri.listcls.Clear();
+                Definizione_Parametri.listmur.Clear();
+                Definizione_Parametri.listcord.Clear();
+                Definizione_Parametri.listliv.Clear();
+
+                MainWindow.listapareti.Clear();
+                MainWindow.listafloor.Clear();
+
+                Variables.Mat_clsList.Clear();
+                Variables.Mat_murList.Clear();
+                Variables.Mat_accList.Clear();
+                Variables.Mat_cordoliList.Clear();
 
                 // Each group is found by its absolute path under the project root, so the order of
                 // the groups in the file does not matter. A missing group yields no nodes and

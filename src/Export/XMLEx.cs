@@ -146,10 +146,10 @@ namespace Telaio_equivalente.Export
             writer.WriteElementString("NoPhs", "0");
             writer.WriteElementString("NoCChecks_FRM", "0");
 
-            // The declared number of masonry checks follows Variables.cap_split. The
-            // Masonry_Cap_Checks block further down writes its check when mur > 0. Both must
-            // describe the same number of Cap_Check entries.
-            if (Variables.cap_split == true)
+            // The Masonry_Cap_Checks block further down writes its check when mur > 0, that is
+            // when an exported spandrel (H > 0.1) has RigidBeam false; the declared number of
+            // masonry checks uses the same test, so both describe the same Cap_Check entries.
+            if (MainWindow.listafasce.Any(fas => fas.H > 0.1 && fas.RigidBeam == false))
             {
                 writer.WriteElementString("NoCChecks_NonFRM", "1");
             }
@@ -332,7 +332,7 @@ namespace Telaio_equivalente.Export
                 writer.WriteElementString("Dimension_ID2", "0.025");                           // copriferro preso come secondo valore della tabella fisso 0.025
                 writer.WriteEndElement();
 
-                writer.WriteStartElement("Reinfοrcement_Patterns");
+                writer.WriteStartElement("Reinforcement_Patterns");
                 writer.WriteStartElement("Reinf_Pattern0");                                             //prima ripetizione automatica di fibrorinforzo definite nel progetto di templarita
                 // All four reinforcement patterns carry zero bars, so no steel area enters a wall
                 // section.
@@ -457,7 +457,7 @@ namespace Telaio_equivalente.Export
                     writer.WriteElementString("Dimension_ID2", "0.025");                           // copriferro fisso 0.025
                     writer.WriteEndElement();
 
-                    writer.WriteStartElement("Reinfοrcement_Patterns");
+                    writer.WriteStartElement("Reinforcement_Patterns");
                     writer.WriteStartElement("Reinf_Pattern0");                                             //prima ripetizione automatica di fibrorinforzo definite nel progetto di templarita
                     writer.WriteElementString("ReinfPatternType", "3");
                     writer.WriteElementString("Number_of_Bars", "0");
@@ -567,7 +567,7 @@ namespace Telaio_equivalente.Export
                 writer.WriteElementString("Dimension_ID2", Convert.ToString(cord.Copriferro));         //copriferro
                 writer.WriteEndElement();                        
 
-                writer.WriteStartElement("Reinfοrcement_Patterns");
+                writer.WriteStartElement("Reinforcement_Patterns");
                 writer.WriteStartElement("Reinf_Pattern0");
                 writer.WriteElementString("ReinfPatternType", "8");                               //bilayer corner reinforcement
                 // Bottom bars use Nfinf and Fiinf and top bars use Nfsup and Fisup; the side layer
@@ -684,9 +684,10 @@ namespace Telaio_equivalente.Export
                 // questi sui indennita per l'ARS sono comunque indispensabili
                 writer.WriteElementString("Parameter0", Convert.ToString(elemento.Base*elemento.Altezza*resCls.E));
                 // This is the bending stiffness E * b * h^3 / 12 with h = Altezza. The same 0.3 x
-                // 0.4 section gives 0.0016 m^4 and 48000 kN m^2.
+                // 0.4 section gives 0.0016 m^4 and 48000 kN m^2. Parameter2 is the stiffness about
+                // the other axis, E * h * b^3 / 12.
                 writer.WriteElementString("Parameter1", Convert.ToString((elemento.Base * elemento.Altezza * elemento.Altezza * elemento.Altezza * resCls.E)/12 ));
-                writer.WriteElementString("Parameter2", Convert.ToString((elemento.Base * elemento.Altezza * elemento.Altezza * elemento.Altezza * resCls.E) / 12));
+                writer.WriteElementString("Parameter2", Convert.ToString((elemento.Altezza * elemento.Base * elemento.Base * elemento.Base * resCls.E) / 12));
 
                 double altMax = Math.Max(elemento.Altezza,elemento.Base);
                 double altmin = Math.Min(elemento.Altezza,elemento.Base);
@@ -1379,7 +1380,7 @@ namespace Telaio_equivalente.Export
             {
                 writer.WriteStartElement("Cap_Check_0");                    //condizioni di carico Per non perdere la resistenza
                 writer.WriteElementString("Name", "M_keep");
-                writer.WriteElementString("Description", "(In-plane Bending Moment Capacity) &lt; Code-defined value");
+                writer.WriteElementString("Description", "(In-plane Bending Moment Capacity) < Code-defined value");
                 writer.WriteElementString("Type", "Masonry Element Bending Momemnt Capacity");
                 writer.WriteElementString("Direction", "M2");
                 writer.WriteElementString("NoOfElements", Convert.ToString(MainWindow.listamaschi.Count+nrigid));
@@ -1423,7 +1424,7 @@ namespace Telaio_equivalente.Export
             {
                 writer.WriteStartElement("Cap_Check_0");                    //Per perdere la resistenza
                 writer.WriteElementString("Name", "M_nores");
-                writer.WriteElementString("Description", "(In-plane Bending Moment Capacity) &lt; Code-defined value");
+                writer.WriteElementString("Description", "(In-plane Bending Moment Capacity) < Code-defined value");
                 writer.WriteElementString("Type", "Masonry Element Bending Momemnt Capacity");
                 writer.WriteElementString("Direction", "M2");
                 writer.WriteElementString("NoOfElements", Convert.ToString(mur));

@@ -118,7 +118,7 @@ namespace Telaio_equivalente.Export
             w.WriteElementString("NoNodes", System.Convert.ToString(nNodes));
 
             //Elementi e vincoli
-            double nElems = MainWindow.listacordoli.Count + nfasce_resist + MainWindow.listamaschi_S_AVG.Count + MainWindow.listaElastic_S_AVG.Count;
+            double nElems = MainWindow.listacordoli_S_AVG.Count + nfasce_resist + MainWindow.listamaschi_S_AVG.Count + MainWindow.listaElastic_S_AVG.Count;
             w.WriteElementString("NoElems", System.Convert.ToString(nElems));
             double nConstr = MainWindow.listaconstraints.Count;
             w.WriteElementString("NoConstr", System.Convert.ToString(nConstr));
@@ -142,7 +142,8 @@ namespace Telaio_equivalente.Export
             w.WriteElementString("NoElmLod", "0");
             w.WriteElementString("NoPhs", "0");
             w.WriteElementString("NoCChecks_FRM", "0");
-            if (Variables.cap_split)
+            // The same test as the Masonry_Cap_Checks block below, so the count matches it.
+            if (MainWindow.listafasce_S_AVG.Any(f => f.H > 0.1 && !f.RigidBeam))
                 w.WriteElementString("NoCChecks_NonFRM", "1");
             else
                 w.WriteElementString("NoCChecks_NonFRM", "0");
@@ -330,7 +331,7 @@ namespace Telaio_equivalente.Export
                 w.WriteEndElement();
 
                 // Keep this tag text character for character the same in all three section loops.
-                w.WriteStartElement("Reinfοrcement_Patterns");
+                w.WriteStartElement("Reinforcement_Patterns");
                 w.WriteStartElement("Reinf_Pattern0");
                 // All four patterns declare zero bars.
                 w.WriteElementString("ReinfPatternType", "3");
@@ -451,7 +452,7 @@ namespace Telaio_equivalente.Export
                     w.WriteElementString("Dimension_ID2", "0.025");
                     w.WriteEndElement();
 
-                    w.WriteStartElement("Reinfοrcement_Patterns");
+                    w.WriteStartElement("Reinforcement_Patterns");
                     w.WriteStartElement("Reinf_Pattern0");
                     w.WriteElementString("ReinfPatternType", "3");
                     w.WriteElementString("Number_of_Bars", "0");
@@ -555,7 +556,7 @@ namespace Telaio_equivalente.Export
                 w.WriteElementString("Dimension_ID2", System.Convert.ToString(c.Copriferro));
                 w.WriteEndElement();
 
-                w.WriteStartElement("Reinfοrcement_Patterns");
+                w.WriteStartElement("Reinforcement_Patterns");
                 w.WriteStartElement("Reinf_Pattern0");
                 w.WriteElementString("ReinfPatternType", "8");
                 // Pattern 8 carries c.Nfinf bars of c.Fiinf and pattern 9 carries c.Nfsup bars of
@@ -670,9 +671,9 @@ namespace Telaio_equivalente.Export
                 // 0.25 and E 30000000 give 2250000.
                 w.WriteElementString("Parameter0", System.Convert.ToString(c.Base * c.Altezza * cls_c.E));
                 // Parameter1 is Base·Altezza³·E/12. With the same numbers: 0.3 × 0.015625 ×
-                // 30000000 / 12 = 11718.75. Parameter2 is written with the identical expression.
+                // 30000000 / 12 = 11718.75. Parameter2 is the other axis, Altezza·Base³·E/12.
                 w.WriteElementString("Parameter1", System.Convert.ToString(c.Base * c.Altezza * c.Altezza * c.Altezza * cls_c.E / 12.0));
-                w.WriteElementString("Parameter2", System.Convert.ToString(c.Base * c.Altezza * c.Altezza * c.Altezza * cls_c.E / 12.0));
+                w.WriteElementString("Parameter2", System.Convert.ToString(c.Altezza * c.Base * c.Base * c.Base * cls_c.E / 12.0));
 
                 double di_axx = Math.Max(c.Altezza, c.Base);
                 double di_axx_rid = Math.Min(c.Altezza, c.Base);
@@ -1327,7 +1328,7 @@ namespace Telaio_equivalente.Export
             {
                 w.WriteStartElement("Cap_Check_0");
                 w.WriteElementString("Name", "M_nores");
-                w.WriteElementString("Description", "(In-plane Bending Moment Capacity) &lt; Code-defined value");
+                w.WriteElementString("Description", "(In-plane Bending Moment Capacity) < Code-defined value");
                 w.WriteElementString("Type", "Masonry Element Bending Momemnt Capacity");
                 w.WriteElementString("Direction", "M2");
                 // NoOfElements is mmm. The loop below writes exactly the spandrels with f.H > 0.1

@@ -52,12 +52,12 @@ namespace Telaio_equivalente.Utility
                 switch (datidxf[j])
                 {
                     case "LINE":
-                        dxf_line_coord[i, 0] = Convert.ToDouble(datidxf[j + 12], System.Globalization.CultureInfo.InvariantCulture);
-                        dxf_line_coord[i, 1] = Convert.ToDouble(datidxf[j + 14], System.Globalization.CultureInfo.InvariantCulture);
-                        dxf_line_coord[i, 2] = Convert.ToDouble(datidxf[j + 16], System.Globalization.CultureInfo.InvariantCulture);
-                        dxf_line_coord[i, 3] = Convert.ToDouble(datidxf[j + 18], System.Globalization.CultureInfo.InvariantCulture);
-                        dxf_line_coord[i, 4] = Convert.ToDouble(datidxf[j + 20], System.Globalization.CultureInfo.InvariantCulture);
-                        dxf_line_coord[i, 5] = Convert.ToDouble(datidxf[j + 22], System.Globalization.CultureInfo.InvariantCulture);
+                        dxf_line_coord[i, 0] = Convert.ToDouble(datidxf[j + 12]);
+                        dxf_line_coord[i, 1] = Convert.ToDouble(datidxf[j + 14]);
+                        dxf_line_coord[i, 2] = Convert.ToDouble(datidxf[j + 16]);
+                        dxf_line_coord[i, 3] = Convert.ToDouble(datidxf[j + 18]);
+                        dxf_line_coord[i, 4] = Convert.ToDouble(datidxf[j + 20]);
+                        dxf_line_coord[i, 5] = Convert.ToDouble(datidxf[j + 22]);
                         i++;
                         break;
                     default:

@@ -64,23 +64,20 @@ namespace Telaio_equivalente.Utility
                     //se è il primo punto del pavimento trovo la direzione di carico
                     if (i == 0)
                     {
-                        //devo dividere per il modulo
-                        double dist = Math.Sqrt((P2.X - P1.X) * (P2.X - P1.X) + (P2.Y - P1.Y) * (P2.Y - P1.Y));
-                        double cos = (P2.X - P1.X) / dist;
+                        // The edge angle, signed by its Y step.
+                        double ang = Math.Atan2(P2.Y - P1.Y, P2.X - P1.X);
                         // The load direction is the first edge's angle plus Floor.Dir degrees.
-                        // Acos returns 0..π, so an edge angle ignores the sign of its Y step.
-                        dir_carico = Math.Acos(cos) + (Floor.Dir * Math.PI / 180) ;     // rad
+                        dir_carico = ang + (Floor.Dir * Math.PI / 180) ;     // rad
                         // sum is |sin| of the angle between the load direction and the edge,
                         // rounded to 4 places. It is 1 for edges across the load direction and 0
-                        // for edges along it. A zero-length edge makes cos NaN.
-                        sum = Math.Round(Math.Sin(dir_carico - Math.Acos(cos)), 4);
+                        // for edges along it.
+                        sum = Math.Round(Math.Sin(dir_carico - ang), 4);
                         if (sum < 0) sum = -sum;
                     }
                     else
                     {
-                        double dist = Math.Sqrt((P2.X - P1.X) * (P2.X - P1.X) + (P2.Y - P1.Y) * (P2.Y - P1.Y));
-                        double cos = (P2.X - P1.X) / dist;
-                        sum = Math.Round(Math.Sin(dir_carico - Math.Acos(cos)), 4);
+                        double ang = Math.Atan2(P2.Y - P1.Y, P2.X - P1.X);
+                        sum = Math.Round(Math.Sin(dir_carico - ang), 4);
                         if (sum < 0) sum = -sum;
                     }
 
@@ -103,10 +100,12 @@ namespace Telaio_equivalente.Utility
                             {
                                 Objects.FloorLoadPar fzpar = new Objects.FloorLoadPar();
                                 fzpar.NameP = p.Name;
-                                // Delta1 and Delta2 are distances from the wall's Nodo1 to the two
-                                // edge ends, which places the edge span along the wall.
-                                fzpar.Delta1 = Math.Sqrt((p.Nodo1.X - P1.X) * (p.Nodo1.X - P1.X) + (p.Nodo1.Y - P1.Y) * (p.Nodo1.Y - P1.Y));
-                                fzpar.Delta2 = Math.Sqrt((p.Nodo1.X - P2.X) * (p.Nodo1.X - P2.X) + (p.Nodo1.Y - P2.Y) * (p.Nodo1.Y - P2.Y));
+                                double delta_parete = Math.Sqrt((p.Nodo2.X - p.Nodo1.X) * (p.Nodo2.X - p.Nodo1.X) + (p.Nodo2.Y - p.Nodo1.Y) * (p.Nodo2.Y - p.Nodo1.Y));
+                                // Delta1 and Delta2 are the positions of the two edge ends along
+                                // the wall from its Nodo1, negative before Nodo1, which places the
+                                // edge span along the wall.
+                                fzpar.Delta1 = ((P1.X - p.Nodo1.X) * (p.Nodo2.X - p.Nodo1.X) + (P1.Y - p.Nodo1.Y) * (p.Nodo2.Y - p.Nodo1.Y)) / delta_parete;
+                                fzpar.Delta2 = ((P2.X - p.Nodo1.X) * (p.Nodo2.X - p.Nodo1.X) + (P2.Y - p.Nodo1.Y) * (p.Nodo2.Y - p.Nodo1.Y)) / delta_parete;
 
                                 //devo scambiare piu vicino e piu lontano se necessario
                                 if (fzpar.Delta1 > fzpar.Delta2)
@@ -116,7 +115,6 @@ namespace Telaio_equivalente.Utility
                                     fzpar.Delta2 = dist_1;
                                 }
 
-                                double delta_parete = Math.Sqrt((p.Nodo2.X - p.Nodo1.X) * (p.Nodo2.X - p.Nodo1.X) + (p.Nodo2.Y - p.Nodo1.Y) * (p.Nodo2.Y - p.Nodo1.Y));
                                 fzpar.NameFL = Floor.Name;
                                 // The weight is edge length times sum, taken before the clamping
                                 // below, so an edge longer than the wall still weighs its full
@@ -214,19 +212,16 @@ namespace Telaio_equivalente.Utility
                     //se è il primo punto del pavimento trovo la direzione di carico
                     if (i == 0)
                     {
-                        //devo dividere per il modulo
-                        double dist = Math.Sqrt((P2.X - P1.X) * (P2.X - P1.X) + (P2.Y - P1.Y) * (P2.Y - P1.Y));
-                        double cos = (P2.X - P1.X) / dist;
+                        double ang = Math.Atan2(P2.Y - P1.Y, P2.X - P1.X);
 
-                        dir_carico = Math.Acos(cos) + (Floor.Dir * Math.PI / 180);     // rad
-                        sum = Math.Round(Math.Sin(dir_carico - Math.Acos(cos)), 4);
+                        dir_carico = ang + (Floor.Dir * Math.PI / 180);     // rad
+                        sum = Math.Round(Math.Sin(dir_carico - ang), 4);
                         if (sum < 0) sum = -sum;
                     }
                     else
                     {
-                        double dist = Math.Sqrt((P2.X - P1.X) * (P2.X - P1.X) + (P2.Y - P1.Y) * (P2.Y - P1.Y));
-                        double cos = (P2.X - P1.X) / dist;
-                        sum = Math.Round(Math.Sin(dir_carico - Math.Acos(cos)), 4);
+                        double ang = Math.Atan2(P2.Y - P1.Y, P2.X - P1.X);
+                        sum = Math.Round(Math.Sin(dir_carico - ang), 4);
                         if (sum < 0) sum = -sum;
                     }
 
@@ -246,8 +241,9 @@ namespace Telaio_equivalente.Utility
                             {
                                 Objects.FloorLoadPar fzpar = new Objects.FloorLoadPar();
                                 fzpar.NameP = p.Name;
-                                fzpar.Delta1 = Math.Sqrt((p.Nodo1.X - P1.X) * (p.Nodo1.X - P1.X) + (p.Nodo1.Y - P1.Y) * (p.Nodo1.Y - P1.Y));
-                                fzpar.Delta2 = Math.Sqrt((p.Nodo1.X - P2.X) * (p.Nodo1.X - P2.X) + (p.Nodo1.Y - P2.Y) * (p.Nodo1.Y - P2.Y));
+                                double delta_parete = Math.Sqrt((p.Nodo2.X - p.Nodo1.X) * (p.Nodo2.X - p.Nodo1.X) + (p.Nodo2.Y - p.Nodo1.Y) * (p.Nodo2.Y - p.Nodo1.Y));
+                                fzpar.Delta1 = ((P1.X - p.Nodo1.X) * (p.Nodo2.X - p.Nodo1.X) + (P1.Y - p.Nodo1.Y) * (p.Nodo2.Y - p.Nodo1.Y)) / delta_parete;
+                                fzpar.Delta2 = ((P2.X - p.Nodo1.X) * (p.Nodo2.X - p.Nodo1.X) + (P2.Y - p.Nodo1.Y) * (p.Nodo2.Y - p.Nodo1.Y)) / delta_parete;
 
                                 //devo scambiare piu vicino e piu lontano se necessario
                                 if (fzpar.Delta1 > fzpar.Delta2)
@@ -257,7 +253,6 @@ namespace Telaio_equivalente.Utility
                                     fzpar.Delta2 = dist_1;
                                 }
 
-                                double delta_parete = Math.Sqrt((p.Nodo2.X - p.Nodo1.X) * (p.Nodo2.X - p.Nodo1.X) + (p.Nodo2.Y - p.Nodo1.Y) * (p.Nodo2.Y - p.Nodo1.Y));
                                 fzpar.NameFL = Floor.Name;
                                 fzpar.Peso = Math.Sqrt((fzpar.Delta2 - fzpar.Delta1) * (fzpar.Delta2 - fzpar.Delta1)) * sum;
 
@@ -626,6 +621,8 @@ namespace Telaio_equivalente.Utility
                                 {
                                     create = true;
                                     editc.List_node_slave.Add(n.NomeNodo);
+                                    // The node's later floor names merge into this diaphragm.
+                                    nameconstraints = editc.NomeConstraints;
                                     //ho già assegnato il nodo e posso uscire dal foreach
                                     break;
                                 }
@@ -636,15 +633,16 @@ namespace Telaio_equivalente.Utility
                         //trovo se due floorload hanno lo stesso name e posso caricarlo allo stesso diaframma
                         if(create == false & countsecond > 1)
                         {
-                            // The merge target is the diaphragm named nameconstraints. That name
-                            // changes only when a diaphragm is created, so it is always the most
-                            // recently created one.
+                            // The merge target is the diaphragm named nameconstraints: the one
+                            // that the node's previous floor name joined or created. The node is
+                            // added as slave only if it is not already its master or slave.
                             foreach (Objects.Constraints_M editc in MainWindow.listaconstraints_M)
                             {
                                 if (editc.NomeConstraints == nameconstraints)
                                 {
                                     create = true;
-                                    editc.List_node_slave.Add(n.NomeNodo);
+                                    if (editc.Nodo_master != n.NomeNodo && !editc.List_node_slave.Contains(n.NomeNodo))
+                                        editc.List_node_slave.Add(n.NomeNodo);
                                     //aggiungo questa floorload
                                     editc.NameFL.Add(namefloorload);
                                     //ho già assegnato il nodo e posso uscire dal foreach
