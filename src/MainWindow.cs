@@ -366,15 +366,15 @@ namespace Telaio_equivalente
                     {
                         try
                         {
-                            Livelli x = Lista_Livelli.SelectedItem as Livelli;
+                            Livelli liv = Lista_Livelli.SelectedItem as Livelli;
                             // Removes the drawing previously imported on this level before loading
                             // a new one. The break is required because removing from listaurfa and
                             // then continuing the foreach would throw on the next iteration.
-                            foreach(Autodesk_rfa obj in listaurfa)
+                            foreach(Autodesk_rfa importato in listaurfa)
                             {
-                                if(obj.Livello == x.Name)
+                                if(importato.Livello == liv.Name)
                                 {
-                                    listaurfa.Remove(obj);
+                                    listaurfa.Remove(importato);
                                     Refresh_eye();
                                     break;
                                 }
@@ -455,14 +455,14 @@ namespace Telaio_equivalente
                 // Add the entities read to the Workspace.
                 reader.AddToScene(model1, NOT_MODIFIED_COLOR);
 
-                Livelli x = Lista_Livelli.SelectedItem as Livelli;
-                Autodesk_rfa y = new Autodesk_rfa();
-                y.Livello = x.Name;
-                y.rfa = reader;
-                y.Path = reader.FileName;
+                Livelli liv = Lista_Livelli.SelectedItem as Livelli;
+                Autodesk_rfa importato = new Autodesk_rfa();
+                importato.Livello = liv.Name;
+                importato.rfa = reader;
+                importato.Path = reader.FileName;
                 // Each import is recorded with the level it was loaded on. A later import on that
                 // level finds it and removes it.
-                listaurfa.Add(y);
+                listaurfa.Add(importato);
 
                 model1.Layers[0].LineWeight = 2f;
                 model1.Layers[0].Color = MyModel.DrawingColor;
@@ -553,8 +553,8 @@ namespace Telaio_equivalente
         {
             var typeO = (ComboBoxItem)selectionelem.SelectedItem;
             string str;
-            string str2 = typeO.Content.ToString();
-            if (str2 == "Walls" )
+            string etichetta = typeO.Content.ToString();
+            if (etichetta == "Walls" )
             {
                 str = "Parete";
                 modify_par.Visibility = Visibility.Visible;
@@ -565,7 +565,7 @@ namespace Telaio_equivalente
                 Button_modif.Visibility = Visibility.Hidden;
                 def_comb_m.Visibility = Visibility.Hidden;
             }
-            else if (str2 == "Openings")
+            else if (etichetta == "Openings")
             {
                 str = "Finestra";
                 modify_par.Visibility = Visibility.Hidden;
