@@ -99,8 +99,8 @@ namespace Telaio_equivalente
                     count++;
                 }
             }
-            int count_mat = -1;
-            int count_cord = -1;
+            int pos_mat = -1;
+            int pos_cord = -1;
             if (!Double.IsNaN(par_mod.H)) {
                 h_Parete_m.Text = Convert.ToString(par_mod.H);
             } else {
@@ -115,11 +115,11 @@ namespace Telaio_equivalente
                 foreach (Objects.Mat_mur mu in Definizione_Parametri.listmur) {
                     if (mu.Name == par_mod.MatPar) {
                         // If several materials share a name, the index of the last one is kept. If
-                        // none matches, count_mat stays -1 and the list shows no selection.
-                        count_mat = Definizione_Parametri.listmur.IndexOf(mu);
+                        // none matches, pos_mat stays -1 and the list shows no selection.
+                        pos_mat = Definizione_Parametri.listmur.IndexOf(mu);
                     }
                 }
-                Lista_Mat_mur_m.SelectedIndex = count_mat;
+                Lista_Mat_mur_m.SelectedIndex = pos_mat;
             } else {
                 Lista_Mat_mur_m.SelectedIndex = -1;
             }
@@ -131,10 +131,10 @@ namespace Telaio_equivalente
             if (par_mod.SezCord != null) {
                 foreach (Objects.Cordoli cu in Definizione_Parametri.listcord) {
                     if (cu.Name == par_mod.SezCord) {
-                        count_cord = Definizione_Parametri.listcord.IndexOf(cu);
+                        pos_cord = Definizione_Parametri.listcord.IndexOf(cu);
                     }
                 }
-                Lista_Sez_Cord_m.SelectedIndex = count_cord;
+                Lista_Sez_Cord_m.SelectedIndex = pos_cord;
             } else {
                 Lista_Sez_Cord_m.SelectedIndex = -1;
             }
@@ -495,13 +495,13 @@ namespace Telaio_equivalente
                                 }
                             } else if (cd.type == "Carico") 
                             {
-                                foreach (Objects.FloorLoad par in listafloor)
+                                foreach (Objects.FloorLoad fl in listafloor)
                                 {
                                     // Floor loads are matched by name, and only the first load
                                     // with that name is taken.
-                                    if (cd.otherinfo == par.Name)
+                                    if (cd.otherinfo == fl.Name)
                                     {
-                                        modif_floor.Add(par);
+                                        modif_floor.Add(fl);
                                         break;
                                     }
                                 }
@@ -510,13 +510,13 @@ namespace Telaio_equivalente
                                 foreach (Objects.Pareti par in listapareti)
                                 {
                                     if (par.Name == cd.otherinfo) {
-                                        int countpar = listapareti.IndexOf(par);
+                                        int pos_par = listapareti.IndexOf(par);
                                         int pos_fin = 0;
                                         // Only rows 0 to 18 are searched. If no row matches the
                                         // id, pos_fin stays 0 and the opening in row 0 is used.
                                         for (int i = 0; i < 19; i++) 
                                         {
-                                            if (cd.id == listapareti[countpar].finestre[i, 8]) 
+                                            if (cd.id == listapareti[pos_par].finestre[i, 8]) 
                                             {
                                                 pos_fin = i;
                                                 break;                                                
