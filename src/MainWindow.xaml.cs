@@ -315,10 +315,10 @@ namespace Telaio_equivalente
                         if (fascia_inf_m.Text != "") { par.finestre[fin.pos, 3] = Convert.ToDouble(fascia_inf_m.Text); }
                         if (fascia_sup_m.Text != "") { par.finestre[fin.pos, 2] = Convert.ToDouble(fascia_sup_m.Text); }
                         if (dx1_m.Text != "" && dx2_m.Text != "") {
-                            x1 = Convert.ToDouble(par.finestre[fin.pos, 4]);
-                            y1 = Convert.ToDouble(par.finestre[fin.pos, 5]);
-                            x2 = Convert.ToDouble(par.finestre[fin.pos, 6]);
-                            y2 = Convert.ToDouble(par.finestre[fin.pos, 7]);
+                            x1 = par.finestre[fin.pos, 4];
+                            y1 = par.finestre[fin.pos, 5];
+                            x2 = par.finestre[fin.pos, 6];
+                            y2 = par.finestre[fin.pos, 7];
                             // C1 and C2 are the change in x and y per unit of offset along the
                             // wall, taken from the opening's current ends. For example, offsets 1
                             // and 3 with x1 = 10 and x2 = 12 give C1 = (12 - 10) / (3 - 1) = 1.
