@@ -258,7 +258,7 @@ namespace Telaio_equivalente
         internal Button refresh3D_butt;
         internal Grid grid2D;
         internal MyModel model2;
-        internal StackPanel snapPanel;
+        internal StackPanel formatPanel;
         internal RadioButton Seismostruct;
         internal RadioButton Midas;
         internal ComboBox Lista_Pareti;
@@ -571,9 +571,9 @@ namespace Telaio_equivalente
             Grid.SetColumn(grid2D, 2);
             grid_all.Children.Add(grid2D);
             model2 = Add(grid2D, new MyModel());
-            snapPanel = Add(grid2D, new StackPanel());
-            Seismostruct = Add(snapPanel, new RadioButton { Content = "SeismoStruct", IsChecked = true });
-            Midas = Add(snapPanel, new RadioButton { Content = "Midas" });
+            formatPanel = Add(grid2D, new StackPanel());
+            Seismostruct = Add(formatPanel, new RadioButton { Content = "SeismoStruct", IsChecked = true });
+            Midas = Add(formatPanel, new RadioButton { Content = "Midas" });
             Lista_Pareti = Add(grid2D, new ComboBox { DisplayMemberPath = "Name" });
             Lista_Pareti.SelectionChanged += ComboBox_SelectionChanged;
             tel_eq = Add(grid2D, new CheckBox { Content = "Equivalent frame" });
