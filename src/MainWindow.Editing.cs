@@ -607,7 +607,7 @@ namespace Telaio_equivalente
         //controllo la coincidenza dei vari punti con d_min
         public static bool CheckNodeCoincidence(System.Windows.Media.Media3D.Point3D p1, System.Windows.Media.Media3D.Point3D p2)
         {
-            bool flag = false;
+            bool coincidenti = false;
             double d_min = 0.001;
             int cont1 = 0;
 
@@ -623,9 +623,9 @@ namespace Telaio_equivalente
                 cont1 = cont1 + 1;
 
             if (cont1 == 3)
-                flag = true; 
+                coincidenti = true; 
 
-            return flag;
+            return coincidenti;
         }
         //arrotondo le coordinate del punto
         public static Point3D RoundPoint(Point3D p1)
@@ -642,7 +642,7 @@ namespace Telaio_equivalente
         public static bool CheckLinesCoincidence(Point3D p1, Point3D p2,Point3D s1, Point3D s2)
         {
             double d_min = 0.001;
-            bool flag = false;
+            bool coincidenti = false;
             double a1 = p2.Y - p1.Y;
             double b1 = p1.X - p2.X;
             // Each line is written as a·x + b·y = c through its first point. The parallel test
@@ -653,12 +653,12 @@ namespace Telaio_equivalente
             double c2 = b2 * s1.Y + a2 * s1.X;
 
             //definisco due vettori che hanno le stesse variabili, se le rette sono parallele posso continuare il calcolo
-            bool flag2 = false;
+            bool parallele = false;
             if (Math.Abs(a1*b2-b1*a2)<d_min)
             {
-                flag2 = true;
+                parallele = true;
     }
-            if (flag2==true)
+            if (parallele==true)
             {
                 double a3;
                 if (a1 != 0)
@@ -671,9 +671,9 @@ namespace Telaio_equivalente
                 }
                 //se le due rette parallele hanno anche lo stesso termine noto, sono coincidenti
                 if (Math.Abs(c1*a3-c2)<d_min)
-                flag = true;
+                coincidenti = true;
             }
-            return flag;
+            return coincidenti;
         }
 
         //mi serve per il controllo circa l'intersezione fra due linee
