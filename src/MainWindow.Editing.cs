@@ -501,7 +501,7 @@ namespace Telaio_equivalente
             // Get the cross product of AB and CB.
             double cross = CrossProductLength(Ax, Ay, Bx, By, Cx, Cy);
             // Calculate the angle.
-            return (double)Math.Atan2(cross, dot);
+            return Math.Atan2(cross, dot);
         }
 
         // ---> DOTPRODUCT
@@ -595,8 +595,7 @@ namespace Telaio_equivalente
 
             // Same projection as FindDistanceToSegment, but the root is taken. The example there
             // returns 3 instead of 9.
-            double segno = Math.Sqrt(dx * dx + dy * dy);
-            return segno;
+            return Math.Sqrt(dx * dx + dy * dy);
         }
         private double disttwopoint(Point p1, Point p2)
         {
