@@ -358,7 +358,7 @@ namespace Telaio_equivalente
                 // aggiorno la variabile dell'intersezione
                 Point intersezione = new Point(snap.interzezione.X, snap.interzezione.Y);
                 //dove la distanza fra il mouse ed il mio punto rimane entro d_min e la distanza 
-                if (DrawFunc.FindDistanceToPointSquared(mouse_pt, intersezione) < 25 / ScaleRateX / ScaleRateX)
+                if (DrawFunc.FindDistanceToPointSquared(mouse_pt, intersezione) < over_dist_squared / ScaleRateX / ScaleRateX)
                 {
                     intersline = intersezione;
                     return true;
@@ -389,7 +389,7 @@ namespace Telaio_equivalente
                     Point p1 = new Point(p.Nodo1.X, p.Nodo1.Y);
                     Point p2 = new Point(p.Nodo2.X, p.Nodo2.Y);
                     // mouse hit testing.
-                    if (FindDistanceToSegment(mouse_pt, p1, p2, out closest) < (25 /ScaleRateX /ScaleRateX) ) 
+                    if (FindDistanceToSegment(mouse_pt, p1, p2, out closest) < (over_dist_squared /ScaleRateX /ScaleRateX) ) 
                     {
                         // aggiorno il punto p
                         hit_line = p;
