@@ -166,10 +166,10 @@ namespace Telaio_equivalente
                 doc.Load(ofd.FileName);
                 XmlNodeList Matacclist = doc.SelectNodes("/project/Materials/material_ACC");
 
-                foreach (XmlNode isempty in Matacclist)
+                foreach (XmlNode nodoMat in Matacclist)
                 {
                     Mat_acc MaterialACC = new Mat_acc();
-                    foreach (XmlNode Matacc in isempty.ChildNodes)
+                    foreach (XmlNode Matacc in nodoMat.ChildNodes)
                     {
                         if (Matacc.Name == "Name")
                             MaterialACC.Name = Matacc.InnerText;
@@ -197,10 +197,10 @@ namespace Telaio_equivalente
                 }
 
                 XmlNodeList Matclslist = doc.SelectNodes("/project/Materials/material_CLS");
-                foreach (XmlNode isempty in Matclslist)
+                foreach (XmlNode nodoMat in Matclslist)
                 {
                     Mat_cls MaterialCLS = new Mat_cls();
-                    foreach (XmlNode Matcls in isempty.ChildNodes)
+                    foreach (XmlNode Matcls in nodoMat.ChildNodes)
                     {
                         if (Matcls.Name == "Name")
                             MaterialCLS.Name = Matcls.InnerText;
@@ -231,10 +231,10 @@ namespace Telaio_equivalente
                 }
 
                 XmlNodeList Matmurlist = doc.SelectNodes("/project/Materials/material_MUR");
-                foreach (XmlNode isempty in Matmurlist)
+                foreach (XmlNode nodoMat in Matmurlist)
                 {
                     Mat_mur MaterialMUR = new Mat_mur();
-                    foreach (XmlNode Matmur in isempty.ChildNodes)
+                    foreach (XmlNode Matmur in nodoMat.ChildNodes)
                     {
                         if (Matmur.Name == "Name")
                             MaterialMUR.Name = Matmur.InnerText;
@@ -274,10 +274,10 @@ namespace Telaio_equivalente
                 }
 
                 XmlNodeList Cordlist = doc.SelectNodes("/project/Sections_chord/section");
-                foreach (XmlNode isempty in Cordlist)
+                foreach (XmlNode nodoSez in Cordlist)
                 {
                     Cordoli Cord1 = new Cordoli();
-                    foreach (XmlNode Secordoli in isempty.ChildNodes)
+                    foreach (XmlNode Secordoli in nodoSez.ChildNodes)
                     {
                         if (Secordoli.Name == "Name")
                             Cord1.Name = Secordoli.InnerText;
@@ -353,13 +353,13 @@ namespace Telaio_equivalente
                         if (Secordoli.Name == "Nodo1")
                         {
                             System.Windows.Point Temp = new System.Windows.Point();
-                            foreach (XmlNode alert in Secordoli.ChildNodes)
+                            foreach (XmlNode coord in Secordoli.ChildNodes)
                             {
-                                if (alert.Name == "X")
-                                    Temp.X = Math.Round(Convert.ToDouble(alert.InnerText), 6);
+                                if (coord.Name == "X")
+                                    Temp.X = Math.Round(Convert.ToDouble(coord.InnerText), 6);
                                 else
-                                if (alert.Name == "Y")
-                                    Temp.Y = Math.Round(Convert.ToDouble(alert.InnerText), 6);
+                                if (coord.Name == "Y")
+                                    Temp.Y = Math.Round(Convert.ToDouble(coord.InnerText), 6);
                             }
                             Pare.Nodo1 = Temp;
                         }
@@ -367,13 +367,13 @@ namespace Telaio_equivalente
                         if (Secordoli.Name == "Nodo2")
                         {
                             System.Windows.Point Temp = new System.Windows.Point();
-                            foreach (XmlNode alert in Secordoli.ChildNodes)
+                            foreach (XmlNode coord in Secordoli.ChildNodes)
                             {
-                                if (alert.Name == "X")
-                                    Temp.X = Math.Round(Convert.ToDouble(alert.InnerText), 6);
+                                if (coord.Name == "X")
+                                    Temp.X = Math.Round(Convert.ToDouble(coord.InnerText), 6);
                                 else
-                                if (alert.Name == "Y")
-                                    Temp.Y = Math.Round(Convert.ToDouble(alert.InnerText), 6);
+                                if (coord.Name == "Y")
+                                    Temp.Y = Math.Round(Convert.ToDouble(coord.InnerText), 6);
                             }
                             Pare.Nodo2 = Temp;
                         }
@@ -391,34 +391,34 @@ namespace Telaio_equivalente
                         else
                         if (Secordoli.Name == "Finestra")
                         {
-                            foreach (XmlNode alert in Secordoli.ChildNodes)
+                            foreach (XmlNode pos in Secordoli.ChildNodes)
                             {
-                                if (alert.Name == "POS_0")
-                                    Pare.finestre[fint, 0] = Convert.ToDouble(alert.InnerText);
+                                if (pos.Name == "POS_0")
+                                    Pare.finestre[fint, 0] = Convert.ToDouble(pos.InnerText);
                                 else
-                                if (alert.Name == "POS_1")
-                                    Pare.finestre[fint, 1] = Convert.ToDouble(alert.InnerText);
+                                if (pos.Name == "POS_1")
+                                    Pare.finestre[fint, 1] = Convert.ToDouble(pos.InnerText);
                                 else
-                                if (alert.Name == "POS_2")
-                                    Pare.finestre[fint, 2] = Convert.ToDouble(alert.InnerText);
+                                if (pos.Name == "POS_2")
+                                    Pare.finestre[fint, 2] = Convert.ToDouble(pos.InnerText);
                                 else
-                                if (alert.Name == "POS_3")
-                                    Pare.finestre[fint, 3] = Convert.ToDouble(alert.InnerText);
+                                if (pos.Name == "POS_3")
+                                    Pare.finestre[fint, 3] = Convert.ToDouble(pos.InnerText);
                                 else
-                                if (alert.Name == "POS_4")
-                                    Pare.finestre[fint, 4] = Convert.ToDouble(alert.InnerText);
+                                if (pos.Name == "POS_4")
+                                    Pare.finestre[fint, 4] = Convert.ToDouble(pos.InnerText);
                                 else
-                                if (alert.Name == "POS_5")
-                                    Pare.finestre[fint, 5] = Convert.ToDouble(alert.InnerText);
+                                if (pos.Name == "POS_5")
+                                    Pare.finestre[fint, 5] = Convert.ToDouble(pos.InnerText);
                                 else
-                                if (alert.Name == "POS_6")
-                                    Pare.finestre[fint, 6] = Convert.ToDouble(alert.InnerText);
+                                if (pos.Name == "POS_6")
+                                    Pare.finestre[fint, 6] = Convert.ToDouble(pos.InnerText);
                                 else
-                                if (alert.Name == "POS_7")
-                                    Pare.finestre[fint, 7] = Convert.ToDouble(alert.InnerText);
+                                if (pos.Name == "POS_7")
+                                    Pare.finestre[fint, 7] = Convert.ToDouble(pos.InnerText);
                                 else
-                                if (alert.Name == "POS_8")
-                                    Pare.finestre[fint, 8] = Convert.ToDouble(alert.InnerText);
+                                if (pos.Name == "POS_8")
+                                    Pare.finestre[fint, 8] = Convert.ToDouble(pos.InnerText);
                             }
                             fint++;
 
@@ -494,13 +494,13 @@ namespace Telaio_equivalente
                             // A Point3D is stored through a Point2D variable. Only X and Y are
                             // read from the file, so Z stays 0.
                             Point2D Temp = new Point3D(0, 0, 0);
-                            foreach (XmlNode alert in Secordoli.ChildNodes)
+                            foreach (XmlNode coord in Secordoli.ChildNodes)
                             {
-                                if (alert.Name == "X")
-                                    Temp.X = Math.Round(Convert.ToDouble(alert.InnerText), 6);
+                                if (coord.Name == "X")
+                                    Temp.X = Math.Round(Convert.ToDouble(coord.InnerText), 6);
                                 else
-                                if (alert.Name == "Y")
-                                    Temp.Y = Math.Round(Convert.ToDouble(alert.InnerText), 6);
+                                if (coord.Name == "Y")
+                                    Temp.Y = Math.Round(Convert.ToDouble(coord.InnerText), 6);
                             }
                             Flo.List_node.Add(Temp);
                         }
@@ -560,19 +560,19 @@ namespace Telaio_equivalente
         public void refresh_all_combobox()
         {
             int lmat = 5;
-            foreach (Mat_acc indragy in Definizione_Parametri.listacc)
+            foreach (Mat_acc mat in Definizione_Parametri.listacc)
             {
-                indragy.ID = lmat;
+                mat.ID = lmat;
                 lmat++;
             }
-            foreach (Mat_cls indragy in Definizione_Parametri.listcls)
+            foreach (Mat_cls mat in Definizione_Parametri.listcls)
             {
-                indragy.ID = lmat;
+                mat.ID = lmat;
                 lmat++;
             }
-            foreach (Mat_mur indragy in Definizione_Parametri.listmur)
+            foreach (Mat_mur mat in Definizione_Parametri.listmur)
             {
-                indragy.ID = lmat;
+                mat.ID = lmat;
                 lmat++;
             }
             // Refresh runs on the old source before ItemsSource is replaced. Selecting index 0 on
