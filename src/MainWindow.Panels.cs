@@ -116,13 +116,13 @@ namespace Telaio_equivalente
             // Marking the event handled stops the routed SelectionChanged from bubbling to parent
             // selectors.
             e.Handled = true;
-            Telaio_equivalente.Objects.Mat_mur wpf = Lista_Mat_mur.SelectedItem as Telaio_equivalente.Objects.Mat_mur;
+            Telaio_equivalente.Objects.Mat_mur mat = Lista_Mat_mur.SelectedItem as Telaio_equivalente.Objects.Mat_mur;
             // This is null when the selection is cleared; the model then keeps the previously
             // chosen material.
-            if (wpf != null)
+            if (mat != null)
             {
-                model1.nomeMat_mur = wpf.Name;
-                model1.ID_Mat_Par = wpf.ID;
+                model1.nomeMat_mur = mat.Name;
+                model1.ID_Mat_Par = mat.ID;
                 
             }
         }
@@ -132,11 +132,11 @@ namespace Telaio_equivalente
         private void Lista_MatCord_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             e.Handled = true;
-            Telaio_equivalente.Objects.Cordoli wpf = Lista_Sez_Cord.SelectedItem as Telaio_equivalente.Objects.Cordoli;
-            if (wpf != null)
+            Telaio_equivalente.Objects.Cordoli cord = Lista_Sez_Cord.SelectedItem as Telaio_equivalente.Objects.Cordoli;
+            if (cord != null)
             {
-                model1.nomeSez_cord = wpf.Name;
-                model1.cordselected = wpf;
+                model1.nomeSez_cord = cord.Name;
+                model1.cordselected = cord;
 
 
             }
@@ -217,18 +217,18 @@ namespace Telaio_equivalente
         ///Pulsante copia del piano (con parametri eventuali) da livello copiato a livello in cui si vuole incollare 
         private void copia_Click(object sender, RoutedEventArgs e)
         {
-            Telaio_equivalente.Objects.Livelli wpf = Lista_Livelli_origine.SelectedItem as Telaio_equivalente.Objects.Livelli;
-            Telaio_equivalente.Objects.Livelli wpf2 = Lista_Livelli_destinazione.SelectedItem as Telaio_equivalente.Objects.Livelli;
+            Telaio_equivalente.Objects.Livelli livOrigine = Lista_Livelli_origine.SelectedItem as Telaio_equivalente.Objects.Livelli;
+            Telaio_equivalente.Objects.Livelli livDestinazione = Lista_Livelli_destinazione.SelectedItem as Telaio_equivalente.Objects.Livelli;
             // Nothing is copied unless two different levels are selected as source and
             // destination; copying a level onto itself would delete what it copies.
-            if (wpf == null || wpf2 == null || wpf == wpf2) return;
+            if (livOrigine == null || livDestinazione == null || livOrigine == livDestinazione) return;
             if (checkDXF.IsChecked == true)
             {
                 // Removing inside this foreach is valid only because of the break right after it;
                 // continuing the loop would make List<T> throw InvalidOperationException. Only the
                 // first entry for the destination level is dropped.
                 foreach (Telaio_equivalente.Objects.Autodesk_rfa url in listaurfa)
-                    if (url.Livello == wpf2.Name)
+                    if (url.Livello == livDestinazione.Name)
                     {
                         listaurfa.Remove(url);
                         break;
@@ -237,10 +237,10 @@ namespace Telaio_equivalente
                 // entry, the destination is simply left without one.
                 foreach (Telaio_equivalente.Objects.Autodesk_rfa url in listaurfa)
                 {
-                    if (url.Livello == wpf.Name)
+                    if (url.Livello == livOrigine.Name)
                     {
                         Telaio_equivalente.Objects.Autodesk_rfa url1 = new Telaio_equivalente.Objects.Autodesk_rfa();
-                        url1.Livello = wpf2.Name;
+                        url1.Livello = livDestinazione.Name;
                         url1.rfa = url.rfa;
                         listaurfa.Add(url1);
                         break;
@@ -256,7 +256,7 @@ namespace Telaio_equivalente
                 List<Telaio_equivalente.Objects.Pareti> listavuota = new List<Telaio_equivalente.Objects.Pareti>();
                 foreach (Telaio_equivalente.Objects.Pareti npar in listapareti)
                 {
-                    if (npar.Livello == wpf2.Name)
+                    if (npar.Livello == livDestinazione.Name)
                     {
                         listavuota.Add(npar);
                     }
@@ -274,10 +274,10 @@ namespace Telaio_equivalente
                 List<Telaio_equivalente.Objects.Pareti> listavuota2 = new List<Telaio_equivalente.Objects.Pareti>();
                 foreach (Telaio_equivalente.Objects.Pareti npar in listapareti)
                 {
-                    if (npar.Livello == wpf.Name)
+                    if (npar.Livello == livOrigine.Name)
                     {
                         Telaio_equivalente.Objects.Pareti npar2 = new Telaio_equivalente.Objects.Pareti();
-                        npar2.Livello = wpf2.Name;
+                        npar2.Livello = livDestinazione.Name;
                         npar2.anglP = Convert.ToDouble(npar.anglP);
                         npar2.Cord = Convert.ToBoolean(npar.Cord);
                         npar2.MatPar = Convert.ToString(npar.MatPar);
@@ -299,11 +299,11 @@ namespace Telaio_equivalente
                             // 2.70. The loop has no break, so the last section with a matching
                             // name wins. With no match, the height of a freshly constructed
                             // Cordoli is subtracted.
-                            npar2.H = Convert.ToDouble(wpf2.Altezza - selectedcordolo.Altezza);
+                            npar2.H = Convert.ToDouble(livDestinazione.Altezza - selectedcordolo.Altezza);
                         }
                         else
                         {
-                            npar2.H = Convert.ToDouble(wpf2.Altezza);
+                            npar2.H = Convert.ToDouble(livDestinazione.Altezza);
                         }
                         // Each copy takes a fresh name and ID from countpareti, so it never shares
                         // an ID with its source wall.
@@ -338,10 +338,10 @@ namespace Telaio_equivalente
                 ///copia carichi
                 if (checkCar.IsChecked == true)
                 {
-                    listafloor.RemoveAll(ncar => ncar.Livello == wpf2.Name);
+                    listafloor.RemoveAll(ncar => ncar.Livello == livDestinazione.Name);
                     foreach (Telaio_equivalente.Objects.FloorLoad ncar in listafloor)
                     {
-                        if (ncar.Livello == wpf.Name)
+                        if (ncar.Livello == livOrigine.Name)
                         {
                             Telaio_equivalente.Objects.FloorLoad ncar2 = new Telaio_equivalente.Objects.FloorLoad();
                             ncar2.Constraint = Convert.ToBoolean(ncar.Constraint);
@@ -354,7 +354,7 @@ namespace Telaio_equivalente
                             {
                                 ncar2.List_node.Add(new devDept.Geometry.Point3D(vert.X, vert.Y));
                             }
-                            ncar2.Livello = wpf2.Name;
+                            ncar2.Livello = livDestinazione.Name;
                             ncar2.Name = "carico_" + countcarichi;
                             countcarichi++;
                             ncar2.Perc_dir = Convert.ToDouble(ncar.Perc_dir);
