@@ -278,14 +278,14 @@ namespace Telaio_equivalente
                     {
                         Telaio_equivalente.Objects.Pareti npar2 = new Telaio_equivalente.Objects.Pareti();
                         npar2.Livello = livDestinazione.Name;
-                        npar2.anglP = Convert.ToDouble(npar.anglP);
-                        npar2.Cord = Convert.ToBoolean(npar.Cord);
-                        npar2.MatPar = Convert.ToString(npar.MatPar);
-                        npar2.ID_Mat = Convert.ToInt32(npar.ID_Mat);
+                        npar2.anglP = npar.anglP;
+                        npar2.Cord = npar.Cord;
+                        npar2.MatPar = npar.MatPar;
+                        npar2.ID_Mat = npar.ID_Mat;
                         npar2.Nodo1 = new Point(npar.Nodo1.X, npar.Nodo1.Y);
                         npar2.Nodo2 = new Point(npar.Nodo2.X, npar.Nodo2.Y);
-                        npar2.S = Convert.ToDouble(npar.S);
-                        npar2.SezCord = Convert.ToString(npar.SezCord);
+                        npar2.S = npar.S;
+                        npar2.SezCord = npar.SezCord;
 
                         if (npar.Cord)
                         {
@@ -299,11 +299,11 @@ namespace Telaio_equivalente
                             // 2.70. The loop has no break, so the last section with a matching
                             // name wins. With no match, the height of a freshly constructed
                             // Cordoli is subtracted.
-                            npar2.H = Convert.ToDouble(livDestinazione.Altezza - selectedcordolo.Altezza);
+                            npar2.H = livDestinazione.Altezza - selectedcordolo.Altezza;
                         }
                         else
                         {
-                            npar2.H = Convert.ToDouble(livDestinazione.Altezza);
+                            npar2.H = livDestinazione.Altezza;
                         }
                         // Each copy takes a fresh name and ID from countpareti, so it never shares
                         // an ID with its source wall.
@@ -315,7 +315,7 @@ namespace Telaio_equivalente
                         // 9 block is transferred regardless of n_finestre.
                         if (checkAp.IsChecked == true)
                         {
-                            npar2.n_finestre = Convert.ToInt32(npar.n_finestre);
+                            npar2.n_finestre = npar.n_finestre;
                             for (int i = 0; i < 19; i++)
                             {
                                 for (int j = 0; j < 9; j++)
@@ -344,10 +344,10 @@ namespace Telaio_equivalente
                         if (ncar.Livello == livOrigine.Name)
                         {
                             Telaio_equivalente.Objects.FloorLoad ncar2 = new Telaio_equivalente.Objects.FloorLoad();
-                            ncar2.Constraint = Convert.ToBoolean(ncar.Constraint);
-                            ncar2.Dir = Convert.ToDouble(ncar.Dir);
-                            ncar2.G1 = Convert.ToDouble(ncar.G1);
-                            ncar2.G2 = Convert.ToDouble(ncar.G2);
+                            ncar2.Constraint = ncar.Constraint;
+                            ncar2.Dir = ncar.Dir;
+                            ncar2.G1 = ncar.G1;
+                            ncar2.G2 = ncar.G2;
                             // A new point is built per vertex, so the copied load does not share
                             // vertex objects with the source load.
                             foreach (Point2D vert in ncar.List_node)
@@ -357,11 +357,11 @@ namespace Telaio_equivalente
                             ncar2.Livello = livDestinazione.Name;
                             ncar2.Name = "carico_" + countcarichi;
                             countcarichi++;
-                            ncar2.Perc_dir = Convert.ToDouble(ncar.Perc_dir);
-                            ncar2.PsiG1 = Convert.ToDouble(ncar.PsiG1);
-                            ncar2.PsiG2 = Convert.ToDouble(ncar.PsiG2);
-                            ncar2.PsiQ = Convert.ToDouble(ncar.PsiQ);
-                            ncar2.Q = Convert.ToDouble(ncar.Q);
+                            ncar2.Perc_dir = ncar.Perc_dir;
+                            ncar2.PsiG1 = ncar.PsiG1;
+                            ncar2.PsiG2 = ncar.PsiG2;
+                            ncar2.PsiQ = ncar.PsiQ;
+                            ncar2.Q = ncar.Q;
                             listacariv.Add(ncar2);
                         }
                     }
