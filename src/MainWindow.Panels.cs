@@ -386,9 +386,7 @@ namespace Telaio_equivalente
                 if (Seismostruct3D.IsChecked == true) type = "SeismoStruct";
                 if (Midas3D.IsChecked == true) type = "Midas";
 
-                string type_tel1 = type_tel.Text;
-
-                Utility.Crea3D.crea3d(model1, checkparete.IsChecked == true, checksolaio.IsChecked == true, checktelaio.IsChecked == true, Convert.ToDouble(trasp_par.Text), Convert.ToDouble(trasp_sol.Text), type, type_tel1);
+                Utility.Crea3D.crea3d(model1, checkparete.IsChecked == true, checksolaio.IsChecked == true, checktelaio.IsChecked == true, Convert.ToDouble(trasp_par.Text), Convert.ToDouble(trasp_sol.Text), type, type_tel.Text);
             }
         }
         private void Refresh_3d(object sender, RoutedEventArgs e)
@@ -406,9 +404,7 @@ namespace Telaio_equivalente
             if (Seismostruct3D.IsChecked == true) type = "SeismoStruct";
             if (Midas3D.IsChecked == true) type = "Midas";
 
-            string type_tel1 = type_tel.Text;
-
-            Utility.Crea3D.crea3d(model1, checkparete.IsChecked == true, checksolaio.IsChecked == true, checktelaio.IsChecked == true, Convert.ToDouble(trasp_par.Text), Convert.ToDouble(trasp_sol.Text), type, type_tel1);
+            Utility.Crea3D.crea3d(model1, checkparete.IsChecked == true, checksolaio.IsChecked == true, checktelaio.IsChecked == true, Convert.ToDouble(trasp_par.Text), Convert.ToDouble(trasp_sol.Text), type, type_tel.Text);
         }
 
         //ABILITA O DISABILITA SNAP END//

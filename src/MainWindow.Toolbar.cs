@@ -395,10 +395,9 @@ namespace Telaio_equivalente
                 solver = "SeismoStruct";
             if (Midas3D.IsChecked == true)
                 solver = "Midas";
-            string unitmis = type_tel.Text;
 
             Utility.Crea3D.crea3d(model1, checkparete.IsChecked == true, checksolaio.IsChecked == true, checktelaio.IsChecked == true,
-                    Convert.ToDouble(trasp_par.Text), Convert.ToDouble(trasp_sol.Text), solver, unitmis);
+                    Convert.ToDouble(trasp_par.Text), Convert.ToDouble(trasp_sol.Text), solver, type_tel.Text);
 
             // copiapiano is left as the user set it, so its state picks the panel below.
             crea3D.IsChecked = false;
