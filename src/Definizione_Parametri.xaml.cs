@@ -178,8 +178,7 @@ namespace Telaio_equivalente
 
         private void Lista_MatMur_DropDownClosed(object sender, EventArgs e)
         {
-            string SelectedName = Lista_MatMur.SelectedItem.ToString();
-            UpdateValMasonry(SelectedName);
+            UpdateValMasonry(Lista_MatMur.SelectedItem.ToString());
         }
 
         /// <summary>
@@ -342,8 +341,7 @@ namespace Telaio_equivalente
 
         private void Lista_MatCls_DropDownClosed(object sender, EventArgs e)
         {
-            string SelectedName = Lista_MatCls.SelectedItem.ToString();
-            UpdateValCls(SelectedName);
+            UpdateValCls(Lista_MatCls.SelectedItem.ToString());
         }
 
         /// <summary>
@@ -485,8 +483,7 @@ namespace Telaio_equivalente
 
         private void Lista_MatAcc_DropDownClosed(object sender, EventArgs e)
         {
-            string SelectedName = Lista_MatAcc.SelectedItem.ToString();
-            UpdateValAcc(SelectedName);
+            UpdateValAcc(Lista_MatAcc.SelectedItem.ToString());
         }
 
         /// <summary>
@@ -644,8 +641,7 @@ namespace Telaio_equivalente
 
         private void Lista_Cord_DropDownClosed(object sender, EventArgs e)
         {
-            string SelectedName = Lista_Cord.SelectedItem.ToString();
-            UpdateValCord(SelectedName);
+            UpdateValCord(Lista_Cord.SelectedItem.ToString());
         }
 
         private void UpdateComboBoxCord(string SelectedName)
@@ -691,8 +687,7 @@ namespace Telaio_equivalente
         /// </summary>
         private void def_cord_GotFocus(object sender, RoutedEventArgs e)
         {
-            string SelectedName = Lista_Cord.SelectedItem?.ToString();
-            DrawKerb(SelectedName);
+            DrawKerb(Lista_Cord.SelectedItem?.ToString());
         }
 
         /// <summary>
@@ -1030,8 +1025,7 @@ namespace Telaio_equivalente
             TempVar.Mat_murListTemp.Clear();
             for (int i = 0; i < Variables.Mat_murList.Count; i++)
             {
-                Objects.Mat_mur parete = new Objects.Mat_mur(Variables.Mat_murList[i]);
-                TempVar.Mat_murListTemp.Add(parete);
+                TempVar.Mat_murListTemp.Add(new Objects.Mat_mur(Variables.Mat_murList[i]));
                 string n = Variables.Mat_murList[i].Name;
                 Lista_MatMur.Items.Add(n);
                 if (Variables.Mat_murList[i].Name == SelectedName)
@@ -1056,8 +1050,7 @@ namespace Telaio_equivalente
             TempVar.Mat_clsListTemp.Clear();
             for (int i = 0; i < Variables.Mat_clsList.Count; i++)
             {
-                Objects.Mat_cls parete = new Objects.Mat_cls(Variables.Mat_clsList[i]);
-                TempVar.Mat_clsListTemp.Add(parete);
+                TempVar.Mat_clsListTemp.Add(new Objects.Mat_cls(Variables.Mat_clsList[i]));
                 string n = Variables.Mat_clsList[i].Name;
                 Lista_MatCls.Items.Add(n);
                 Lista_MatClsC.Items.Add(n);
@@ -1081,8 +1074,7 @@ namespace Telaio_equivalente
             TempVar.Mat_accListTemp.Clear();
             for (int i = 0; i < Variables.Mat_accList.Count; i++)
             {
-                Objects.Mat_acc parete = new Objects.Mat_acc(Variables.Mat_accList[i]);
-                TempVar.Mat_accListTemp.Add(parete);
+                TempVar.Mat_accListTemp.Add(new Objects.Mat_acc(Variables.Mat_accList[i]));
                 string n = Variables.Mat_accList[i].Name;
                 Lista_MatAcc.Items.Add(n);
                 Lista_MatAccC.Items.Add(n);
@@ -1103,8 +1095,7 @@ namespace Telaio_equivalente
             TempVar.Mat_cordoliListTemp.Clear();
             for (int i = 0; i < Variables.Mat_cordoliList.Count; i++)
             {
-                Objects.Cordoli parete = new Objects.Cordoli(Variables.Mat_cordoliList[i]);
-                TempVar.Mat_cordoliListTemp.Add(parete);
+                TempVar.Mat_cordoliListTemp.Add(new Objects.Cordoli(Variables.Mat_cordoliList[i]));
                 string n = Variables.Mat_cordoliList[i].Name;
                 Lista_Cord.Items.Add(n);
                 if (Variables.Mat_cordoliList[i].Name == SelectedName)
