@@ -46,17 +46,17 @@ namespace Telaio_equivalente
         private void Add_Masonry_Click(object sender, RoutedEventArgs e)
         {
             string SelectedName = n_mur.Text;
-            Objects.Mat_mur parete = new Objects.Mat_mur();
-            parete.Name = n_mur.Text;
-            parete.Fm = Convert.ToDouble(fm_mur.Text);
-            parete.Ft = Convert.ToDouble(ft_mur.Text);
-            parete.E = Convert.ToDouble(E_mur.Text);
-            parete.Strain = Convert.ToDouble(strain_mur.Text);
-            parete.Poiss = Convert.ToDouble(poisson_mur.Text);
-            parete.Dens = Convert.ToDouble(dens_mur.Text);
-            parete.Tau = Convert.ToDouble(tau_mur.Text);
-            parete.FormTagl = Lista_Formulazioni.SelectedItem as string;
-            parete.FC = Convert.ToDouble(FC_mur.Text);
+            Objects.Mat_mur muratura = new Objects.Mat_mur();
+            muratura.Name = n_mur.Text;
+            muratura.Fm = Convert.ToDouble(fm_mur.Text);
+            muratura.Ft = Convert.ToDouble(ft_mur.Text);
+            muratura.E = Convert.ToDouble(E_mur.Text);
+            muratura.Strain = Convert.ToDouble(strain_mur.Text);
+            muratura.Poiss = Convert.ToDouble(poisson_mur.Text);
+            muratura.Dens = Convert.ToDouble(dens_mur.Text);
+            muratura.Tau = Convert.ToDouble(tau_mur.Text);
+            muratura.FormTagl = Lista_Formulazioni.SelectedItem as string;
+            muratura.FC = Convert.ToDouble(FC_mur.Text);
 
             bool match = false;
             foreach (Objects.Mat_mur i in TempVar.Mat_murListTemp)
@@ -69,13 +69,13 @@ namespace Telaio_equivalente
             }
             if (match == false)
             {
-                TempVar.Mat_murListTemp.Add(parete);
-                Dialog.Text = parete.Name + " has been added";
+                TempVar.Mat_murListTemp.Add(muratura);
+                Dialog.Text = muratura.Name + " has been added";
                 UpdateComboBoxMasonry(SelectedName);
             }
             else
             {
-                Dialog.Text = "ATTENTION: " + parete.Name + " has not been added since already exists";
+                Dialog.Text = "ATTENTION: " + muratura.Name + " has not been added since already exists";
             }
         }
 
@@ -88,17 +88,17 @@ namespace Telaio_equivalente
         {
             string OldSelected = Lista_MatMur.SelectedItem.ToString();
             string SelectedName = n_mur.Text;
-            Objects.Mat_mur parete = new Objects.Mat_mur();
-            parete.Name = n_mur.Text;
-            parete.Fm = Convert.ToDouble(fm_mur.Text);
-            parete.Ft = Convert.ToDouble(ft_mur.Text);
-            parete.E = Convert.ToDouble(E_mur.Text);
-            parete.Strain = Convert.ToDouble(strain_mur.Text);
-            parete.Poiss = Convert.ToDouble(poisson_mur.Text);
-            parete.Dens = Convert.ToDouble(dens_mur.Text);
-            parete.Tau = Convert.ToDouble(tau_mur.Text);
-            parete.FormTagl = Lista_Formulazioni.SelectedItem.ToString();
-            parete.FC = Convert.ToDouble(FC_mur.Text);
+            Objects.Mat_mur muratura = new Objects.Mat_mur();
+            muratura.Name = n_mur.Text;
+            muratura.Fm = Convert.ToDouble(fm_mur.Text);
+            muratura.Ft = Convert.ToDouble(ft_mur.Text);
+            muratura.E = Convert.ToDouble(E_mur.Text);
+            muratura.Strain = Convert.ToDouble(strain_mur.Text);
+            muratura.Poiss = Convert.ToDouble(poisson_mur.Text);
+            muratura.Dens = Convert.ToDouble(dens_mur.Text);
+            muratura.Tau = Convert.ToDouble(tau_mur.Text);
+            muratura.FormTagl = Lista_Formulazioni.SelectedItem.ToString();
+            muratura.FC = Convert.ToDouble(FC_mur.Text);
 
             bool match = false;
             int count = -1;
@@ -112,7 +112,7 @@ namespace Telaio_equivalente
                     index = count;
                 }
             }
-            TempVar.Mat_murListTemp[index] = new Objects.Mat_mur(parete);
+            TempVar.Mat_murListTemp[index] = new Objects.Mat_mur(muratura);
             if (match)
             {
                 // Walls that refer to the old name are switched to the new one, so they keep
@@ -131,7 +131,7 @@ namespace Telaio_equivalente
                         item.Name_mat = n_mur.Text;
                     }
                 }
-                parete.Name = n_mur.Text;
+                muratura.Name = n_mur.Text;
             }
             Dialog.Text = OldSelected + " has been modified";
             UpdateComboBoxMasonry(SelectedName);
@@ -238,14 +238,14 @@ namespace Telaio_equivalente
             // Same rules as Add_Masonry_Click. Messages go to the Dialog text block shared with
             // the masonry group.
             string SelectedName = n_cls.Text;
-            Objects.Mat_cls parete = new Objects.Mat_cls();
-            parete.Name = n_cls.Text;
-            parete.Fm = Convert.ToDouble(fm_cls.Text);
-            parete.Ft = Convert.ToDouble(ft_cls.Text);
-            parete.E = Convert.ToDouble(E_cls.Text);
-            parete.Strain = Convert.ToDouble(strain_cls.Text);
-            parete.Dens = Convert.ToDouble(dens_cls.Text);
-            parete.FC = Convert.ToDouble(FC_cls.Text);
+            Objects.Mat_cls calcestruzzo = new Objects.Mat_cls();
+            calcestruzzo.Name = n_cls.Text;
+            calcestruzzo.Fm = Convert.ToDouble(fm_cls.Text);
+            calcestruzzo.Ft = Convert.ToDouble(ft_cls.Text);
+            calcestruzzo.E = Convert.ToDouble(E_cls.Text);
+            calcestruzzo.Strain = Convert.ToDouble(strain_cls.Text);
+            calcestruzzo.Dens = Convert.ToDouble(dens_cls.Text);
+            calcestruzzo.FC = Convert.ToDouble(FC_cls.Text);
 
             bool match = false;
             foreach (Objects.Mat_cls i in TempVar.Mat_clsListTemp)
@@ -258,13 +258,13 @@ namespace Telaio_equivalente
             }
             if (match == false)
             {
-                TempVar.Mat_clsListTemp.Add(parete);
-                Dialog.Text = parete.Name + " has been added";
+                TempVar.Mat_clsListTemp.Add(calcestruzzo);
+                Dialog.Text = calcestruzzo.Name + " has been added";
                 UpdateComboBoxCls(SelectedName);
             }
             else
             {
-                Dialog.Text = "ATTENTION: " + parete.Name + " has not been added since already exists";
+                Dialog.Text = "ATTENTION: " + calcestruzzo.Name + " has not been added since already exists";
             }
         }
 
@@ -276,14 +276,14 @@ namespace Telaio_equivalente
         {
             string OldSelected = Lista_MatCls.SelectedItem.ToString();
             string SelectedName = n_cls.Text;
-            Objects.Mat_cls parete = new Objects.Mat_cls();
-            parete.Name = n_cls.Text;
-            parete.Fm = Convert.ToDouble(fm_cls.Text);
-            parete.Ft = Convert.ToDouble(ft_cls.Text);
-            parete.E = Convert.ToDouble(E_cls.Text);
-            parete.Strain = Convert.ToDouble(strain_cls.Text);
-            parete.Dens = Convert.ToDouble(dens_cls.Text);
-            parete.FC = Convert.ToDouble(FC_cls.Text);
+            Objects.Mat_cls calcestruzzo = new Objects.Mat_cls();
+            calcestruzzo.Name = n_cls.Text;
+            calcestruzzo.Fm = Convert.ToDouble(fm_cls.Text);
+            calcestruzzo.Ft = Convert.ToDouble(ft_cls.Text);
+            calcestruzzo.E = Convert.ToDouble(E_cls.Text);
+            calcestruzzo.Strain = Convert.ToDouble(strain_cls.Text);
+            calcestruzzo.Dens = Convert.ToDouble(dens_cls.Text);
+            calcestruzzo.FC = Convert.ToDouble(FC_cls.Text);
 
             int count = -1;
             int index = -1;
@@ -295,7 +295,7 @@ namespace Telaio_equivalente
                     index = count;
                 }
             }
-            TempVar.Mat_clsListTemp[index] = new Objects.Mat_cls(parete);
+            TempVar.Mat_clsListTemp[index] = new Objects.Mat_cls(calcestruzzo);
 
             Dialog.Text = OldSelected + " has been modified";
             UpdateComboBoxCls(SelectedName);
@@ -951,26 +951,26 @@ namespace Telaio_equivalente
             listmur.Clear();
             for (int i = 0; i < TempVar.Mat_murListTemp.Count; i++)
             {
-                Objects.Mat_mur parete = new Objects.Mat_mur(TempVar.Mat_murListTemp[i]);
+                Objects.Mat_mur muratura = new Objects.Mat_mur(TempVar.Mat_murListTemp[i]);
 
-                Variables.Mat_murList.Add(parete);
-                listmur.Add(parete);
+                Variables.Mat_murList.Add(muratura);
+                listmur.Add(muratura);
             }
             Variables.Mat_clsList.Clear();
             listcls.Clear();
             for (int i = 0; i < TempVar.Mat_clsListTemp.Count; i++)
             {
-                Objects.Mat_cls parete = new Objects.Mat_cls(TempVar.Mat_clsListTemp[i]);
-                Variables.Mat_clsList.Add(parete);
-                listcls.Add(parete);
+                Objects.Mat_cls calcestruzzo = new Objects.Mat_cls(TempVar.Mat_clsListTemp[i]);
+                Variables.Mat_clsList.Add(calcestruzzo);
+                listcls.Add(calcestruzzo);
             }
             Variables.Mat_accList.Clear();
             listacc.Clear();
             for (int i = 0; i < TempVar.Mat_accListTemp.Count; i++)
             {
-                Objects.Mat_acc parete = new Objects.Mat_acc(TempVar.Mat_accListTemp[i]);
-                Variables.Mat_accList.Add(parete);
-                listacc.Add(parete);
+                Objects.Mat_acc acciaio = new Objects.Mat_acc(TempVar.Mat_accListTemp[i]);
+                Variables.Mat_accList.Add(acciaio);
+                listacc.Add(acciaio);
             }
             Variables.Mat_cordoliList.Clear();
             listcord.Clear();
