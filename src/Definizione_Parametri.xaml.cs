@@ -20,7 +20,7 @@ namespace Telaio_equivalente
         public static List<Objects.Mat_acc> listacc = new List<Objects.Mat_acc>();
         public static List<Objects.Livelli> listliv = new List<Objects.Livelli>();
         public static List<Objects.Cordoli> listcord = new List<Objects.Cordoli>();
-        private Objects.Livelli yourObject;
+        private Objects.Livelli ultimo_liv;
 
         /// <summary>
         /// FormTagl is matched to these strings by value. Stored names and the default in
@@ -771,7 +771,7 @@ namespace Telaio_equivalente
             listliv.Add(liv);
             LivelliGrid.Items.Refresh();
             LivelliGrid.ItemsSource = listliv;
-            yourObject = listliv.LastOrDefault();
+            ultimo_liv = listliv.LastOrDefault();
         }
 
         /// <summary>
@@ -1132,7 +1132,7 @@ namespace Telaio_equivalente
             }
             LivelliGrid.Items.Refresh();
             LivelliGrid.ItemsSource = listliv;
-            yourObject = listliv.LastOrDefault();
+            ultimo_liv = listliv.LastOrDefault();
 
 
             MainWindow.isfirsttime = false;
