@@ -23,8 +23,8 @@ namespace Telaio_equivalente
             lo_StopWatch.Stop(); 
             // Top up to 3000 ms: if construction took 1200 ms, this sleeps 1800 ms; at 3000 ms or
             // more, no sleep.
-            int ll_DParts = min_spl_time - ( int)lo_StopWatch.ElapsedMilliseconds; 
-            if ( ll_DParts > 0) System.Threading.Thread.Sleep( ll_DParts); 
+            int ll_Remaining = min_spl_time - ( int)lo_StopWatch.ElapsedMilliseconds; 
+            if ( ll_Remaining > 0) System.Threading.Thread.Sleep( ll_Remaining); 
             lo_Splash.Close(); 
             this.MainWindow = main;
             main.Show();
