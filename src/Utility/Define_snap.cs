@@ -37,8 +37,7 @@ namespace Telaio_equivalente.Utility
             double u = a1 / a2;
             double v = -((x1 - x2) * (y1 - y3) - (y1 - y2) * (x1 - x3)) / ((x1 - x2) * (y3 - y4) - (y1 - y2) * (x3 - x4));
             double t = (x1 - x2) * (y3 - y4) - (y1 - y2) * (x3 - x4);
-            Point intersect = new Point(x1 + u * (x2 - x1), y1 + u * (y2 - y1));
-            intersection = intersect;
+            intersection = new Point(x1 + u * (x2 - x1), y1 + u * (y2 - y1));
 
             if (v >= 0.0 & v <= 1.0 & u >= 0.0 & u <= 1.0 & t != 0.0)
             {

@@ -16,9 +16,7 @@ namespace Telaio_equivalente.Utility
             double dy = 0;
             dx = mouse_pt.X - point.X;
             dy = mouse_pt.Y - point.Y;
-            double dist2 = dx * dx + dy * dy;
-
-            return dist2;
+            return dx * dx + dy * dy;
 
         }
     }
