@@ -858,12 +858,12 @@ namespace Telaio_equivalente
                     // This is the pier's top span in plan: its top node plus or minus half its
                     // length along AnglM. AnglM is in degrees, and the cosine goes to X. L 2 at 0°
                     // gives ends at the centre ± (1, 0); at 90° they are ± (0, 1).
-                    double dy = 0.5 * maschio_1.L * Math.Cos(maschio_1.AnglM * Math.PI / 180);
-                    double dx = 0.5 * maschio_1.L * Math.Sin(maschio_1.AnglM * Math.PI / 180);
-                    point1.X = maschio_1.Nodo2M.X + dy;
-                    point1.Y = maschio_1.Nodo2M.Y + dx;
-                    point2.X = maschio_1.Nodo2M.X - dy;
-                    point2.Y = maschio_1.Nodo2M.Y - dx;
+                    double dx = 0.5 * maschio_1.L * Math.Cos(maschio_1.AnglM * Math.PI / 180);
+                    double dy = 0.5 * maschio_1.L * Math.Sin(maschio_1.AnglM * Math.PI / 180);
+                    point1.X = maschio_1.Nodo2M.X + dx;
+                    point1.Y = maschio_1.Nodo2M.Y + dy;
+                    point2.X = maschio_1.Nodo2M.X - dx;
+                    point2.Y = maschio_1.Nodo2M.Y - dy;
 
                     // Starting h at k + 1 visits each pair once. iend_maschi is fixed before the
                     // loops.
@@ -873,12 +873,12 @@ namespace Telaio_equivalente
                         Point pointa = new Point();
                         Point pointb = new Point();
 
-                        dy = 0.5 * maschio_2.L * Math.Cos(maschio_2.AnglM * Math.PI / 180);
-                        dx = 0.5 * maschio_2.L * Math.Sin(maschio_2.AnglM * Math.PI / 180);
-                        pointa.X = maschio_2.Nodo2M.X + dy;
-                        pointa.Y = maschio_2.Nodo2M.Y + dx;
-                        pointb.X = maschio_2.Nodo2M.X - dy;
-                        pointb.Y = maschio_2.Nodo2M.Y - dx;
+                        dx = 0.5 * maschio_2.L * Math.Cos(maschio_2.AnglM * Math.PI / 180);
+                        dy = 0.5 * maschio_2.L * Math.Sin(maschio_2.AnglM * Math.PI / 180);
+                        pointa.X = maschio_2.Nodo2M.X + dx;
+                        pointa.Y = maschio_2.Nodo2M.Y + dy;
+                        pointb.X = maschio_2.Nodo2M.X - dx;
+                        pointb.Y = maschio_2.Nodo2M.Y - dy;
 
 
                         var app = false;
@@ -1299,12 +1299,12 @@ namespace Telaio_equivalente
                     Point point1 = new Point();
                     Point point2 = new Point();
 
-                    double dy = 0.5 * maschio_1.L * Math.Cos(maschio_1.AnglM * Math.PI / 180);
-                    double dx = 0.5 * maschio_1.L * Math.Sin(maschio_1.AnglM * Math.PI / 180);
-                    point1.X = maschio_1.Nodo2M.X + dy;
-                    point1.Y = maschio_1.Nodo2M.Y + dx;
-                    point2.X = maschio_1.Nodo2M.X - dy;
-                    point2.Y = maschio_1.Nodo2M.Y - dx;
+                    double dx = 0.5 * maschio_1.L * Math.Cos(maschio_1.AnglM * Math.PI / 180);
+                    double dy = 0.5 * maschio_1.L * Math.Sin(maschio_1.AnglM * Math.PI / 180);
+                    point1.X = maschio_1.Nodo2M.X + dx;
+                    point1.Y = maschio_1.Nodo2M.Y + dy;
+                    point2.X = maschio_1.Nodo2M.X - dx;
+                    point2.Y = maschio_1.Nodo2M.Y - dy;
 
                     for (int h = k + 1; h < iend_maschi; h++)
                     {
@@ -1312,12 +1312,12 @@ namespace Telaio_equivalente
                         Point pointa = new Point();
                         Point pointb = new Point();
 
-                        dy = 0.5 * maschio_2.L * Math.Cos(maschio_2.AnglM * Math.PI / 180);
-                        dx = 0.5 * maschio_2.L * Math.Sin(maschio_2.AnglM * Math.PI / 180);
-                        pointa.X = maschio_2.Nodo2M.X + dy;
-                        pointa.Y = maschio_2.Nodo2M.Y + dx;
-                        pointb.X = maschio_2.Nodo2M.X - dy;
-                        pointb.Y = maschio_2.Nodo2M.Y - dx;
+                        dx = 0.5 * maschio_2.L * Math.Cos(maschio_2.AnglM * Math.PI / 180);
+                        dy = 0.5 * maschio_2.L * Math.Sin(maschio_2.AnglM * Math.PI / 180);
+                        pointa.X = maschio_2.Nodo2M.X + dx;
+                        pointa.Y = maschio_2.Nodo2M.Y + dy;
+                        pointb.X = maschio_2.Nodo2M.X - dx;
+                        pointb.Y = maschio_2.Nodo2M.Y - dy;
 
                         var app = false;
                         Point point, pointm, pointn, pointv;
