@@ -262,11 +262,11 @@ namespace Telaio_equivalente
                     {
                         // The wall end counts as an opening of zero height, so the average is half
                         // the sill height of window 0.
-                        double desktop_x = (finestre[j, 3] + 0.0) / 2;
-                        double desktop_y = Math.Sqrt(
+                        double media_inf = (finestre[j, 3] + 0.0) / 2;
+                        double tmp_inf = Math.Sqrt(
                             (pM1.X - finestre[j, 4]) * (pM1.X - finestre[j, 4])
                             + (pM1.Y - finestre[j, 5]) * (pM1.Y - finestre[j, 5]));
-                        maschio.L = Math.Round(desktop_y,6);
+                        maschio.L = Math.Round(tmp_inf,6);
                         maschioM.L = maschio.L;
                         maschioS_AVG.L = maschio.L;
                         maschioM_AVG.L = maschio.L;
@@ -276,13 +276,13 @@ namespace Telaio_equivalente
                         // half the sill height, and the sill height less 0.577 times half the pier
                         // length. With sill 1.2 and L 0.8 that is max(0.6, 1.2 − 0.2308) = 0.9692.
                         // With L 4.0 the second term is 0.046, so 0.6 is kept.
-                        desktop_y = Math.Max(desktop_x, finestre[j, 3] - desktop_y / 2 * 0.577);
-                        Point3D pM8 = new Point3D(0, 0, desktop_y);
-                        Point3D pM81 = new Point3D(maschioM.Nodo_inf_M.X, maschioM.Nodo_inf_M.Y, desktop_y + maschioM.Nodo_inf_M.Z);
+                        tmp_inf = Math.Max(media_inf, finestre[j, 3] - tmp_inf / 2 * 0.577);
+                        Point3D pM8 = new Point3D(0, 0, tmp_inf);
+                        Point3D pM81 = new Point3D(maschioM.Nodo_inf_M.X, maschioM.Nodo_inf_M.Y, tmp_inf + maschioM.Nodo_inf_M.Z);
                         // The S_AVG and M_AVG variants take the plain average only, with no length
-                        // term. For these variants the bottom offset is desktop_x itself.
-                        Point3D pM9 = new Point3D(0, 0, desktop_x);
-                        Point3D pM91 = new Point3D(maschioM_AVG.Nodo_inf_M.X, maschioM_AVG.Nodo_inf_M.Y, desktop_x + maschioM_AVG.Nodo_inf_M.Z);
+                        // term. For these variants the bottom offset is media_inf itself.
+                        Point3D pM9 = new Point3D(0, 0, media_inf);
+                        Point3D pM91 = new Point3D(maschioM_AVG.Nodo_inf_M.X, maschioM_AVG.Nodo_inf_M.Y, media_inf + maschioM_AVG.Nodo_inf_M.Z);
                         MainWindow.RoundPoint(ref pM8, 6);
                         MainWindow.RoundPoint(ref pM81, 6);
                         MainWindow.RoundPoint(ref pM9, 6);
@@ -293,17 +293,17 @@ namespace Telaio_equivalente
                         maschioS_AVG.offset1 = pM9;
                         maschioM_AVG.Nodo1M = pM91;
 
-                        // H less half the upper spandrel height. Only desktopx1 − H, which is
+                        // H less half the upper spandrel height. Only media_sup − H, which is
                         // minus half that height, is used below.
-                        double desktopx1 = (par.H - finestre[j, 2] + par.H) / 2;
-                        double desktopy1 = Math.Sqrt(
+                        double media_sup = (par.H - finestre[j, 2] + par.H) / 2;
+                        double tmp_sup = Math.Sqrt(
                             (pM1.X - finestre[j, 4]) * (pM1.X - finestre[j, 4])
                             + (pM1.Y - finestre[j, 5]) * (pM1.Y - finestre[j, 5]));
 
                         // pVr2 holds the pier's plan extent from its start to its end in X and Y.
                         // Its Z holds the pier length, not a height. Spandrels and ring beams use
                         // half of X and Y to reach from a pier axis to that pier's edge.
-                        Point3D pM5 = new Point3D(finestre[j, 4] - pM1.X, finestre[j, 5] - pM1.Y, desktopy1);
+                        Point3D pM5 = new Point3D(finestre[j, 4] - pM1.X, finestre[j, 5] - pM1.Y, tmp_sup);
                         MainWindow.RoundPoint(ref pM5, 6);
                         pVr2[j] = pM5;
 
@@ -312,14 +312,14 @@ namespace Telaio_equivalente
                         // half the length less that height, then drops one ring beam height more.
                         // With H 3, upper spandrel 0.8, L 0.8 and ring beam 0.3: min(−0.4, 0.2308
                         // − 0.8) − 0.3 = −0.8692. With L 4.0 the first term wins, giving −0.7.
-                        desktopy1 = Math.Min(desktopx1 - par.H, (desktopy1 / 2 *0.577)- finestre[j, 2])-ctrave;
-                        Point3D pM10 = new Point3D(0, 0, desktopy1);
-                        Point3D pM101 = new Point3D(maschioM.Nodo_sup_M.X, maschioM.Nodo_sup_M.Y, desktopy1 + maschioM.Nodo_sup_M.Z);
+                        tmp_sup = Math.Min(media_sup - par.H, (tmp_sup / 2 *0.577)- finestre[j, 2])-ctrave;
+                        Point3D pM10 = new Point3D(0, 0, tmp_sup);
+                        Point3D pM101 = new Point3D(maschioM.Nodo_sup_M.X, maschioM.Nodo_sup_M.Y, tmp_sup + maschioM.Nodo_sup_M.Z);
                         // In the AVG variants the top offset is half the upper spandrel height
                         // plus the ring beam height, down from the top node. Heights 0.8 and 0.3
                         // give −0.7.
-                        Point3D pM11 = new Point3D(0, 0, desktopx1 - par.H - ctrave);
-                        Point3D pM111 = new Point3D(maschioM_AVG.Nodo_sup_M.X, maschioM_AVG.Nodo_sup_M.Y, desktopx1 + maschioM_AVG.Nodo_sup_M.Z - par.H - ctrave);
+                        Point3D pM11 = new Point3D(0, 0, media_sup - par.H - ctrave);
+                        Point3D pM111 = new Point3D(maschioM_AVG.Nodo_sup_M.X, maschioM_AVG.Nodo_sup_M.Y, media_sup + maschioM_AVG.Nodo_sup_M.Z - par.H - ctrave);
                         MainWindow.RoundPoint(ref pM10, 6);
                         MainWindow.RoundPoint(ref pM101, 6);
                         MainWindow.RoundPoint(ref pM11, 6);
@@ -333,11 +333,11 @@ namespace Telaio_equivalente
                     }
                     else if (j > 0 && j < par.n_finestre)
                     {
-                        double desktop_x = (finestre[j, 3] + finestre[j - 1, 3]) / 2;
-                        double desktop_y = Math.Sqrt(
+                        double media_inf = (finestre[j, 3] + finestre[j - 1, 3]) / 2;
+                        double tmp_inf = Math.Sqrt(
                             (pM1.X - finestre[j, 4]) * (pM1.X - finestre[j, 4])
                             + (pM1.Y - finestre[j, 5]) * (pM1.Y - finestre[j, 5]));
-                        maschio.L = Math.Round(desktop_y,6);
+                        maschio.L = Math.Round(tmp_inf,6);
                         maschioM.L = maschio.L;
                         maschioS_AVG.L = maschio.L;
                         maschioM_AVG.L = maschio.L;
@@ -346,11 +346,11 @@ namespace Telaio_equivalente
                         // and the taller sill drives the length term. Sills 1.0 and 1.4 with L 0.4
                         // give max(1.2, 1.4 − 0.1154) = 1.2846. With L 1.0 the average 1.2 is
                         // kept.
-                        desktop_y = Math.Max(desktop_x, Math.Max(finestre[j, 3], finestre[j - 1, 3]) - desktop_y / 2 * 0.577);
-                        Point3D pM8 = new Point3D(0, 0, desktop_y);
-                        Point3D pM81 = new Point3D(maschioM.Nodo_inf_M.X, maschioM.Nodo_inf_M.Y, desktop_y + maschioM.Nodo_inf_M.Z);
-                        Point3D pM9 = new Point3D(0, 0, desktop_x);
-                        Point3D pM91 = new Point3D(maschioM_AVG.Nodo_inf_M.X, maschioM_AVG.Nodo_inf_M.Y, desktop_x + maschioM_AVG.Nodo_inf_M.Z);
+                        tmp_inf = Math.Max(media_inf, Math.Max(finestre[j, 3], finestre[j - 1, 3]) - tmp_inf / 2 * 0.577);
+                        Point3D pM8 = new Point3D(0, 0, tmp_inf);
+                        Point3D pM81 = new Point3D(maschioM.Nodo_inf_M.X, maschioM.Nodo_inf_M.Y, tmp_inf + maschioM.Nodo_inf_M.Z);
+                        Point3D pM9 = new Point3D(0, 0, media_inf);
+                        Point3D pM91 = new Point3D(maschioM_AVG.Nodo_inf_M.X, maschioM_AVG.Nodo_inf_M.Y, media_inf + maschioM_AVG.Nodo_inf_M.Z);
                         MainWindow.RoundPoint(ref pM8, 6);
                         MainWindow.RoundPoint(ref pM81, 6);
                         MainWindow.RoundPoint(ref pM9, 6);
@@ -364,21 +364,21 @@ namespace Telaio_equivalente
 
 
                         // H less the average upper spandrel height of windows j−1 and j.
-                        double desktopx1 = (par.H - finestre[j, 2] + par.H - finestre[j - 1, 2]) / 2;
-                        double desktopy1 = Math.Sqrt(
+                        double media_sup = (par.H - finestre[j, 2] + par.H - finestre[j - 1, 2]) / 2;
+                        double tmp_sup = Math.Sqrt(
                             (pM1.X - finestre[j, 4]) * (pM1.X - finestre[j, 4])
                             + (pM1.Y - finestre[j, 5]) * (pM1.Y - finestre[j, 5]));
-                        pVr2[j] = new Point3D(finestre[j, 4] - pM1.X, finestre[j, 5] - pM1.Y, desktopy1);
+                        pVr2[j] = new Point3D(finestre[j, 4] - pM1.X, finestre[j, 5] - pM1.Y, tmp_sup);
 
                         // Same rule as the first pier, with the average and the taller of the two
                         // upper spandrel heights. Upper spandrels 0.6 and 1.0, H 3, L 1.0 and ring
-                        // beam 0.3 give desktopx1 − H = −0.8 against −1.0 + 0.2885 = −0.7115. The
+                        // beam 0.3 give media_sup − H = −0.8 against −1.0 + 0.2885 = −0.7115. The
                         // offset is then −0.8 − 0.3 = −1.1.
-                        desktopy1 = Math.Min(desktopx1 - par.H, -Math.Max(finestre[j, 2], finestre[j - 1, 2]) + desktopy1 / 2 * 0.577) - ctrave;
-                        Point3D pM10 = new Point3D(0, 0, desktopy1);
-                        Point3D pM101 = new Point3D(maschioM.Nodo_sup_M.X, maschioM.Nodo_sup_M.Y, desktopy1 + maschioM.Nodo_sup_M.Z);
-                        Point3D pM11 = new Point3D(0, 0, desktopx1 - par.H - ctrave);
-                        Point3D pM111 = new Point3D(maschioM_AVG.Nodo_sup_M.X, maschioM_AVG.Nodo_sup_M.Y, desktopx1 + maschioM_AVG.Nodo_sup_M.Z - par.H - ctrave);
+                        tmp_sup = Math.Min(media_sup - par.H, -Math.Max(finestre[j, 2], finestre[j - 1, 2]) + tmp_sup / 2 * 0.577) - ctrave;
+                        Point3D pM10 = new Point3D(0, 0, tmp_sup);
+                        Point3D pM101 = new Point3D(maschioM.Nodo_sup_M.X, maschioM.Nodo_sup_M.Y, tmp_sup + maschioM.Nodo_sup_M.Z);
+                        Point3D pM11 = new Point3D(0, 0, media_sup - par.H - ctrave);
+                        Point3D pM111 = new Point3D(maschioM_AVG.Nodo_sup_M.X, maschioM_AVG.Nodo_sup_M.Y, media_sup + maschioM_AVG.Nodo_sup_M.Z - par.H - ctrave);
                         MainWindow.RoundPoint(ref pM10, 6);
                         MainWindow.RoundPoint(ref pM101, 6);
                         MainWindow.RoundPoint(ref pM11, 6);
@@ -393,20 +393,20 @@ namespace Telaio_equivalente
                     {
                         // Only window j−1 borders the last pier, and the wall end counts as zero
                         // height.
-                        double desktop_x = (finestre[j - 1, 3] + 0.0) / 2;
-                        double desktop_y = Math.Sqrt(
+                        double media_inf = (finestre[j - 1, 3] + 0.0) / 2;
+                        double tmp_inf = Math.Sqrt(
                             (pM1.X - par.Nodo2.X) * (pM1.X - par.Nodo2.X)
                             + (pM1.Y - par.Nodo2.Y) * (pM1.Y - par.Nodo2.Y));
-                        maschio.L = Math.Round(desktop_y, 6);
+                        maschio.L = Math.Round(tmp_inf, 6);
                         maschioM.L = maschio.L;
                         maschioS_AVG.L = maschio.L;
                         maschioM_AVG.L = maschio.L;
 
-                        desktop_y = Math.Max(desktop_x, finestre[j - 1, 3] - desktop_y / 2 * 0.577);
-                        Point3D pM8 = new Point3D(0, 0, desktop_y);
-                        Point3D pM81 = new Point3D(maschioM.Nodo_inf_M.X, maschioM.Nodo_inf_M.Y, desktop_y + maschioM.Nodo_inf_M.Z);
-                        Point3D pM9 = new Point3D(0, 0, desktop_x);
-                        Point3D pM91 = new Point3D(maschioM_AVG.Nodo_inf_M.X, maschioM_AVG.Nodo_inf_M.Y, desktop_x + maschioM_AVG.Nodo_inf_M.Z);
+                        tmp_inf = Math.Max(media_inf, finestre[j - 1, 3] - tmp_inf / 2 * 0.577);
+                        Point3D pM8 = new Point3D(0, 0, tmp_inf);
+                        Point3D pM81 = new Point3D(maschioM.Nodo_inf_M.X, maschioM.Nodo_inf_M.Y, tmp_inf + maschioM.Nodo_inf_M.Z);
+                        Point3D pM9 = new Point3D(0, 0, media_inf);
+                        Point3D pM91 = new Point3D(maschioM_AVG.Nodo_inf_M.X, maschioM_AVG.Nodo_inf_M.Y, media_inf + maschioM_AVG.Nodo_inf_M.Z);
                         MainWindow.RoundPoint(ref pM8, 6);
                         MainWindow.RoundPoint(ref pM81, 6);
                         MainWindow.RoundPoint(ref pM9, 6);
@@ -420,20 +420,20 @@ namespace Telaio_equivalente
 
 
                         // Same half-height rule for the top, using window j−1 alone.
-                        double desktopx1 = (par.H - finestre[j - 1, 2] + par.H) / 2;
-                        double desktopy1 = Math.Sqrt(
+                        double media_sup = (par.H - finestre[j - 1, 2] + par.H) / 2;
+                        double tmp_sup = Math.Sqrt(
                             (pM1.X - par.Nodo2.X) * (pM1.X - par.Nodo2.X)
                             + (pM1.Y - par.Nodo2.Y) * (pM1.Y - par.Nodo2.Y));
-                        Point3D pM12 = new Point3D(par.Nodo2.X - pM1.X, par.Nodo2.Y - pM1.Y, desktopy1);
+                        Point3D pM12 = new Point3D(par.Nodo2.X - pM1.X, par.Nodo2.Y - pM1.Y, tmp_sup);
                         MainWindow.RoundPoint(ref pM12, 6);
                         pVr2[j] = pM12;
 
-                        desktopy1 = Math.Min(desktopx1 - par.H, desktopy1 / 2 * 0.577 - finestre[j - 1, 2]) - ctrave;
+                        tmp_sup = Math.Min(media_sup - par.H, tmp_sup / 2 * 0.577 - finestre[j - 1, 2]) - ctrave;
 
-                        Point3D pM14 = new Point3D(0, 0, desktopy1);
-                        Point3D pM141 = new Point3D(maschioM.Nodo_sup_M.X, maschioM.Nodo_sup_M.Y, desktopy1 + maschioM.Nodo_sup_M.Z);
-                        Point3D pM15 = new Point3D(0, 0, desktopx1 - par.H - ctrave);
-                        Point3D pM151 = new Point3D(maschioM_AVG.Nodo_sup_M.X, maschioM_AVG.Nodo_sup_M.Y, desktopx1 + maschioM_AVG.Nodo_sup_M.Z - par.H - ctrave);
+                        Point3D pM14 = new Point3D(0, 0, tmp_sup);
+                        Point3D pM141 = new Point3D(maschioM.Nodo_sup_M.X, maschioM.Nodo_sup_M.Y, tmp_sup + maschioM.Nodo_sup_M.Z);
+                        Point3D pM15 = new Point3D(0, 0, media_sup - par.H - ctrave);
+                        Point3D pM151 = new Point3D(maschioM_AVG.Nodo_sup_M.X, maschioM_AVG.Nodo_sup_M.Y, media_sup + maschioM_AVG.Nodo_sup_M.Z - par.H - ctrave);
                         MainWindow.RoundPoint(ref pM14, 6);
                         MainWindow.RoundPoint(ref pM141, 6);
                         MainWindow.RoundPoint(ref pM15, 6);
