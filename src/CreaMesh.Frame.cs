@@ -595,8 +595,8 @@ namespace Telaio_equivalente
                         {
                             // Upper spandrels whose level top equals this level's base, within
                             // 0.001, belong to the storey directly below.
-                            var toll_z = Liv.Quota - Liv.Altezza;
-                            if (Math.Abs(spandrel_vincolante.Livelli.Quota - toll_z) < 0.001)
+                            var quota_base = Liv.Quota - Liv.Altezza;
+                            if (Math.Abs(spandrel_vincolante.Livelli.Quota - quota_base) < 0.001)
                             {
                                 Point3D point1 = spandrel_vincolante.Nodo1F;
                                 Point3D point2 = spandrel_vincolante.Nodo2F;
@@ -618,8 +618,8 @@ namespace Telaio_equivalente
                     {
                         if (spandrel_vincolante.sup)
                         {
-                            var toll_z = Liv.Quota - Liv.Altezza;
-                            if (Math.Abs(spandrel_vincolante.Livelli.Quota - toll_z) < 0.001)
+                            var quota_base = Liv.Quota - Liv.Altezza;
+                            if (Math.Abs(spandrel_vincolante.Livelli.Quota - quota_base) < 0.001)
                             {
                                 Point3D point1 = spandrel_vincolante.Nodo1F;
                                 Point3D point2 = spandrel_vincolante.Nodo2F;

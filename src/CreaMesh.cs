@@ -142,7 +142,7 @@ namespace Telaio_equivalente
             }
 
             listaFacade = new List<Facade>();
-            int nWall = 0;
+            int nFacade = 0;
 
             for (int i_wall = 0; i_wall < nedge; i_wall++)
             {
@@ -156,8 +156,8 @@ namespace Telaio_equivalente
                     tmpFacade.IDwall = new List<int>() { i_wall };
                     // This is the index the facade will get when it is added at the end of this
                     // block.
-                    nWall = listaFacade.Count;
-                    curWall.IDfacade= nWall;
+                    nFacade = listaFacade.Count;
+                    curWall.IDfacade= nFacade;
                     tmpFacade.Spandrel = new List<Spandrels>();
 
                     for (int nextWall = i_wall+1 ; nextWall < nedge; nextWall++)
@@ -216,8 +216,8 @@ namespace Telaio_equivalente
                                     tmpFacade.IDwall.Add(nextWall);
                                     newWall.FacadeAssign = true;
 
-                                    nWall = listaFacade.Count;
-                                    newWall.IDfacade = nWall; 
+                                    nFacade = listaFacade.Count;
+                                    newWall.IDfacade = nFacade; 
                                 }  
                             }
                         }
@@ -435,15 +435,15 @@ namespace Telaio_equivalente
                             // A spandrel already merged with an earlier one is not merged again.
                             if (curLevel == nextLevel && nextSapndrel.merged == false)
                             {
-                                double x_new = 0;
+                                double z_slab = 0;
                                 int id_new_lvl=0;
-                                // x_new is the Quota of the level at 1-based position nextLevel.
+                                // z_slab is the Quota of the level at 1-based position nextLevel.
                                 // For Level 0 no position matches, so it stays 0.
                                 foreach (Livelli lvl in Definizione_Parametri.listliv)
                                 {
                                     id_new_lvl++;
                                     if (id_new_lvl == nextLevel) {
-                                        x_new = lvl.Quota;
+                                        z_slab = lvl.Quota;
                                         break;
                                     } 
                                 }
@@ -472,11 +472,11 @@ namespace Telaio_equivalente
                                     beta = x2 - x3;
                                 }
                                 else { beta = x1 - x4; }
-                                // A merge happens when one spandrel lies below the slab at x_new
+                                // A merge happens when one spandrel lies below the slab at z_slab
                                 // and the other above it, and the gap is at most half the
                                 // candidate's length. With a 1.5 candidate, a gap of up to 0.75
                                 // still merges.
-                                if(beta <= lplin/2 && (curSpandrel.Centroid.Z - x_new) * (nextSapndrel.Centroid.Z - x_new) < 0)
+                                if(beta <= lplin/2 && (curSpandrel.Centroid.Z - z_slab) * (nextSapndrel.Centroid.Z - z_slab) < 0)
                                 {
                                     // NodeI is averaged with NodeI and NodeJ with NodeJ, in the
                                     // rotated frame.
@@ -489,15 +489,15 @@ namespace Telaio_equivalente
                                     Point tmpNodeJ = new Point(Math.Round(N2i.X * SenDir - N2i.Y * CosDir, 6), Math.Round((N2i.X * CosDir + N2i.Y * SenDir), 6));
 
                                     // Worked example: a 0.6 top spandrel at 2.7 and a 0.9 bottom
-                                    // spandrel at 3.45 give z_new 3.075 and H 1.5. With x_new 3,
+                                    // spandrel at 3.45 give z_new 3.075 and H 1.5. With z_slab 3,
                                     // the offset is 0.075.
                                     double z_new = Math.Round((curSpandrel.Centroid.Z+ nextSapndrel.Centroid.Z)*0.5,6);
                                     NewSpandrel.NodeI = new Point3D(tmpNodeI.X, tmpNodeI.Y, z_new);
                                     NewSpandrel.NodeJ = new Point3D(tmpNodeJ.X, tmpNodeJ.Y, z_new);
                                     NewSpandrel.Centroid = new Point3D(Math.Round((tmpNodeI.X + tmpNodeJ.X)*0.5,6), Math.Round((tmpNodeI.Y + tmpNodeJ.Y) * 0.5, 6), z_new);
                                     NewSpandrel.H = curSpandrel.H + nextSapndrel.H;
-                                    NewSpandrel.Offset_I = new Point3D(0, 0, Math.Round((z_new - x_new),6));
-                                    NewSpandrel.Offset_J = new Point3D(0, 0, Math.Round((z_new - x_new), 6));
+                                    NewSpandrel.Offset_I = new Point3D(0, 0, Math.Round((z_new - z_slab),6));
+                                    NewSpandrel.Offset_J = new Point3D(0, 0, Math.Round((z_new - z_slab), 6));
 
 
 
@@ -545,11 +545,11 @@ namespace Telaio_equivalente
             int nPier = 0;
 
 
-            // i_facade indexes walls here, not facades.
-            for (int i_facade  =0; i_facade  < nedge; i_facade++)
+            // i_wall indexes walls here, not facades.
+            for (int i_wall  =0; i_wall  < nedge; i_wall++)
             {
 
-                Pareti curWall = MainWindow.listapareti[i_facade];
+                Pareti curWall = MainWindow.listapareti[i_wall];
 
                 double zbase = 0;
 
@@ -707,7 +707,7 @@ namespace Telaio_equivalente
                         tmpPier.Ztop = zbase;
 
                         tmpPier.lvlname=curWall.Livello;
-                        tmpPier.IDwall= i_facade ;
+                        tmpPier.IDwall= i_wall ;
                         tmpPier.IDfacade = curWall.IDfacade;
 
 
@@ -804,7 +804,7 @@ namespace Telaio_equivalente
 
 
 
-                    tmpPier.IDwall=i_facade ;
+                    tmpPier.IDwall=i_wall ;
                     tmpPier.IDfacade= curWall.IDfacade;
 
                     tmpPierList.Add(tmpPier);
