@@ -603,8 +603,7 @@ namespace Telaio_equivalente
                                 // The first upper spandrel below whose span doIntersect reports
                                 // against this one's bottom-node span decides, and the loop stops
                                 // there.
-                                var CheckIntersect = MainWindow.doIntersect(pVr1[j], pVr1[j + 1], point1, point2);
-                                if (CheckIntersect)
+                                if (MainWindow.doIntersect(pVr1[j], pVr1[j + 1], point1, point2))
                                 {
                                     rigid_sup = spandrel_vincolante.RigidBeam;
                                     exists_sup = true;
@@ -623,8 +622,7 @@ namespace Telaio_equivalente
                             {
                                 Point3D point1 = spandrel_vincolante.Nodo1F;
                                 Point3D point2 = spandrel_vincolante.Nodo2F;
-                                var CheckIntersect = MainWindow.doIntersect(pVr1[j], pVr1[j + 1], point1, point2);
-                                if (CheckIntersect)
+                                if (MainWindow.doIntersect(pVr1[j], pVr1[j + 1], point1, point2))
                                 {
                                     rigid_sup_S_AVG = spandrel_vincolante.RigidBeam;
                                     exists_sup_S_AVG = true;
@@ -947,8 +945,7 @@ namespace Telaio_equivalente
                                 p.Z = quota;
                                 // No link is added from a pier whose top node already is the
                                 // junction point, since it would have zero length.
-                                bool check1 = MainWindow.CheckNodeCoincidence(p, p1);
-                                if (!check1)
+                                if (!MainWindow.CheckNodeCoincidence(p, p1))
                                 {
                                     ElasticLink el = new ElasticLink();
                                     el.Node1 = p1;

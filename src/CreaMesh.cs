@@ -672,11 +672,10 @@ namespace Telaio_equivalente
 
 
 
-                        Point3D pt3d =new Point3D(cx, cy, cz);
 
 
 
-                        tmpPier.Centroid = pt3d;
+                        tmpPier.Centroid = new Point3D(cx, cy, cz);
 
 
 
@@ -767,11 +766,10 @@ namespace Telaio_equivalente
 
 
 
-                    Point3D pt3d = new Point3D(cx, cy, cz);
 
 
 
-                    tmpPier.Centroid = pt3d;
+                    tmpPier.Centroid = new Point3D(cx, cy, cz);
 
 
 
@@ -851,12 +849,12 @@ namespace Telaio_equivalente
 
                         // The lists of both piers are created for every same-level pair, even when
                         // no endpoint matches.
-                        if (curPier.InterNode == null) { List <string> templst = new List <string> (); curPier.InterNode = templst; }
-                        if (curPier.InterPier == null) { List<string> templst = new List<string>(); curPier.InterPier = templst; }
-                        if (nextPier.InterNode == null) { List<string> templst = new List<string>(); nextPier.InterNode = templst; }
-                        if (nextPier.InterPier == null) { List<string> templst = new List<string>(); nextPier.InterPier = templst; }
-                        if (curPier.InterNodeBase == null) { List<string> templst = new List<string>(); curPier.InterNodeBase = templst; }
-                        if (nextPier.InterNodeBase == null) { List<string> templst = new List<string>(); nextPier.InterNodeBase = templst; }
+                        if (curPier.InterNode == null) { curPier.InterNode = new List<string>(); }
+                        if (curPier.InterPier == null) { curPier.InterPier = new List<string>(); }
+                        if (nextPier.InterNode == null) { nextPier.InterNode = new List<string>(); }
+                        if (nextPier.InterPier == null) { nextPier.InterPier = new List<string>(); }
+                        if (curPier.InterNodeBase == null) { curPier.InterNodeBase = new List<string>(); }
+                        if (nextPier.InterNodeBase == null) { nextPier.InterNodeBase = new List<string>(); }
 
                         // Because of the else-if chain, only the first test that passes creates a
                         // node. A pair therefore yields at most one node, at most two counting a
@@ -1128,8 +1126,7 @@ namespace Telaio_equivalente
                                 best_id= IDfNodes[dst];
                             }
                         }
-                        Nodes Node_Assigned= Gv.ListNodes[best_id];
-                        PierNodes.Add(Node_Assigned);
+                        PierNodes.Add(Gv.ListNodes[best_id]);
 
 
 
