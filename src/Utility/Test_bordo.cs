@@ -540,8 +540,8 @@ namespace Telaio_equivalente.Utility
             {
                 foreach (String namefloorload in n.NameFL)
                 {
-                    bool create = false;
-                    // This branch only seeds the empty list and does the same as the create ==
+                    bool trova = false;
+                    // This branch only seeds the empty list and does the same as the trova ==
                     // false path.
                     if (MainWindow.listaconstraints.Count == 0 & n.Constraint)
                     {
@@ -556,11 +556,11 @@ namespace Telaio_equivalente.Utility
                         {
                             if (namefloorload == editc.NameFL)
                             {
-                                create = true;
+                                trova = true;
                                 editc.List_node_slave.Add(n.NomeNodo);
                             }
                         }
-                        if (create == false)
+                        if (trova == false)
                         {
                             Objects.Constraints c = new Objects.Constraints();
                             c.Nodo_master = n.NomeNodo;
@@ -586,7 +586,7 @@ namespace Telaio_equivalente.Utility
             foreach (Objects.Node_M n in MainWindow.listanodi_M)
             {
                 //parametro trova che mi indica se ho trovato il diaframma di appartenenza
-                bool create = false;
+                bool trova = false;
                 //vedo se ho solo un floorload associato
                 int countsecond = 1;
 
@@ -595,7 +595,7 @@ namespace Telaio_equivalente.Utility
                 {
                     // countsecond is 1 for a node's first floor name and above 1 afterwards, so
                     // only later names can merge into an existing diaphragm.
-                    create = false;
+                    trova = false;
                     if (MainWindow.listaconstraints_M.Count == 0 & n.Constraint)
                     {
                         Objects.Constraints_M c = new Objects.Constraints_M();
@@ -619,7 +619,7 @@ namespace Telaio_equivalente.Utility
                             {
                                 if (namefloorload == s)
                                 {
-                                    create = true;
+                                    trova = true;
                                     editc.List_node_slave.Add(n.NomeNodo);
                                     // The node's later floor names merge into this diaphragm.
                                     nameconstraints = editc.NomeConstraints;
@@ -631,7 +631,7 @@ namespace Telaio_equivalente.Utility
                         }
 
                         //trovo se due floorload hanno lo stesso name e posso caricarlo allo stesso diaframma
-                        if(create == false & countsecond > 1)
+                        if(trova == false & countsecond > 1)
                         {
                             // The merge target is the diaphragm named nameconstraints: the one
                             // that the node's previous floor name joined or created. The node is
@@ -640,7 +640,7 @@ namespace Telaio_equivalente.Utility
                             {
                                 if (editc.NomeConstraints == nameconstraints)
                                 {
-                                    create = true;
+                                    trova = true;
                                     if (editc.Nodo_master != n.NomeNodo && !editc.List_node_slave.Contains(n.NomeNodo))
                                         editc.List_node_slave.Add(n.NomeNodo);
                                     //aggiungo questa floorload
@@ -653,7 +653,7 @@ namespace Telaio_equivalente.Utility
                         }
 
                         //non ho associato nessa floorload a nessun diaframma e quindi aggiungo un nuovo diaframma
-                        if (create == false)
+                        if (trova == false)
                         {
                             Objects.Constraints_M c = new Objects.Constraints_M();
                             c.Nodo_master = n.NomeNodo;
