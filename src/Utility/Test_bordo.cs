@@ -25,7 +25,7 @@ namespace Telaio_equivalente.Utility
             foreach (Objects.FloorLoad Floor in MainWindow.listafloor)
             {
                 double peso_tot = 0;
-                double sum;
+                double seno;
 
                 List<int> num_ind = new List<int>();
 
@@ -68,17 +68,17 @@ namespace Telaio_equivalente.Utility
                         double ang = Math.Atan2(P2.Y - P1.Y, P2.X - P1.X);
                         // The load direction is the first edge's angle plus Floor.Dir degrees.
                         dir_carico = ang + (Floor.Dir * Math.PI / 180) ;     // rad
-                        // sum is |sin| of the angle between the load direction and the edge,
+                        // seno is |sin| of the angle between the load direction and the edge,
                         // rounded to 4 places. It is 1 for edges across the load direction and 0
                         // for edges along it.
-                        sum = Math.Round(Math.Sin(dir_carico - ang), 4);
-                        if (sum < 0) sum = -sum;
+                        seno = Math.Round(Math.Sin(dir_carico - ang), 4);
+                        if (seno < 0) seno = -seno;
                     }
                     else
                     {
                         double ang = Math.Atan2(P2.Y - P1.Y, P2.X - P1.X);
-                        sum = Math.Round(Math.Sin(dir_carico - ang), 4);
-                        if (sum < 0) sum = -sum;
+                        seno = Math.Round(Math.Sin(dir_carico - ang), 4);
+                        if (seno < 0) seno = -seno;
                     }
 
                     foreach (Objects.Pareti p in MainWindow.listapareti)
@@ -116,10 +116,10 @@ namespace Telaio_equivalente.Utility
                                 }
 
                                 fzpar.NameFL = Floor.Name;
-                                // The weight is edge length times sum, taken before the clamping
+                                // The weight is edge length times seno, taken before the clamping
                                 // below, so an edge longer than the wall still weighs its full
                                 // length.
-                                fzpar.Peso = Math.Sqrt((fzpar.Delta2 - fzpar.Delta1) * (fzpar.Delta2 - fzpar.Delta1)) * sum;
+                                fzpar.Peso = Math.Sqrt((fzpar.Delta2 - fzpar.Delta1) * (fzpar.Delta2 - fzpar.Delta1)) * seno;
                                 peso_tot = peso_tot + fzpar.Peso;
 
                                 if (fzpar.Delta1 < 0)
@@ -180,7 +180,7 @@ namespace Telaio_equivalente.Utility
             foreach (Objects.FloorLoad Floor in MainWindow.listafloor)
             {
                 double peso_tot = 0;
-                double sum;
+                double seno;
 
                 List<int> num_ind = new List<int>();
 
@@ -215,14 +215,14 @@ namespace Telaio_equivalente.Utility
                         double ang = Math.Atan2(P2.Y - P1.Y, P2.X - P1.X);
 
                         dir_carico = ang + (Floor.Dir * Math.PI / 180);     // rad
-                        sum = Math.Round(Math.Sin(dir_carico - ang), 4);
-                        if (sum < 0) sum = -sum;
+                        seno = Math.Round(Math.Sin(dir_carico - ang), 4);
+                        if (seno < 0) seno = -seno;
                     }
                     else
                     {
                         double ang = Math.Atan2(P2.Y - P1.Y, P2.X - P1.X);
-                        sum = Math.Round(Math.Sin(dir_carico - ang), 4);
-                        if (sum < 0) sum = -sum;
+                        seno = Math.Round(Math.Sin(dir_carico - ang), 4);
+                        if (seno < 0) seno = -seno;
                     }
 
                     foreach (Objects.Pareti p in MainWindow.listapareti)
@@ -254,7 +254,7 @@ namespace Telaio_equivalente.Utility
                                 }
 
                                 fzpar.NameFL = Floor.Name;
-                                fzpar.Peso = Math.Sqrt((fzpar.Delta2 - fzpar.Delta1) * (fzpar.Delta2 - fzpar.Delta1)) * sum;
+                                fzpar.Peso = Math.Sqrt((fzpar.Delta2 - fzpar.Delta1) * (fzpar.Delta2 - fzpar.Delta1)) * seno;
 
                                 peso_tot = peso_tot + fzpar.Peso;
 
