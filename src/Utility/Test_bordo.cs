@@ -393,15 +393,15 @@ namespace Telaio_equivalente.Utility
                                     n.Fz = n.Fz + qzmedio;
                                     // A floor name is recorded once per node, and only for
                                     // constrained loads. Constraint is only ever set true here.
-                                    bool k = false;
+                                    bool presente = false;
                                     foreach (string namefl in n.NameFL)
                                     {
                                         if (namefl == fl.NameFL)
                                         {
-                                            k = true;
+                                            presente = true;
                                         }
                                     }
-                                    if (fl.Constraint && !k)
+                                    if (fl.Constraint && !presente)
                                     {
                                         n.NameFL.Add(fl.NameFL);
                                         n.Constraint = fl.Constraint;
@@ -431,15 +431,15 @@ namespace Telaio_equivalente.Utility
                                 if (n.NomeNodo == namenodo2 & qzmedio >= 0)
                                 {
                                     n.Fz = n.Fz + qzmedio;
-                                    bool k = false;
+                                    bool presente = false;
                                     foreach (string namefl in n.NameFL)
                                     {
                                         if (namefl == fl.NameFL)     
                                         {
-                                            k = true;
+                                            presente = true;
                                         }
                                     }
-                                    if (fl.Constraint && !k)
+                                    if (fl.Constraint && !presente)
                                     {
                                         n.NameFL.Add(fl.NameFL);
                                         n.Constraint = fl.Constraint;
@@ -470,15 +470,15 @@ namespace Telaio_equivalente.Utility
                                 if (n.NomeNodo == namenodo_sup_M & qzmedio >= 0)
                                 {
                                     n.Fz = n.Fz + qzmedio;
-                                    bool k = false;
+                                    bool presente = false;
                                     foreach (string namefl in n.NameFL)
                                     {
                                         if (namefl == fl.NameFL)
                                         {
-                                            k = true;
+                                            presente = true;
                                         }
                                     }
-                                    if (fl.Constraint && !k)
+                                    if (fl.Constraint && !presente)
                                     {
                                         n.NameFL.Add(fl.NameFL);
                                         n.Constraint = fl.Constraint;
@@ -509,15 +509,15 @@ namespace Telaio_equivalente.Utility
                                 if (n.NomeNodo == namenodo_sup_M & qzmedio >= 0)
                                 {
                                     n.Fz = n.Fz + qzmedio;
-                                    bool k = false;
+                                    bool presente = false;
                                     foreach (string namefl in n.NameFL)
                                     {
                                         if (namefl == fl.NameFL)
                                         {
-                                            k = true;
+                                            presente = true;
                                         }
                                     }
-                                    if (fl.Constraint && !k)
+                                    if (fl.Constraint && !presente)
                                     {
                                         n.NameFL.Add(fl.NameFL);
                                         n.Constraint = fl.Constraint;
