@@ -203,8 +203,7 @@ namespace Telaio_equivalente
                     {
                         // Here coincidence is decided by CheckNodeCoincidence, not by the == used
                         // for pier endpoints.
-                        bool res = MainWindow.CheckNodeCoincidence(a.Nodo, n);
-                        if (res == true) //true se il nodo esiste già
+                        if (MainWindow.CheckNodeCoincidence(a.Nodo, n)) //true se il nodo esiste già
                         {
                             esiste = true;
                             // A node reached by a link loses Restreint and gains Constraint, even
@@ -243,8 +242,7 @@ namespace Telaio_equivalente
                 {
                     foreach (Node a in MainWindow.listanodi)
                     {
-                        bool res = MainWindow.CheckNodeCoincidence(a.Nodo, o);
-                        if (res == true) //true se il nodo esiste già
+                        if (MainWindow.CheckNodeCoincidence(a.Nodo, o)) //true se il nodo esiste già
                         {
                             esiste = true;
                             a.Restreint = false;
@@ -434,8 +432,7 @@ namespace Telaio_equivalente
                 {
                     foreach (Node_S_AVG a in MainWindow.listanodi_S_AVG)
                     {
-                        bool res = MainWindow.CheckNodeCoincidence(a.Nodo, n);
-                        if (res == true) //true se il nodo esiste già
+                        if (MainWindow.CheckNodeCoincidence(a.Nodo, n)) //true se il nodo esiste già
                         {
                             esiste = true;
                             a.Restreint = false;
@@ -472,8 +469,7 @@ namespace Telaio_equivalente
                 {
                     foreach (Node_S_AVG a in MainWindow.listanodi_S_AVG)
                     {
-                        bool res = MainWindow.CheckNodeCoincidence(a.Nodo, o);
-                        if (res == true) //true se il nodo esiste già
+                        if (MainWindow.CheckNodeCoincidence(a.Nodo, o)) //true se il nodo esiste già
                         {
                             esiste = true;
                             a.Restreint = false;

@@ -146,8 +146,7 @@ namespace Telaio_equivalente.Utility
                                 MainWindow.listafloorpar.Add(fzpar);
                                 // The indices let the final loop scale only this floor's entries
                                 // by this floor's peso_tot.
-                                int index = MainWindow.listafloorpar.IndexOf(fzpar);
-                                num_ind.Add(index);
+                                num_ind.Add(MainWindow.listafloorpar.IndexOf(fzpar));
                             }
                         }
                     }
@@ -277,8 +276,7 @@ namespace Telaio_equivalente.Utility
                                 fzpar.Constraint = Floor.Constraint;
 
                                 MainWindow.listafloorpar.Add(fzpar);
-                                int index = MainWindow.listafloorpar.IndexOf(fzpar);
-                                num_ind.Add(index);
+                                num_ind.Add(MainWindow.listafloorpar.IndexOf(fzpar));
                             }
                         }
 
