@@ -187,13 +187,13 @@ namespace Telaio_equivalente.Export
 
             writer.WriteStartElement("Materials");                                      //inizio materiali
 
-            // num1 runs on across the three material loops, so the names material_0, material_1
+            // imat runs on across the three material loops, so the names material_0, material_1
             // and so on stay contiguous up to No_Mats.
-            int num1 = 0;
+            int imat = 0;
 
             foreach (Telaio_equivalente.Objects.Mat_acc acc in Definizione_Parametri.listacc)
             {
-                writer.WriteStartElement("material_" + Convert.ToString(num1));
+                writer.WriteStartElement("material_" + Convert.ToString(imat));
                 writer.WriteElementString("Name", acc.Name);
                 writer.WriteElementString("Type", "stl_mp");
                 writer.WriteElementString("Number_of_Material_Properties", "10");
@@ -220,12 +220,12 @@ namespace Telaio_equivalente.Export
                 writer.WriteElementString("LBStrength", Convert.ToString(acc.Fy / acc.FC));
                 writer.WriteEndElement();
 
-                num1++;
+                imat++;
             }
 
             foreach (Telaio_equivalente.Objects.Mat_cls cls1 in Definizione_Parametri.listcls)
             {
-                writer.WriteStartElement("material_" + Convert.ToString(num1));
+                writer.WriteStartElement("material_" + Convert.ToString(imat));
                 writer.WriteElementString("Name", cls1.Name);
                 writer.WriteElementString("Type", "con_ma");
                 writer.WriteElementString("Number_of_Material_Properties", "5");
@@ -240,12 +240,12 @@ namespace Telaio_equivalente.Export
                 writer.WriteElementString("MeanStrength", Convert.ToString(cls1.Fm / cls1.FC));
                 writer.WriteElementString("LBStrength", Convert.ToString(cls1.Fm / cls1.FC));
                 writer.WriteEndElement();
-                num1++;
+                imat++;
             }
 
             foreach (Telaio_equivalente.Objects.Mat_mur mur1 in Definizione_Parametri.listmur)
             {
-                writer.WriteStartElement("material_" + Convert.ToString(num1));
+                writer.WriteStartElement("material_" + Convert.ToString(imat));
                 writer.WriteElementString("Name", mur1.Name);
                 writer.WriteElementString("Type", "mas_par");
                 writer.WriteElementString("Number_of_Material_Properties", "7");
@@ -295,7 +295,7 @@ namespace Telaio_equivalente.Export
                 writer.WriteElementString("DiagonalCrackingTangent", "1.00");
 
                 writer.WriteEndElement();
-                num1++;
+                imat++;
             }
             writer.WriteEndElement();           //fine materiali
 
@@ -303,7 +303,7 @@ namespace Telaio_equivalente.Export
 
             writer.WriteStartElement("Sections");                                                              //Inzio sezioni
 
-            int num2 = 0;
+            int isez = 0;
 
             // One section is written per wall, named after the wall. The section, the masonry
             // class and the project element all use wall.NameM, and every later reference is by
@@ -311,7 +311,7 @@ namespace Telaio_equivalente.Export
             foreach (Telaio_equivalente.Objects.Maschi mas in MainWindow.listamaschi)
             {
                 /// <section 0/>
-                writer.WriteStartElement("section_" + Convert.ToString(num2));
+                writer.WriteStartElement("section_" + Convert.ToString(isez));
                 writer.WriteElementString("Name", mas.NameM);                                                  // nome della sezione del maschio
 
                 writer.WriteElementString("Type", "mws");                                                   // tipologia sezione - mws =  masonry wall section
@@ -414,7 +414,7 @@ namespace Telaio_equivalente.Export
 
 
                 /// </section 1>
-                num2++;
+                isez++;
 
             }
 
@@ -438,7 +438,7 @@ namespace Telaio_equivalente.Export
                     }
 
                     /// <section 0/>
-                    writer.WriteStartElement("section_" + Convert.ToString(num2));
+                    writer.WriteStartElement("section_" + Convert.ToString(isez));
                     writer.WriteElementString("Name", fas.NameF);                                                  // nome della sezione della fascia
 
                     writer.WriteElementString("Type", "mss");                                                   // tipologia sezione - mws =  masonry wall section
@@ -536,7 +536,7 @@ namespace Telaio_equivalente.Export
 
 
                     /// </section 1>
-                    num2++;
+                    isez++;
                 }
             }
 
@@ -546,7 +546,7 @@ namespace Telaio_equivalente.Export
             {
 
                 /// <section>
-                writer.WriteStartElement("section_" + Convert.ToString(num2));
+                writer.WriteStartElement("section_" + Convert.ToString(isez));
                 writer.WriteElementString("Name", cord.Name);                // nome della sezione del cordolo
                 writer.WriteElementString("Type", "rcars");                  // tipo a is rc section
 
@@ -644,7 +644,7 @@ namespace Telaio_equivalente.Export
 
                 /// </section 1>
 
-                num2++;
+                isez++;
             }
             writer.WriteEndElement();                                       //fine sezioni
 
@@ -663,10 +663,10 @@ namespace Telaio_equivalente.Export
 
             // There is one frame class per ring-beam section, named after the section, so a placed
             // ring beam refers to it through NameCSection.
-            int num4 = 0;
+            int ielfrm = 0;
             foreach (Telaio_equivalente.Objects.Cordoli elemento in Definizione_Parametri.listcord)
             {
-                writer.WriteStartElement("elfrm_Class_Element_" + Convert.ToString(num4));                       //cord1, cord2, .....
+                writer.WriteStartElement("elfrm_Class_Element_" + Convert.ToString(ielfrm));                       //cord1, cord2, .....
                 writer.WriteElementString("Element_name", elemento.Name);                   // cord 0   ( 0 e 1 so identitificati per colonne e primo e ultimo piano)
                 writer.WriteElementString("Section", elemento.Name);                        // nome della lista della classe di elementi
                 // Looks up the concrete by name. When no item in listcls has that name, the fresh
@@ -717,12 +717,12 @@ namespace Telaio_equivalente.Export
                 writer.WriteElementString("Element_Mass", "0.00");
                 writer.WriteEndElement();                                                    // fine elemento della classe
 
-                num4++;
+                ielfrm++;
             }
 
-            // The rigid link class is written after the loop, so it takes index num4 =
+            // The rigid link class is written after the loop, so it takes index ielfrm =
             // listcord.Count, which is the extra 1 added to No_of_elfrm_Classes.
-            writer.WriteStartElement("elfrm_Class_Element_" + Convert.ToString(num4));                       //rigid link
+            writer.WriteStartElement("elfrm_Class_Element_" + Convert.ToString(ielfrm));                       //rigid link
             // This is the class name every ElasticLink element refers to in Project_Elements, so
             // both strings must stay identical.
             writer.WriteElementString("Element_name", "Elastic_Rigid_Link");
@@ -780,12 +780,12 @@ namespace Telaio_equivalente.Export
             /// <Masonry class>
             writer.WriteStartElement("masonry_Class");
 
-            // num5 runs on across walls and spandrels, so masonry class indices are contiguous and
+            // imasonry runs on across walls and spandrels, so masonry class indices are contiguous and
             // end at No_of_masonry_Classes.
-            int num5 = 0;
+            int imasonry = 0;
             foreach (Telaio_equivalente.Objects.Maschi wall in MainWindow.listamaschi)
             {
-                writer.WriteStartElement("masonry_Class_Element_" + Convert.ToString(num5));
+                writer.WriteStartElement("masonry_Class_Element_" + Convert.ToString(imasonry));
                 writer.WriteElementString("Element_name", wall.NameM);                 //Mw1, Mw2 eccc
                 writer.WriteElementString("Number_of_Sections", Convert.ToString("1"));
                 writer.WriteStartElement("Sections");
@@ -846,7 +846,7 @@ namespace Telaio_equivalente.Export
                 writer.WriteElementString("Element_Mass", "0.00");
                 writer.WriteEndElement();                                                    // fine elemento della classe
 
-                num5++;
+                imasonry++;
             }
 
             // Spandrel classes use the same H > 0.1 filter as their sections, so each class finds
@@ -855,7 +855,7 @@ namespace Telaio_equivalente.Export
             {
                 if (fas.H > 0.1)
                 {
-                    writer.WriteStartElement("masonry_Class_Element_" + Convert.ToString(num5));
+                    writer.WriteStartElement("masonry_Class_Element_" + Convert.ToString(imasonry));
                     writer.WriteElementString("Element_name", fas.NameF);                 //Mw1, Mw2 eccc
                     writer.WriteElementString("Number_of_Sections", Convert.ToString("1"));
                     writer.WriteStartElement("Sections");
@@ -909,7 +909,7 @@ namespace Telaio_equivalente.Export
                     writer.WriteElementString("Element_Mass", "0.00");
                     writer.WriteEndElement();                                                    // fine elemento della classe
 
-                    num5++;
+                    imasonry++;
                 }
             }
 
@@ -972,12 +972,12 @@ namespace Telaio_equivalente.Export
 
             writer.WriteStartElement("Nodes");
 
-            int nodo2 = 0;
+            int inodo = 0;
             // Nodes are written in list order. Elements, constraints and loads refer to node
             // names, not to these indices.
             foreach(Telaio_equivalente.Objects.Node nodo in MainWindow.listanodi)
             {
-                writer.WriteStartElement("Node_" + Convert.ToString(nodo2));                          //node_0, node_1, ..............
+                writer.WriteStartElement("Node_" + Convert.ToString(inodo));                          //node_0, node_1, ..............
 
                 writer.WriteElementString("Node_Name", nodo.NomeNodo);                      //n0001, n0002, .....
                 writer.WriteElementString("X_Coord", Convert.ToString(nodo.Nodo.X));                 // coordinata x in m
@@ -1010,7 +1010,7 @@ namespace Telaio_equivalente.Export
 
 
                 writer.WriteEndElement();                                                   // delle restrizioni, fine inserimento dati dei nodi
-                nodo2++;
+                inodo++;
             }
 
             writer.WriteEndElement();
@@ -1019,13 +1019,13 @@ namespace Telaio_equivalente.Export
 
             writer.WriteStartElement("Project_Elements");                              //in designazione generica degli elementi
 
-            // num6 is shared by the four element loops below, so Project_Element indices run
+            // iel is shared by the four element loops below, so Project_Element indices run
             // without gaps through walls, spandrels, ring beams and rigid links. Its value after
             // the last loop equals NoElems.
-            int num6 = 0;                                                               // numero elementi
+            int iel = 0;                                                               // numero elementi
             foreach (Telaio_equivalente.Objects.Maschi wall in MainWindow.listamaschi)
             {
-                writer.WriteStartElement("Project_Element_" + Convert.ToString(num6));
+                writer.WriteStartElement("Project_Element_" + Convert.ToString(iel));
                 writer.WriteElementString("Project_Element_name", wall.NameM);          // elemento 01
                 // The class name is the wall name, matching the masonry class written for the same
                 // wall.
@@ -1090,10 +1090,10 @@ namespace Telaio_equivalente.Export
                 writer.WriteElementString("Project_Element_Lap_Length_Index", "0");
                 writer.WriteElementString("Project_Element_Lap_Length", "1.00");
                 writer.WriteEndElement();                                                                     // fine elemento maschio scritto
-                num6++;
+                iel++;
             }
 
-            int num7 = 0;
+            int nelfasce = 0;
             foreach (Telaio_equivalente.Objects.Fasce fas in MainWindow.listafasce)
             {
 
@@ -1101,7 +1101,7 @@ namespace Telaio_equivalente.Export
                 // element here has its class and section.
                 if (fas.H > 0.1)
                 {
-                    writer.WriteStartElement("Project_Element_" + Convert.ToString(num6));
+                    writer.WriteStartElement("Project_Element_" + Convert.ToString(iel));
                     writer.WriteElementString("Project_Element_name", fas.NameF);          // elemento 01
                     writer.WriteElementString("Project_Element_class", fas.NameF);         // nome della classe dell'elemento nella lista
                     writer.WriteElementString("Project_Element_type", "14");                     // masonry wall
@@ -1158,8 +1158,8 @@ namespace Telaio_equivalente.Export
                     writer.WriteElementString("Project_Element_Lap_Length_Index", "0");
                     writer.WriteElementString("Project_Element_Lap_Length", "1.00");
                     writer.WriteEndElement();                                                                     // fine elemento fascia scritto
-                    num6++;
-                    num7++;
+                    iel++;
+                    nelfasce++;
                 }
             }
             // These are the ring beams placed in the model. NameCSection must match the Name of an
@@ -1167,7 +1167,7 @@ namespace Telaio_equivalente.Export
             // elfrm_Class.
             foreach (Telaio_equivalente.Objects.Telaio_Cord cord in MainWindow.listacordoli)
             {
-                writer.WriteStartElement("Project_Element_" + Convert.ToString(num6));
+                writer.WriteStartElement("Project_Element_" + Convert.ToString(iel));
                
                 
                 writer.WriteElementString("Project_Element_name", cord.NameC);
@@ -1225,12 +1225,12 @@ namespace Telaio_equivalente.Export
                 writer.WriteElementString("Project_Element_Lap_Length_Index", "0");
                 writer.WriteElementString("Project_Element_Lap_Length", "1.00");
                 writer.WriteEndElement();                                                                     // fine elemento cordolo scritto
-                num6++;
+                iel++;
             }
 
             foreach (Telaio_equivalente.Objects.ElasticLink elastic in MainWindow.listaElastic)
             {
-                writer.WriteStartElement("Project_Element_" + Convert.ToString(num6));
+                writer.WriteStartElement("Project_Element_" + Convert.ToString(iel));
 
 
                 writer.WriteElementString("Project_Element_name", elastic.Name);
@@ -1281,15 +1281,15 @@ namespace Telaio_equivalente.Export
                 writer.WriteElementString("Project_Element_Lap_Length_Index", "0");
                 writer.WriteElementString("Project_Element_Lap_Length", "1.00");
                 writer.WriteEndElement();                                                                     // fine elemento rigid link scritto
-                num6++;
+                iel++;
             }
             writer.WriteEndElement();                                                       //fine elementi del progetto
 
             writer.WriteStartElement("Constraints");
-            int num8 = 0;
+            int idiaf = 0;
             foreach (Telaio_equivalente.Objects.Constraints diaf in MainWindow.listaconstraints)
             {
-                writer.WriteStartElement("Constraint_" + Convert.ToString(num8));
+                writer.WriteStartElement("Constraint_" + Convert.ToString(idiaf));
 
                 // Each entry ties its slave nodes to the master node as a rigid diaphragm in the
                 // XY plane, the horizontal plane given that gravity acts along minus z.
@@ -1311,18 +1311,18 @@ namespace Telaio_equivalente.Export
                 // of Slave_Node entries.
                 writer.WriteElementString("No_Slave_Nodes", Convert.ToString(diaf.List_node_slave.Count));
                 writer.WriteStartElement("Slave_Nodes");
-                // num9 restarts at zero for each diaphragm, so slave indices are local to their
+                // islave restarts at zero for each diaphragm, so slave indices are local to their
                 // constraint.
-                int num9 = 0;
+                int islave = 0;
                 foreach (string sl in diaf.List_node_slave)
                 {
-                    writer.WriteElementString("Slave_Node_" + Convert.ToString(num9), sl);
-                    num9++;
+                    writer.WriteElementString("Slave_Node_" + Convert.ToString(islave), sl);
+                    islave++;
                 }
                 writer.WriteEndElement();
                 writer.WriteEndElement();
 
-                num8++;
+                idiaf++;
             }
             
             writer.WriteEndElement();                                                       // fine definizione delle connessioni
@@ -1342,12 +1342,12 @@ namespace Telaio_equivalente.Export
             writer.WriteStartElement("Point_Loads");                                        //carichi applicati
             // The same Fz != 0 filter and node order as NoLod are used, so Point_Load indices run
             // from 0 to NoLod - 1.
-            int num3 = 0;
+            int iload = 0;
             foreach (Telaio_equivalente.Objects.Node nod in MainWindow.listanodi)
             {
                 if(nod.Fz != 0)
                 {
-                    writer.WriteStartElement("Point_Load_" + Convert.ToString(num3));
+                    writer.WriteStartElement("Point_Load_" + Convert.ToString(iload));
                     writer.WriteElementString("Category", "Permanent Load");
                     writer.WriteElementString("Node", nod.NomeNodo);
                     writer.WriteElementString("Direction", "z");
@@ -1358,7 +1358,7 @@ namespace Telaio_equivalente.Export
                     writer.WriteElementString("Load_Value", Convert.ToString(-nod.Fz));
                     writer.WriteElementString("Curve_Name", "");
                     writer.WriteEndElement();
-                    num3++;
+                    iload++;
                 }
             }
 
