@@ -23,8 +23,8 @@ namespace Telaio_equivalente.Export
         /// </summary>
         public void xmlexp_AVG(string projectPath)
         {
-            int nnn = 0;
-            int mmm = 0;
+            int nrigid = 0;
+            int mur = 0;
             System.Xml.XmlWriterSettings settings = new System.Xml.XmlWriterSettings();
             // UTF8Encoding(false) writes UTF-8 without a byte order mark.
             settings.Encoding = new System.Text.UTF8Encoding(false);
@@ -172,13 +172,13 @@ namespace Telaio_equivalente.Export
             ///////////////////////////////// Materials
             w.WriteStartElement("Materials");
             //Prima aggiiungiamo gli acciai
-            int num1 = 0;
+            int imat = 0;
             // Steel is written first, so listacc[0] is the steel named in every wall and spandrel
-            // section. num1 keeps running through the concrete and masonry loops, so material indices
+            // section. imat keeps running through the concrete and masonry loops, so material indices
             // stay contiguous.
             foreach (Telaio_equivalente.Objects.Mat_acc s in Definizione_Parametri.listacc)
             {
-                w.WriteStartElement("material_" + System.Convert.ToString(num1));
+                w.WriteStartElement("material_" + System.Convert.ToString(imat));
                 w.WriteElementString("Name", s.Name);
                 w.WriteElementString("Type", "stl_mp");
 
@@ -202,13 +202,13 @@ namespace Telaio_equivalente.Export
                 w.WriteElementString("MeanStrength", System.Convert.ToString(s.Fy / s.FC));
                 w.WriteElementString("LBStrength", System.Convert.ToString(s.Fy / s.FC));
                 w.WriteEndElement();
-                num1 = num1 + 1;
+                imat = imat + 1;
             }
 
             //Poi il cls
             foreach (Telaio_equivalente.Objects.Mat_cls s in Definizione_Parametri.listcls)
             {
-                w.WriteStartElement("material_" + System.Convert.ToString(num1));
+                w.WriteStartElement("material_" + System.Convert.ToString(imat));
                 w.WriteElementString("Name", s.Name);
                 w.WriteElementString("Type", "con_ma");
 
@@ -225,13 +225,13 @@ namespace Telaio_equivalente.Export
                 w.WriteElementString("MeanStrength", System.Convert.ToString(s.Fm / s.FC));
                 w.WriteElementString("LBStrength", System.Convert.ToString(s.Fm / s.FC));
                 w.WriteEndElement();
-                num1 = num1 + 1;
+                imat = imat + 1;
             }
 
             //Poi il cal
             foreach (Telaio_equivalente.Objects.Mat_mur s in Definizione_Parametri.listmur)
             {
-                w.WriteStartElement("material_" + System.Convert.ToString(num1));
+                w.WriteStartElement("material_" + System.Convert.ToString(imat));
                 w.WriteElementString("Name", s.Name);
                 w.WriteElementString("Type", "mas_par");
 
@@ -290,7 +290,7 @@ namespace Telaio_equivalente.Export
                 w.WriteElementString("HeadJointCohesion", "333.33");
                 w.WriteElementString("DiagonalCrackingTangent", "1.00");
                 w.WriteEndElement();
-                num1 = num1 + 1;
+                imat = imat + 1;
             }
 
             w.WriteEndElement();
@@ -422,15 +422,15 @@ namespace Telaio_equivalente.Export
                 // gets no section, no class and no element.
                 if (f.H > 0.1)
                 {
-                    // mmm counts the non-rigid spandrels that pass the H filter. The capacity
+                    // mur counts the non-rigid spandrels that pass the H filter. The capacity
                     // check near the end reads it, so this loop has to run before that block.
                     if (f.RigidBeam)
                     {
-                        nnn = nnn + 1;
+                        nrigid = nrigid + 1;
                     }
                     else
                     {
-                        mmm = mmm + 1;
+                        mur = mur + 1;
                     }
                     // Spandrel sections continue sez after the walls. NameF is the key that the
                     // masonry class and the connectivity entry use.
@@ -650,12 +650,12 @@ namespace Telaio_equivalente.Export
 
             //Elastici (torrente di calcolo e link elastici rigidi)
             w.WriteStartElement("elfrm_Class");
-            // nnnTorrenti numbers the elfrm classes. After the loop it equals listcord.Count and
+            // ielfrm numbers the elfrm classes. After the loop it equals listcord.Count and
             // becomes the index of the rigid link class.
-            int nnnTorrenti = 0;
+            int ielfrm = 0;
             foreach (Telaio_equivalente.Objects.Cordoli c in Definizione_Parametri.listcord)
             {
-                w.WriteStartElement("elfrm_Class_Element_" + System.Convert.ToString(nnnTorrenti));
+                w.WriteStartElement("elfrm_Class_Element_" + System.Convert.ToString(ielfrm));
                 w.WriteElementString("Element_name", System.Convert.ToString(c.Name));
                 w.WriteElementString("Section", System.Convert.ToString(c.Name));
 
@@ -704,15 +704,15 @@ namespace Telaio_equivalente.Export
 
                 w.WriteElementString("Element_Mass", "0.00");
                 w.WriteEndElement();
-                nnnTorrenti = nnnTorrenti + 1;
+                ielfrm = ielfrm + 1;
             }
 
             //Link elstici rigidi
-            w.WriteStartElement("elfrm_Class_Element_" + nnnTorrenti);
+            w.WriteStartElement("elfrm_Class_Element_" + ielfrm);
 
             
             // The class name Elastic_Rigid_Link is matched literally by Project_Element_class on
-            // every elastic link element. It sits at index nnnTorrenti, right after the ring beam
+            // every elastic link element. It sits at index ielfrm, right after the ring beam
             // classes, inside the same elfrm_Class element.
             w.WriteElementString("Element_name", "Elastic_Rigid_Link");
             w.WriteElementString("Section", "User-Defined");
@@ -1323,20 +1323,20 @@ namespace Telaio_equivalente.Export
             w.WriteStartElement("Masonry_Cap_Checks");
 
             // The check is written only when at least one non-rigid spandrel passed the filter.
-            // mmm is set in the spandrel section loop, so that loop must stay ahead of this block.
-            if (mmm > 0)
+            // mur is set in the spandrel section loop, so that loop must stay ahead of this block.
+            if (mur > 0)
             {
                 w.WriteStartElement("Cap_Check_0");
                 w.WriteElementString("Name", "M_nores");
                 w.WriteElementString("Description", "(In-plane Bending Moment Capacity) < Code-defined value");
                 w.WriteElementString("Type", "Masonry Element Bending Momemnt Capacity");
                 w.WriteElementString("Direction", "M2");
-                // NoOfElements is mmm. The loop below writes exactly the spandrels with f.H > 0.1
-                // and !f.RigidBeam, which is the same test that incremented mmm, so the two agree.
-                w.WriteElementString("NoOfElements", System.Convert.ToString(mmm));
+                // NoOfElements is mur. The loop below writes exactly the spandrels with f.H > 0.1
+                // and !f.RigidBeam, which is the same test that incremented mur, so the two agree.
+                w.WriteElementString("NoOfElements", System.Convert.ToString(mur));
 
                 w.WriteStartElement("Elements");
-                // nn gives the Element_No_ indices 0 to mmm − 1.
+                // nn gives the Element_No_ indices 0 to mur − 1.
                 int nn = 0;
                 //Aggiungiamo fasce non rigide
                 foreach (Telaio_equivalente.Objects.Fasce_S_AVG f in MainWindow.listafasce_S_AVG)
