@@ -783,20 +783,20 @@ namespace Telaio_equivalente.Export
                 w.WriteEndElement();
 
                 //Calcolo numero di fibre per i macini
-                double lim_sup = 0.10; double lim_inf = 1;
+                double lim_inf = 0.10; double lim_sup = 1;
                 // The fibre count is a linear interpolation on the cross-section area, from 60
                 // fibres at area 0.10 to 210 fibres at area 1. Below 0.10 the count is 60 and
                 // above 1 it is 210. At both ends the formula gives the same value as the clamp,
                 // so the result is continuous. Example: area 0.55 gives (0.55 − 1) / (0.10 − 1) ×
                 // (60 − 210) + 210 = 135, and area 0.5 gives 126.67, written as 127.
                 double area = mas.B * mas.L;
-                double nf_max = 60;
-                double nf_min = 210;
-                double fibres = (area - lim_inf) / (lim_sup - lim_inf) * (nf_max - nf_min) + nf_min;
+                double nf_min = 60;
+                double nf_max = 210;
+                double fibres = (area - lim_sup) / (lim_inf - lim_sup) * (nf_min - nf_max) + nf_max;
                 // Math.Round with no mode rounds a half to the even neighbour, so 96.5 is written
                 // as 96 and 97.5 as 98.
-                if (area < lim_sup) { w.WriteElementString("No_of_Fibres", System.Convert.ToString((Math.Round(nf_max, 0)))); }
-                else if (area > lim_inf) { w.WriteElementString("No_of_Fibres", System.Convert.ToString((Math.Round(nf_min, 0)))); }
+                if (area < lim_inf) { w.WriteElementString("No_of_Fibres", System.Convert.ToString((Math.Round(nf_min, 0)))); }
+                else if (area > lim_sup) { w.WriteElementString("No_of_Fibres", System.Convert.ToString((Math.Round(nf_max, 0)))); }
                 else { w.WriteElementString("No_of_Fibres", System.Convert.ToString(Math.Round(fibres, 0))); }
 
                 // These hysteresis values are fixed and identical for every wall and spandrel.
@@ -842,16 +842,16 @@ namespace Telaio_equivalente.Export
                     w.WriteEndElement();
 
                     //Calcolo numero di fibre per i macini
-                    double lim_sup = 0.10; double lim_inf = 1;
+                    double lim_inf = 0.10; double lim_sup = 1;
                     // Spandrels use the same interpolation, on f.B * f.H. Example: B 0.4 and H 0.5
                     // give area 0.2, and (0.2 − 1) / (0.1 − 1) × (−150) + 210 = 76.67, written as
                     // 77.
                     double area = f.B * f.H;
-                    double nf_max = 60;
-                    double nf_min = 210;
-                    double fibres = (area - lim_inf) / (lim_sup - lim_inf) * (nf_max - nf_min) + nf_min;
-                    if (area < lim_sup) { w.WriteElementString("No_of_Fibres", System.Convert.ToString((Math.Round(nf_max, 0)))); }
-                    else if (area > lim_inf) { w.WriteElementString("No_of_Fibres", System.Convert.ToString((Math.Round(nf_min, 0)))); }
+                    double nf_min = 60;
+                    double nf_max = 210;
+                    double fibres = (area - lim_sup) / (lim_inf - lim_sup) * (nf_min - nf_max) + nf_max;
+                    if (area < lim_inf) { w.WriteElementString("No_of_Fibres", System.Convert.ToString((Math.Round(nf_min, 0)))); }
+                    else if (area > lim_sup) { w.WriteElementString("No_of_Fibres", System.Convert.ToString((Math.Round(nf_max, 0)))); }
                     else { w.WriteElementString("No_of_Fibres", System.Convert.ToString(Math.Round(fibres, 0))); }
 
                     w.WriteElementString("Elastic_Stiffness_Reduction", "0.50");
