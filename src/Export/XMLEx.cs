@@ -787,7 +787,7 @@ namespace Telaio_equivalente.Export
             {
                 writer.WriteStartElement("masonry_Class_Element_" + Convert.ToString(imasonry));
                 writer.WriteElementString("Element_name", wall.NameM);                 //Mw1, Mw2 eccc
-                writer.WriteElementString("Number_of_Sections", Convert.ToString("1"));
+                writer.WriteElementString("Number_of_Sections", "1");
                 writer.WriteStartElement("Sections");
                 writer.WriteElementString("SectionNo0", wall.NameM);
                 writer.WriteEndElement();
@@ -857,7 +857,7 @@ namespace Telaio_equivalente.Export
                 {
                     writer.WriteStartElement("masonry_Class_Element_" + Convert.ToString(imasonry));
                     writer.WriteElementString("Element_name", fas.NameF);                 //Mw1, Mw2 eccc
-                    writer.WriteElementString("Number_of_Sections", Convert.ToString("1"));
+                    writer.WriteElementString("Number_of_Sections", "1");
                     writer.WriteStartElement("Sections");
                     writer.WriteElementString("SectionNo0", fas.NameF);
                     writer.WriteEndElement();
