@@ -1386,10 +1386,10 @@ namespace Telaio_equivalente.Export
                 writer.WriteElementString("NoOfElements", Convert.ToString(MainWindow.listamaschi.Count+nrigid));
                 writer.WriteStartElement("Elements");
                 int numfin = 0;
-                foreach (Telaio_equivalente.Objects.Maschi nod in MainWindow.listamaschi)
+                foreach (Telaio_equivalente.Objects.Maschi mas in MainWindow.listamaschi)
                 {
                     string nodop = "Element_No_" + Convert.ToString(numfin);
-                    string nodop2 = Convert.ToString(nod.NameM);
+                    string nodop2 = Convert.ToString(mas.NameM);
                     writer.WriteElementString(nodop, nodop2);
                     numfin++;
                 }
@@ -1430,14 +1430,14 @@ namespace Telaio_equivalente.Export
                 writer.WriteElementString("NoOfElements", Convert.ToString(mur));
                 writer.WriteStartElement("Elements");
                 int numfin2 = 0;
-                foreach (Telaio_equivalente.Objects.Fasce nod in MainWindow.listafasce)
+                foreach (Telaio_equivalente.Objects.Fasce fas in MainWindow.listafasce)
                 {
-                    if (nod.H > 0.1)
+                    if (fas.H > 0.1)
                     {
-                        if (nod.RigidBeam == false)
+                        if (fas.RigidBeam == false)
                         {
                             string nodop = "Element_No_" + Convert.ToString(numfin2);
-                            string nodop2 = Convert.ToString(nod.NameF);
+                            string nodop2 = Convert.ToString(fas.NameF);
                             writer.WriteElementString(nodop, nodop2);
                             numfin2++;
                         }
