@@ -1388,9 +1388,7 @@ namespace Telaio_equivalente.Export
                 int numfin = 0;
                 foreach (Telaio_equivalente.Objects.Maschi mas in MainWindow.listamaschi)
                 {
-                    string nodop = "Element_No_" + Convert.ToString(numfin);
-                    string nodop2 = Convert.ToString(mas.NameM);
-                    writer.WriteElementString(nodop, nodop2);
+                    writer.WriteElementString("Element_No_" + Convert.ToString(numfin), Convert.ToString(mas.NameM));
                     numfin++;
                 }
                 foreach (Telaio_equivalente.Objects.Fasce fas in MainWindow.listafasce)
@@ -1399,9 +1397,7 @@ namespace Telaio_equivalente.Export
                     {
                         if (fas.RigidBeam == true)
                         {
-                            string nodo2p = "Element_No_" + Convert.ToString(numfin);
-                            string nodo2p2 = Convert.ToString(fas.NameF);
-                            writer.WriteElementString(nodo2p, nodo2p2);
+                            writer.WriteElementString("Element_No_" + Convert.ToString(numfin), Convert.ToString(fas.NameF));
                             numfin++;
                         }
 
@@ -1436,9 +1432,7 @@ namespace Telaio_equivalente.Export
                     {
                         if (fas.RigidBeam == false)
                         {
-                            string nodop = "Element_No_" + Convert.ToString(numfin2);
-                            string nodop2 = Convert.ToString(fas.NameF);
-                            writer.WriteElementString(nodop, nodop2);
+                            writer.WriteElementString("Element_No_" + Convert.ToString(numfin2), Convert.ToString(fas.NameF));
                             numfin2++;
                         }
                     }
