@@ -119,17 +119,17 @@ namespace Telaio_equivalente
                         // The end is pulled back by the stored offset in X and Y only, and Z is
                         // just rounded. Example: end (2.5, 0, 3) with offset (0.15, 0, 0) becomes
                         // (2.35, 0, 3).
-                        f.Nodo1F = new Point3D(Math.Round(f.Nodo1F.X - nt.offset.X, Variables.round), Math.Round(f.Nodo1F.Y - nt.offset.Y, Variables.round), Math.Round(f.Nodo1F.Z, Variables.round));
+                        f.Nodo1F = new Point3D(Math.Round(f.Nodo1F.X - nt.offset.X, 6), Math.Round(f.Nodo1F.Y - nt.offset.Y, 6), Math.Round(f.Nodo1F.Z, 6));
                         // The same offset is added to offset1, so the shifted end plus offset1
                         // still gives the point the spandrel had before. With offset1 starting at
                         // zero, the example above gives offset1 = (0.15, 0, 0).
-                        f.offset1 = new Point3D(Math.Round(f.offset1.X + nt.offset.X, Variables.round), Math.Round(f.offset1.Y + nt.offset.Y, Variables.round), Math.Round(f.offset1.Z, Variables.round));
+                        f.offset1 = new Point3D(Math.Round(f.offset1.X + nt.offset.X, 6), Math.Round(f.offset1.Y + nt.offset.Y, 6), Math.Round(f.offset1.Z, 6));
                         counter++;
                     }
                     if (nt.Nodo == f.Nodo2F)
                     {
-                        f.Nodo2F = new Point3D(Math.Round(f.Nodo2F.X - nt.offset.X, Variables.round), Math.Round(f.Nodo2F.Y - nt.offset.Y, Variables.round), Math.Round(f.Nodo2F.Z, Variables.round));
-                        f.offset2 = new Point3D(Math.Round(f.offset2.X + nt.offset.X, Variables.round), Math.Round(f.offset2.Y + nt.offset.Y, Variables.round), Math.Round(f.offset2.Z, Variables.round));
+                        f.Nodo2F = new Point3D(Math.Round(f.Nodo2F.X - nt.offset.X, 6), Math.Round(f.Nodo2F.Y - nt.offset.Y, 6), Math.Round(f.Nodo2F.Z, 6));
+                        f.offset2 = new Point3D(Math.Round(f.offset2.X + nt.offset.X, 6), Math.Round(f.offset2.Y + nt.offset.Y, 6), Math.Round(f.offset2.Z, 6));
                         counter++;
                     }
                     if (counter == 2)
@@ -361,14 +361,14 @@ namespace Telaio_equivalente
                     int counter = 0;
                     if (nt.Nodo == f.Nodo1F)
                     {
-                        f.Nodo1F = new Point3D(Math.Round(f.Nodo1F.X - nt.offset.X, Variables.round), Math.Round(f.Nodo1F.Y - nt.offset.Y, Variables.round), Math.Round(f.Nodo1F.Z, Variables.round));
-                        f.offset1 = new Point3D(Math.Round(f.offset1.X + nt.offset.X, Variables.round), Math.Round(f.offset1.Y + nt.offset.Y, Variables.round), Math.Round(f.offset1.Z, Variables.round));
+                        f.Nodo1F = new Point3D(Math.Round(f.Nodo1F.X - nt.offset.X, 6), Math.Round(f.Nodo1F.Y - nt.offset.Y, 6), Math.Round(f.Nodo1F.Z, 6));
+                        f.offset1 = new Point3D(Math.Round(f.offset1.X + nt.offset.X, 6), Math.Round(f.offset1.Y + nt.offset.Y, 6), Math.Round(f.offset1.Z, 6));
                         counter++;
                     }
                     if (nt.Nodo == f.Nodo2F)
                     {
-                        f.Nodo2F = new Point3D(Math.Round(f.Nodo2F.X - nt.offset.X, Variables.round), Math.Round(f.Nodo2F.Y - nt.offset.Y, Variables.round), Math.Round(f.Nodo2F.Z, Variables.round));
-                        f.offset2 = new Point3D(Math.Round(f.offset2.X + nt.offset.X, Variables.round), Math.Round(f.offset2.Y + nt.offset.Y, Variables.round), Math.Round(f.offset2.Z, Variables.round));
+                        f.Nodo2F = new Point3D(Math.Round(f.Nodo2F.X - nt.offset.X, 6), Math.Round(f.Nodo2F.Y - nt.offset.Y, 6), Math.Round(f.Nodo2F.Z, 6));
+                        f.offset2 = new Point3D(Math.Round(f.offset2.X + nt.offset.X, 6), Math.Round(f.offset2.Y + nt.offset.Y, 6), Math.Round(f.offset2.Z, 6));
                         counter++;
                     }
                     if (counter == 2)
