@@ -319,14 +319,14 @@ namespace Telaio_equivalente
                 {
 
                     Livelli Liv = new Livelli();
-                    foreach (XmlNode Secordoli in Level.ChildNodes)
+                    foreach (XmlNode property in Level.ChildNodes)
                     {
-                        if (Secordoli.Name == "Name")
-                            Liv.Name = Secordoli.InnerText;
-                        if (Secordoli.Name == "Altezza")
-                            Liv.Altezza = Convert.ToDouble(Secordoli.InnerText);
-                        if (Secordoli.Name == "Quota")
-                            Liv.Quota = Convert.ToDouble(Secordoli.InnerText);
+                        if (property.Name == "Name")
+                            Liv.Name = property.InnerText;
+                        if (property.Name == "Altezza")
+                            Liv.Altezza = Convert.ToDouble(property.InnerText);
+                        if (property.Name == "Quota")
+                            Liv.Quota = Convert.ToDouble(property.InnerText);
                     }
                     Definizione_Parametri.listliv.Add(Liv);
                 }
@@ -342,18 +342,18 @@ namespace Telaio_equivalente
                     // is read on its own and does not bound this index, so more Finestra elements
                     // than rows throws.
                     int fint = 0;
-                    foreach (XmlNode Secordoli in Par.ChildNodes)
+                    foreach (XmlNode property in Par.ChildNodes)
                     {
 
-                        if (Secordoli.Name == "Name")
-                            Pare.Name = Secordoli.InnerText;
-                        if (Secordoli.Name == "ID")
-                            Pare.ID = Convert.ToInt32(Secordoli.InnerText);
+                        if (property.Name == "Name")
+                            Pare.Name = property.InnerText;
+                        if (property.Name == "ID")
+                            Pare.ID = Convert.ToInt32(property.InnerText);
                         else
-                        if (Secordoli.Name == "Nodo1")
+                        if (property.Name == "Nodo1")
                         {
                             System.Windows.Point Temp = new System.Windows.Point();
-                            foreach (XmlNode coord in Secordoli.ChildNodes)
+                            foreach (XmlNode coord in property.ChildNodes)
                             {
                                 if (coord.Name == "X")
                                     Temp.X = Math.Round(Convert.ToDouble(coord.InnerText), 6);
@@ -364,10 +364,10 @@ namespace Telaio_equivalente
                             Pare.Nodo1 = Temp;
                         }
                         else
-                        if (Secordoli.Name == "Nodo2")
+                        if (property.Name == "Nodo2")
                         {
                             System.Windows.Point Temp = new System.Windows.Point();
-                            foreach (XmlNode coord in Secordoli.ChildNodes)
+                            foreach (XmlNode coord in property.ChildNodes)
                             {
                                 if (coord.Name == "X")
                                     Temp.X = Math.Round(Convert.ToDouble(coord.InnerText), 6);
@@ -378,20 +378,20 @@ namespace Telaio_equivalente
                             Pare.Nodo2 = Temp;
                         }
                         else
-                        if (Secordoli.Name == "S")
-                            Pare.S = Math.Round(Convert.ToDouble(Secordoli.InnerText), 6);
+                        if (property.Name == "S")
+                            Pare.S = Math.Round(Convert.ToDouble(property.InnerText), 6);
                         else
-                        if (Secordoli.Name == "H")
-                            Pare.H = Math.Round(Convert.ToDouble(Secordoli.InnerText), 6);
+                        if (property.Name == "H")
+                            Pare.H = Math.Round(Convert.ToDouble(property.InnerText), 6);
 
                         // This starts a new chain after H, so a node already matched above is also
                         // tested here and falls through harmlessly.
-                        if (Secordoli.Name == "n_finestre")
-                            Pare.n_finestre = Convert.ToInt32(Secordoli.InnerText);
+                        if (property.Name == "n_finestre")
+                            Pare.n_finestre = Convert.ToInt32(property.InnerText);
                         else
-                        if (Secordoli.Name == "Finestra")
+                        if (property.Name == "Finestra")
                         {
-                            foreach (XmlNode pos in Secordoli.ChildNodes)
+                            foreach (XmlNode pos in property.ChildNodes)
                             {
                                 if (pos.Name == "POS_0")
                                     Pare.finestre[fint, 0] = Convert.ToDouble(pos.InnerText);
@@ -424,23 +424,23 @@ namespace Telaio_equivalente
 
                         }
                         else
-                        if (Secordoli.Name == "Livello")
-                            Pare.Livello = Secordoli.InnerText;
+                        if (property.Name == "Livello")
+                            Pare.Livello = property.InnerText;
                         else
-                        if (Secordoli.Name == "MatPar")
-                            Pare.MatPar = Secordoli.InnerText;
+                        if (property.Name == "MatPar")
+                            Pare.MatPar = property.InnerText;
                         else
-                        if (Secordoli.Name == "ID_Mat")
-                            Pare.ID_Mat = Convert.ToInt32(Secordoli.InnerText);
+                        if (property.Name == "ID_Mat")
+                            Pare.ID_Mat = Convert.ToInt32(property.InnerText);
                         else
-                        if (Secordoli.Name == "Cord")
-                            Pare.Cord = Convert.ToBoolean(Secordoli.InnerText);
+                        if (property.Name == "Cord")
+                            Pare.Cord = Convert.ToBoolean(property.InnerText);
                         else
-                        if (Secordoli.Name == "SezCord")
-                            Pare.SezCord = Secordoli.InnerText;
+                        if (property.Name == "SezCord")
+                            Pare.SezCord = property.InnerText;
                         else
-                        if (Secordoli.Name == "anglP")
-                            Pare.anglP = Convert.ToDouble(Secordoli.InnerText);
+                        if (property.Name == "anglP")
+                            Pare.anglP = Convert.ToDouble(property.InnerText);
                     }
 
                     listapareti.Add(Pare);
@@ -452,49 +452,49 @@ namespace Telaio_equivalente
                 {
 
                     FloorLoad Flo = new FloorLoad();
-                    foreach (XmlNode Secordoli in Fl.ChildNodes)
+                    foreach (XmlNode property in Fl.ChildNodes)
                     {
-                        if (Secordoli.Name == "Name")
-                            Flo.Name = Secordoli.InnerText;
+                        if (property.Name == "Name")
+                            Flo.Name = property.InnerText;
                         else
-                        if (Secordoli.Name == "Livello")
-                            Flo.Livello = Secordoli.InnerText;
+                        if (property.Name == "Livello")
+                            Flo.Livello = property.InnerText;
 
                         else
-                        if (Secordoli.Name == "Dir")
-                            Flo.Dir = Convert.ToDouble(Secordoli.InnerText);
+                        if (property.Name == "Dir")
+                            Flo.Dir = Convert.ToDouble(property.InnerText);
                         else
-                        if (Secordoli.Name == "Perc_dir")
-                            Flo.Perc_dir = Convert.ToDouble(Secordoli.InnerText);
+                        if (property.Name == "Perc_dir")
+                            Flo.Perc_dir = Convert.ToDouble(property.InnerText);
                         else
-                        if (Secordoli.Name == "G1")
-                            Flo.G1 = Convert.ToDouble(Secordoli.InnerText);
+                        if (property.Name == "G1")
+                            Flo.G1 = Convert.ToDouble(property.InnerText);
                         else
-                        if (Secordoli.Name == "PsiG1")
-                            Flo.PsiG1 = Convert.ToDouble(Secordoli.InnerText);
+                        if (property.Name == "PsiG1")
+                            Flo.PsiG1 = Convert.ToDouble(property.InnerText);
                         else
-                        if (Secordoli.Name == "G2")
-                            Flo.G2 = Convert.ToDouble(Secordoli.InnerText);
+                        if (property.Name == "G2")
+                            Flo.G2 = Convert.ToDouble(property.InnerText);
                         else
-                        if (Secordoli.Name == "PsiG2")
-                            Flo.PsiG2 = Convert.ToDouble(Secordoli.InnerText);
+                        if (property.Name == "PsiG2")
+                            Flo.PsiG2 = Convert.ToDouble(property.InnerText);
                         else
-                        if (Secordoli.Name == "Q")
-                            Flo.Q = Convert.ToDouble(Secordoli.InnerText);
+                        if (property.Name == "Q")
+                            Flo.Q = Convert.ToDouble(property.InnerText);
                         else
-                        if (Secordoli.Name == "PsiQ")
-                            Flo.PsiQ = Convert.ToDouble(Secordoli.InnerText);
+                        if (property.Name == "PsiQ")
+                            Flo.PsiQ = Convert.ToDouble(property.InnerText);
                         else
-                        if (Secordoli.Name == "Constraint")
-                            Flo.Constraint = Convert.ToBoolean(Secordoli.InnerText);
+                        if (property.Name == "Constraint")
+                            Flo.Constraint = Convert.ToBoolean(property.InnerText);
 
                         else
-                        if (Secordoli.Name == "Nodo")
+                        if (property.Name == "Nodo")
                         {
                             // A Point3D is stored through a Point2D variable. Only X and Y are
                             // read from the file, so Z stays 0.
                             Point2D Temp = new Point3D(0, 0, 0);
-                            foreach (XmlNode coord in Secordoli.ChildNodes)
+                            foreach (XmlNode coord in property.ChildNodes)
                             {
                                 if (coord.Name == "X")
                                     Temp.X = Math.Round(Convert.ToDouble(coord.InnerText), 6);
