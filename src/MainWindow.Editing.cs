@@ -164,8 +164,8 @@ namespace Telaio_equivalente
                 //rimuove la parete
                 listapareti.RemoveAt(j);
 
-                //aggiorna l'ultimo elemento della lista pareti (yourObject è utilizzato per uscire dal ciclo in funzione del little snapping)
-                yourObject = listapareti.LastOrDefault();
+                //aggiorna l'ultimo elemento della lista pareti (ultima_parete è utilizzato per uscire dal ciclo in funzione del little snapping)
+                ultima_parete = listapareti.LastOrDefault();
 
                 // refresh di eyeshot
                 Refresh_eye();
@@ -177,7 +177,7 @@ namespace Telaio_equivalente
                 //riaggiunge la parete
                 listapareti.Add(State.Pareti);
                 //aggiorna l'ultimo elemento della lista pareti 
-                yourObject = listapareti.LastOrDefault();
+                ultima_parete = listapareti.LastOrDefault();
                 // refresh di eyeshot
                 Refresh_eye();
             }
@@ -206,8 +206,8 @@ namespace Telaio_equivalente
                 // refresh di eyeshot
                 Refresh_eye();
 
-                //aggiorna l'ultimo elemento della lista pareti (yourObject è utilizzato per uscire dal ciclo in funzione del little snapping)
-                yourObject = listapareti.LastOrDefault();
+                //aggiorna l'ultimo elemento della lista pareti (ultima_parete è utilizzato per uscire dal ciclo in funzione del little snapping)
+                ultima_parete = listapareti.LastOrDefault();
             }
 
             //quando rimuoviamo un elemento, il comando Undo riaggiunge alla lista il comando rimosso
@@ -239,7 +239,7 @@ namespace Telaio_equivalente
                     }
                 }
                 //aggiorna l'ultimo elemento della lista pareti 
-                yourObject = listapareti.LastOrDefault();
+                ultima_parete = listapareti.LastOrDefault();
                 // refresh di eyeshot
                 Refresh_eye();
             }
@@ -263,8 +263,8 @@ namespace Telaio_equivalente
             {
                 listapareti.Add(State.Pareti);
                 Refresh_eye();
-                // yourObject is null once listapareti is empty.
-                yourObject = listapareti.LastOrDefault();
+                // ultima_parete is null once listapareti is empty.
+                ultima_parete = listapareti.LastOrDefault();
             }
             else if (State.Comando == "RimuovoPar")
             {
@@ -278,7 +278,7 @@ namespace Telaio_equivalente
                 }
                 listapareti.RemoveAt(j);
                 Refresh_eye();
-                yourObject = listapareti.LastOrDefault();
+                ultima_parete = listapareti.LastOrDefault();
             }
 
             else if (State.Comando == "AggiungoFin")
@@ -301,8 +301,8 @@ namespace Telaio_equivalente
                 }
                 Refresh_eye();
 
-                //aggiorna l'ultimo elemento della lista pareti (yourObject è utilizzato per uscire dal ciclo in funzione del little snapping)
-                yourObject = listapareti.LastOrDefault();
+                //aggiorna l'ultimo elemento della lista pareti (ultima_parete è utilizzato per uscire dal ciclo in funzione del little snapping)
+                ultima_parete = listapareti.LastOrDefault();
             }
             else if (State.Comando == "RimuovoFin")
             {
@@ -333,7 +333,7 @@ namespace Telaio_equivalente
                     listapareti[j].finestre[19, p] = 0;
                 }
                 //aggiorna l'ultimo elemento della lista pareti 
-                yourObject = listapareti.LastOrDefault();
+                ultima_parete = listapareti.LastOrDefault();
                 // refresh di eyeshot
                 Refresh_eye();
             }

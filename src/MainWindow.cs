@@ -330,7 +330,7 @@ namespace Telaio_equivalente
         }
        
         /// <summary>
-        /// yourObject becomes the last wall in the list, or null when the list is empty.
+        /// ultima_parete becomes the last wall in the list, or null when the list is empty.
         /// </summary>
         public void refresh_afterAdd()
         {
@@ -339,11 +339,11 @@ namespace Telaio_equivalente
             Lista_Pareti.ItemsSource = listapareti;
 
             // Update new existence of atom
-            yourObject = listapareti.LastOrDefault();
+            ultima_parete = listapareti.LastOrDefault();
         }
         
         bool _skipZoomFit;
-        private Pareti yourObject;
+        private Pareti ultima_parete;
 
         /// <summary>
         /// Imports a data from external file using InsertFromFile.
