@@ -244,7 +244,7 @@ namespace Telaio_equivalente
         internal StackPanel stack3dsol;
         internal TextBox trasp_sol;
         internal CheckBox checktelaio;
-        internal StackPanel snapPanel3D;
+        internal StackPanel formatPanel3D;
         internal RadioButton Seismostruct3D;
         internal RadioButton Midas3D;
         internal Label labeltel3D;
@@ -547,9 +547,9 @@ namespace Telaio_equivalente
             trasp_sol = Add(stack3dsol, new TextBox { Text = "0" });
             checktelaio = Add(grid3D, new CheckBox { Content = "Frame", IsChecked = true });
             checktelaio.Click += CheckBoxtel3d_Click;
-            snapPanel3D = Add(grid3D, new StackPanel());
-            Seismostruct3D = Add(snapPanel3D, new RadioButton { Content = "SeismoStruct", IsChecked = true });
-            Midas3D = Add(snapPanel3D, new RadioButton { Content = "Midas" });
+            formatPanel3D = Add(grid3D, new StackPanel());
+            Seismostruct3D = Add(formatPanel3D, new RadioButton { Content = "SeismoStruct", IsChecked = true });
+            Midas3D = Add(formatPanel3D, new RadioButton { Content = "Midas" });
             labeltel3D = Add(grid3D, new Label { Content = "Frame type" });
             type_tel = Add(grid3D, new ComboBox { Items = { "Lagomarsino 2013 (30°)", "Lagomarsino 2013 (AVG)" }, SelectedIndex = 0 });
             grid_parz = Add(grid3D, new Grid());

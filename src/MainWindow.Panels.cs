@@ -188,13 +188,13 @@ namespace Telaio_equivalente
         {
             if (checktelaio.IsChecked == true)
             {
-                snapPanel3D.IsEnabled = true;
+                formatPanel3D.IsEnabled = true;
                 labeltel3D.IsEnabled = true;
                 type_tel.IsEnabled = true;
             }
             else
             {
-                snapPanel3D.IsEnabled = false;
+                formatPanel3D.IsEnabled = false;
                 labeltel3D.IsEnabled = false;
                 type_tel.IsEnabled = false;
             }
