@@ -545,7 +545,6 @@ namespace Telaio_equivalente
             int nPier = 0;
 
 
-            // i_wall indexes walls here, not facades.
             for (int i_wall  =0; i_wall  < nedge; i_wall++)
             {
 
