@@ -484,7 +484,7 @@ namespace Telaio_equivalente
                     spandrel.sup = true;
                     spandrel.RigidBeam = par.Cord;
                     spandrel_S_AVG.NameP = par.Name;
-                    spandrel_S_AVG.NameF = Convert.ToString("Spandrel_" + MainWindow.countfasce.ToString());
+                    spandrel_S_AVG.NameF = "Spandrel_" + MainWindow.countfasce.ToString();
                     spandrel_S_AVG.Material = par.MatPar;
                     spandrel_S_AVG.Nodo1F = pVr[j];
                     spandrel_S_AVG.Nodo2F = pVr[j + 1];
@@ -643,7 +643,7 @@ namespace Telaio_equivalente
                     }
 
                     spandrel_inf.NameP = par.Name;
-                    spandrel_inf.NameF = Convert.ToString("Spandrel_" + MainWindow.countfasce.ToString());
+                    spandrel_inf.NameF = "Spandrel_" + MainWindow.countfasce.ToString();
                     spandrel_inf.Material = par.MatPar;
                     spandrel_inf.Nodo1F = pVr1[j];
                     spandrel_inf.Nodo2F = pVr1[j + 1];
@@ -657,7 +657,7 @@ namespace Telaio_equivalente
 
 
                     spandrel_inf_S_AVG.NameP = par.Name;
-                    spandrel_inf_S_AVG.NameF = Convert.ToString("Spandrel_" + MainWindow.countfasce.ToString());
+                    spandrel_inf_S_AVG.NameF = "Spandrel_" + MainWindow.countfasce.ToString();
                     spandrel_inf_S_AVG.Material = par.MatPar;
                     spandrel_inf_S_AVG.Nodo1F = pVr1[j];
                     spandrel_inf_S_AVG.Nodo2F = pVr1[j + 1];
@@ -761,7 +761,7 @@ namespace Telaio_equivalente
                         cordolo.NameP = par.Name;
                         // Ring beam names use countfasce, already advanced past both spandrels of
                         // this window, not countcordolo.
-                        cordolo.NameC = Convert.ToString("Ring_beam_" + MainWindow.countfasce.ToString());
+                        cordolo.NameC = "Ring_beam_" + MainWindow.countfasce.ToString();
                         cordolo.NameCSection = Alt_tcordolo.Name;
                         // The ring beam spans the same top nodes as the upper spandrel, with
                         // offsets to the pier edges at Z 0.
@@ -775,7 +775,7 @@ namespace Telaio_equivalente
                         cordolo.offset2 = pM31;
 
                         cordoloS_AVG.NameP = par.Name;
-                        cordoloS_AVG.NameC = Convert.ToString("Ring_beam_" + MainWindow.countfasce.ToString());
+                        cordoloS_AVG.NameC = "Ring_beam_" + MainWindow.countfasce.ToString();
                         cordoloS_AVG.NameCSection = Alt_tcordolo.Name;
                         cordoloS_AVG.Nodo1C = pVr[j];
                         cordoloS_AVG.Nodo2C = pVr[j + 1];
