@@ -79,16 +79,16 @@ namespace Telaio_equivalente
                 }
 
                 // Same lookup for the ring beam section, where the last match also wins.
-                Telaio_equivalente.Objects.Cordoli Alt_tcordolo = new Telaio_equivalente.Objects.Cordoli();
+                Telaio_equivalente.Objects.Cordoli sez_cordolo = new Telaio_equivalente.Objects.Cordoli();
                 foreach (Telaio_equivalente.Objects.Cordoli cordolo in Definizione_Parametri.listcord)
                 {
                     if (cordolo.Name == par.SezCord)
-                        Alt_tcordolo = cordolo;
+                        sez_cordolo = cordolo;
                 }
 
                 // With no ring beam ctrave is 0, which drops every ring beam term from the offsets
                 // below.
-                double ctrave = Alt_tcordolo.Altezza;
+                double ctrave = sez_cordolo.Altezza;
                 if (!par.Cord)
                 {
                     ctrave = 0;
@@ -751,7 +751,7 @@ namespace Telaio_equivalente
                         int idC = 0;
                         foreach (Mat_cls cl in Definizione_Parametri.listcls)
                         {
-                            if (cl.Name == Alt_tcordolo.MaterialeCls)
+                            if (cl.Name == sez_cordolo.MaterialeCls)
                             {
                                 idC = cl.ID;
                                 break;
@@ -762,7 +762,7 @@ namespace Telaio_equivalente
                         // Ring beam names use countfasce, already advanced past both spandrels of
                         // this window, not countcordolo.
                         cordolo.NameC = "Ring_beam_" + MainWindow.countfasce.ToString();
-                        cordolo.NameCSection = Alt_tcordolo.Name;
+                        cordolo.NameCSection = sez_cordolo.Name;
                         // The ring beam spans the same top nodes as the upper spandrel, with
                         // offsets to the pier edges at Z 0.
                         cordolo.Nodo1C = pVr[j];
@@ -776,7 +776,7 @@ namespace Telaio_equivalente
 
                         cordoloS_AVG.NameP = par.Name;
                         cordoloS_AVG.NameC = "Ring_beam_" + MainWindow.countfasce.ToString();
-                        cordoloS_AVG.NameCSection = Alt_tcordolo.Name;
+                        cordoloS_AVG.NameCSection = sez_cordolo.Name;
                         cordoloS_AVG.Nodo1C = pVr[j];
                         cordoloS_AVG.Nodo2C = pVr[j + 1];
                         Point3D pM30S_AVG = new Point3D(pVr2[j].X / 2, pVr2[j].Y / 2, 0);
@@ -788,7 +788,7 @@ namespace Telaio_equivalente
 
                         cordoloM.NameP = par.Name;
                         cordoloM.NameC = Convert.ToString(counttot);
-                        cordoloM.NameCSection = Alt_tcordolo.Name;
+                        cordoloM.NameCSection = sez_cordolo.Name;
                         // _M ring beam nodes sit half a ring beam height below the storey top.
                         Point3D pM32 = new Point3D(pVr[j].X, pVr[j].Y, pVr[j].Z - ctrave / 2);
                         Point3D pM33 = new Point3D(pVr[j + 1].X, pVr[j + 1].Y, pVr[j].Z - ctrave / 2);
@@ -806,7 +806,7 @@ namespace Telaio_equivalente
 
                         cordoloM_AVG.NameP = par.Name;
                         cordoloM_AVG.NameC = Convert.ToString(counttot);
-                        cordoloM_AVG.NameCSection = Alt_tcordolo.Name;
+                        cordoloM_AVG.NameCSection = sez_cordolo.Name;
                         Point3D pM321 = new Point3D(pVr[j].X, pVr[j].Y, pVr[j].Z - ctrave / 2);
                         Point3D pM331 = new Point3D(pVr[j + 1].X, pVr[j + 1].Y, pVr[j].Z - ctrave / 2);
                         Point3D pM341 = new Point3D(pVr2[j].X / 2 + pVr[j].X, pVr2[j].Y / 2 + pVr[j].Y, pVr[j].Z - ctrave / 2);
