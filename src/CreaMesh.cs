@@ -693,13 +693,9 @@ namespace Telaio_equivalente
 
                         tmpPier.H = l_pier;
 
-                        Point3D pier_offset = new Point3D(0, 0, -top_append);
+                        tmpPier.Offset_top = new Point3D(0, 0, -top_append);
 
-                        tmpPier.Offset_top = pier_offset;
-
-                        Point3D pier_offset2 = new Point3D(0, 0, bot_append);
-
-                        tmpPier.Offset_bot = pier_offset2;
+                        tmpPier.Offset_bot = new Point3D(0, 0, bot_append);
 
                         // Ztop receives zbase, which is the upper elevation of the level.
                         tmpPier.Ztop = zbase;
@@ -787,13 +783,9 @@ namespace Telaio_equivalente
 
                     tmpPier.H = l_pier;
 
-                    Point3D pier_offset = new Point3D(0, 0, -top_append);
+                    tmpPier.Offset_top = new Point3D(0, 0, -top_append);
 
-                    tmpPier.Offset_top = pier_offset;
-
-                    Point3D pier_offset2 = new Point3D(0, 0, bot_append);
-
-                    tmpPier.Offset_bot = pier_offset2;
+                    tmpPier.Offset_bot = new Point3D(0, 0, bot_append);
 
                     tmpPier.Ztop = zbase;
 
